@@ -1,0 +1,58 @@
+using UnityEngine;
+
+public class UILoadingRoom : MonoBehaviour {
+
+    public Transform parent;
+    public Transform mainContainer;
+
+    [Header ("Button Prefabs")]
+    public GameObject story;
+    public GameObject level;
+    public GameObject lastStoryLevel;
+    public GameObject lastStoryLevelDoor;
+
+    [Header ("Container Prefab")]
+    public GameObject container;
+
+	// Update is called once per frame
+	void LateUpdate () {
+        // LateUpdate runs after every Update, so mainContainer follows the parent's final x this
+        // frame and keeps its own y and z.
+        mainContainer.position = new Vector3 (parent.transform.position.x, mainContainer.position.y, mainContainer.position.z);
+	}
+
+    public GameObject AddContainer() {
+        return InstantiateUI(container as GameObject, mainContainer);
+    }
+
+    /// <summary>
+    /// A null trans places the button directly under mainContainer.
+    /// </summary>
+    private GameObject AddButton(GameObject buttonPrefab, Transform trans = null) {
+        if (trans == null) {
+            trans = mainContainer;
+        }
+        return InstantiateUI(buttonPrefab, trans);
+    }
+
+    public GameObject AddStoryButton(Transform trans = null) {
+        return AddButton(story, trans);
+    }
+
+    public GameObject AddLevelButton(Transform trans = null) {
+        return AddButton(level, trans);
+    }
+    public GameObject AddLastLevelButton(Transform trans = null) {
+        return AddButton(lastStoryLevel, trans);
+    }
+
+    /// <summary>
+    /// Parented without keeping world position, so the prefab's local layout is used.
+    /// </summary>
+    public GameObject InstantiateUI(Object obj, Transform parent) {
+        GameObject go = Instantiate(obj as GameObject);
+        go.transform.SetParent(parent, false);
+        return go;
+    }
+
+}
