@@ -5,9 +5,9 @@ using SmartLocalization;
 
 public class ChangeLanguage:MonoBehaviour{
 	public string languageCode;
-	Button btn;
+	UnityEngine.UI.Button btn;
 	void Awake(){
-		btn = transform.GetComponent<Button>();
+		btn = transform.GetComponent<UnityEngine.UI.Button>();
 		// Goes through LanguageSystem so the chosen code is saved too.
 		btn.onClick.AddListener(()=>{
 			LanguageSystem.Instance.ChangeLanguage(languageCode);

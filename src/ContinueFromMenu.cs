@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class ContinueFromMenu : MonoBehaviour {
 
-    private Button btn;
+    private UnityEngine.UI.Button btn;
     private float delayedTime = 0f;
 
     private void OnEnable() {
@@ -12,7 +12,7 @@ public class ContinueFromMenu : MonoBehaviour {
     }
 
     private void Awake() {
-        btn = GetComponent<Button>();
+        btn = GetComponent<UnityEngine.UI.Button>();
         btn.onClick.AddListener(() => {
             if (delayedTime < Time.unscaledTime) {
                 Continue();

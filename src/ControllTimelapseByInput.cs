@@ -95,7 +95,7 @@ public class ControllTimelapseByInput : MonoBehaviour
 		//if it's not yet the required point in time,
 		//fast forward while there is input,
 		//and do final things when the point in time is reached 
-		if(clock.additionalSeconds < hoursUntilEvent * 3600)
+		if(clock && clock.additionalSeconds < hoursUntilEvent * 3600)
 		{
 
 			if(clock)

@@ -17,7 +17,7 @@ public class GetPS3Mapping : MonoBehaviour {
 	/// </summary>
 	void OnGUI () {
 
-		GUI.Label(new Rect(20,20,400,20), "Active Joystick: "+Input.GetJoystickNames()[0]+".");
+		GUI.Label(new Rect(20,20,400,20), "Active Joystick: "+(Input.GetJoystickNames().Length > 0 ? Input.GetJoystickNames()[0] : "none")+".");
 		// Button rows start at y=40, below the joystick name at y=20. Button n lands at 40 + 20n,
 		// so button 15 is at 340 and the thumbsticks at 360 and 380.
 		float yOffSet = 40;

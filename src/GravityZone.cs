@@ -145,8 +145,7 @@ public class GravityZone : GravityController, ITriggerable, IResettable
         writer.Write(enteredObjects.Count);
         foreach (var obj in enteredObjects)
         {
-            if (obj)
-                writer.WriteReference(obj.gameObject);
+            writer.WriteReference(obj ? obj.gameObject : null);
         }
     }
 
@@ -159,9 +158,11 @@ public class GravityZone : GravityController, ITriggerable, IResettable
         while (count-- > 0)
         {
             var go = reader.ReadReference();
+            if (!go) continue;
             var phys = go.GetComponent<PhysicsSimulatedObject>();
             Utilities.Assert(phys);
             enteredObjects.Add(phys);
         }
+        SetVisuals(isActive);
     }
 }

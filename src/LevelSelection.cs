@@ -10,7 +10,7 @@ public class LevelSelection : MonoBehaviour {
 
     private Vector2 sizeDelta = new Vector2();
     private LevelCollectionContainer lCollection;
-    private Button firstButton;
+    private UnityEngine.UI.Button firstButton;
     private RectTransform parentRect;
 
     public ScrollRect scrollRect;
@@ -41,7 +41,7 @@ public class LevelSelection : MonoBehaviour {
 
             foreach (LevelCollectionLevel l in c.levels) {
                 GameObject levelbtn = InstantiateUI(levelButton, grid.transform);
-                Button _btn = levelbtn.GetComponent<Button>();
+                UnityEngine.UI.Button _btn = levelbtn.GetComponent<UnityEngine.UI.Button>();
                 if (firstButton == null) {
                     firstButton = _btn;
                 }
@@ -95,10 +95,10 @@ public class LevelSelection : MonoBehaviour {
         // chapter's first and back.
         for(int i = 0; i < allGrids.Length; i++) {
             GridLayoutGroup currentGrid = allGrids[i];
-            Button[] allGridButtons = currentGrid.GetComponentsInChildren<Button>();
+            UnityEngine.UI.Button[] allGridButtons = currentGrid.GetComponentsInChildren<UnityEngine.UI.Button>();
 
             for(int j = 0; j < allGridButtons.Length; j++) {
-                Button currentButton = allGridButtons[j];
+                UnityEngine.UI.Button currentButton = allGridButtons[j];
                 Navigation lvlNav = new Navigation();
                 //Change to explicit
                 lvlNav.mode = Navigation.Mode.Explicit;
@@ -108,7 +108,7 @@ public class LevelSelection : MonoBehaviour {
                     lvlNav.selectOnLeft = allGridButtons[j - 1];
                 } else if (i - 1 >= 0) {
                     //Set the current button's lefthand navigation to the last item in the grid to the left/above
-                    Button[] btnsOnLeft = allGrids[i - 1].GetComponentsInChildren<Button>();
+                    UnityEngine.UI.Button[] btnsOnLeft = allGrids[i - 1].GetComponentsInChildren<UnityEngine.UI.Button>();
                     if (btnsOnLeft != null && btnsOnLeft.Length > 0)
                         lvlNav.selectOnLeft = btnsOnLeft[btnsOnLeft.Length - 1];
                 }
@@ -119,7 +119,7 @@ public class LevelSelection : MonoBehaviour {
                     lvlNav.selectOnRight = allGridButtons[j + 1];
                 } else if (i + 1 < allGrids.Length) {
                         //Set the current button's righthand navigation to the first item in the grid to the right/below
-                        Button[] btnsOnRight = allGrids[i + 1].GetComponentsInChildren<Button>();
+                        UnityEngine.UI.Button[] btnsOnRight = allGrids[i + 1].GetComponentsInChildren<UnityEngine.UI.Button>();
                         if (btnsOnRight != null && btnsOnRight.Length > 0)
                             lvlNav.selectOnRight = btnsOnRight[0];
                 }
@@ -130,7 +130,7 @@ public class LevelSelection : MonoBehaviour {
                     lvlNav.selectOnUp = allGridButtons[j - 6];
                 } else if (i - 1 >= 0) {
                     //Set the current button's up-button to the last button in the grid above
-                    Button[] btnsAbove = allGrids[i - 1].GetComponentsInChildren<Button>();
+                    UnityEngine.UI.Button[] btnsAbove = allGrids[i - 1].GetComponentsInChildren<UnityEngine.UI.Button>();
                     if (btnsAbove != null && btnsAbove.Length > 0)
                         lvlNav.selectOnUp = btnsAbove[btnsAbove.Length - 1];
                 }
@@ -143,7 +143,7 @@ public class LevelSelection : MonoBehaviour {
                     lvlNav.selectOnDown = allGridButtons[allGridButtons.Length - 1];
                 }else if (i + 1 < allGrids.Length) {
                     //Set the current button's down-button to the first button in the grid below
-                    Button[] btnsBelow = allGrids[i + 1].GetComponentsInChildren<Button>();
+                    UnityEngine.UI.Button[] btnsBelow = allGrids[i + 1].GetComponentsInChildren<UnityEngine.UI.Button>();
                     if (btnsBelow != null && btnsBelow.Length > 0)
                         lvlNav.selectOnDown = btnsBelow[0];
                 }

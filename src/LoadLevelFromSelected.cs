@@ -7,7 +7,7 @@ public class LoadLevelFromSelected : MonoBehaviour {
 
     // Use this for initialization
     void Awake () {
-        Button btn = GetComponent<Button>();
+        UnityEngine.UI.Button btn = GetComponent<UnityEngine.UI.Button>();
         btn.onClick.AddListener(Click);
         instance = this;
     }

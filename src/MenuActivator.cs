@@ -170,7 +170,7 @@ public class MenuActivator : MonoBehaviour {
 
 	void Update()
 	{
-		if(InputManager.GetButtonDown("TriggerMenu") || (UIMenu.activeState == UIMenu.ActiveState.MainMenu && InputManager.GetButtonDown("Menu")) || triggerOpenMenu)
+		if(InputManager.GetButtonDown("TriggerMenu") || (UIMenu.activeState == (int)UIMenu.States.Main && InputManager.GetButtonDown("Menu")) || triggerOpenMenu)
 		{
 			// The menu never toggles in scene index 0.
 			if(Application.loadedLevel == 0)

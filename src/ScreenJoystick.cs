@@ -233,7 +233,7 @@ public class ScreenJoystick : MonoBehaviour
 				{
 					if (touchPad) 
 					{
-						gui.color = new Color(gui.color.r,gui.color.g,gui.color.b, 15f);
+						gui.color = new Color(gui.color.r,gui.color.g,gui.color.b, 0.15f);
 						lastFingerId = touch.fingerId;
 						fingerDownPos = touch.position;
 					}

@@ -66,7 +66,7 @@ public class SpawnButton : MonoBehaviour
                 obj.transform.localPosition = new Vector3(pos.x, pos.y, 0);
                 // Copied per level so each listener loads its own scene.
                 string name = level.scene.name;
-                obj.GetComponent<Button>().onClick.AddListener(() =>
+                obj.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
                 {
                     SceneLoader.Loader.Load(name, Lighting2D.ReInitialize);
                 });

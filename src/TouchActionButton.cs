@@ -4,7 +4,7 @@ using UnityEngine.Events;
 
 public class TouchActionButton : MonoBehaviour
 {
-    Button btn;
+    UnityEngine.UI.Button btn;
 
     /// <summary>
     /// Reading clicked clears it, so only one reader sees a click, and several clicks before a read
@@ -29,7 +29,7 @@ public class TouchActionButton : MonoBehaviour
 
     void Awake()
     {
-        btn = GetComponent<Button>();
+        btn = GetComponent<UnityEngine.UI.Button>();
         btn.onClick.AddListener(Click);
     }
 

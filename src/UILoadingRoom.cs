@@ -1,4 +1,6 @@
+using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 public class UILoadingRoom : MonoBehaviour {
 
@@ -13,6 +15,32 @@ public class UILoadingRoom : MonoBehaviour {
 
     [Header ("Container Prefab")]
     public GameObject container;
+
+    /// <summary>
+    /// One button per level of the last played chapter; the chapter's last story level gets the
+    /// door when it may be played, and is selected then.
+    /// </summary>
+    void Start() {
+        LastPlayedData data = LastPlayedContainer.lastPlayedData;
+        string[] completed = LastPlayedContainer.completedLevelGUIDs;
+        Transform row = AddContainer().transform;
+        GameObject selected = null;
+        foreach (LevelCollectionLevel lvl in data.chapter.levels) {
+            bool lastStory = lvl.id == data.storyLevelId;
+            GameObject button = lastStory ? (data.isAllowedToPlayLastStoryLevel ? AddButton(lastStoryLevelDoor) : AddLastLevelButton(row))
+                : (lvl.name.Contains("_story_") ? AddStoryButton(row) : AddLevelButton(row));
+            LoadingRoomButton roomButton = button.GetComponent<LoadingRoomButton>();
+            roomButton.level = lvl;
+            roomButton.success = completed.Contains(lvl.guid);
+            roomButton.playable = !lastStory || data.isAllowedToPlayLastStoryLevel;
+            if (selected == null || (lastStory && roomButton.playable)) {
+                selected = button;
+            }
+        }
+        if (EventSystem.current != null) {
+            EventSystem.current.SetSelectedGameObject(selected);
+        }
+    }
 
 	// Update is called once per frame
 	void LateUpdate () {

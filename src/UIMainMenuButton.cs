@@ -71,7 +71,7 @@ public class UIMainMenuButton : MonoBehaviour
 		text = GetComponentInChildren<Text>();
 		if (shouldListenToEvents && Application.isPlaying)
 		{
-			Button component = GetComponent<Button>();
+			UnityEngine.UI.Button component = GetComponent<UnityEngine.UI.Button>();
 			// Clicks are forwarded to the menu manager only when both flags are set.
 			if (component != null && useMenuManager)
 			{

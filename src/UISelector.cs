@@ -13,9 +13,9 @@ public abstract class UISelector : MonoBehaviour
 
 	public MenuManager menuManager;
 
-	public Button positive;
+	public UnityEngine.UI.Button positive;
 
-	public Button negative;
+	public UnityEngine.UI.Button negative;
 
 	protected bool selected;
 
@@ -44,11 +44,11 @@ public abstract class UISelector : MonoBehaviour
 		if (positive == null)
 		{
 			// Falls back to children named "positive" and "negative".
-			positive = base.transform.FindChild("positive").GetComponent<Button>();
+			positive = base.transform.FindChild("positive").GetComponent<UnityEngine.UI.Button>();
 		}
 		if (negative == null)
 		{
-			negative = base.transform.FindChild("negative").GetComponent<Button>();
+			negative = base.transform.FindChild("negative").GetComponent<UnityEngine.UI.Button>();
 		}
 		highlightColor = positive.colors.highlightedColor;
 		normalColor = positive.colors.normalColor;
@@ -117,7 +117,7 @@ public abstract class UISelector : MonoBehaviour
 		menuAudio.PlayDownRaw();
 	}
 
-	private void SetAllColors(Button btn, Color color)
+	private void SetAllColors(UnityEngine.UI.Button btn, Color color)
 	{
 		ColorBlock colors = btn.colors;
 		colors.normalColor = color;

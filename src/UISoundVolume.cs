@@ -25,9 +25,9 @@ public class UISoundVolume : MonoBehaviour
 
 	public MenuManager menuManager;
 
-	public Button positive;
+	public UnityEngine.UI.Button positive;
 
-	public Button negative;
+	public UnityEngine.UI.Button negative;
 
 	private Color highlightColor;
 
@@ -51,7 +51,7 @@ public class UISoundVolume : MonoBehaviour
 		PlayerPrefs.Save();
 	}
 
-	private void SetAllColors(Button btn, Color color)
+	private void SetAllColors(UnityEngine.UI.Button btn, Color color)
 	{
 		ColorBlock colors = btn.colors;
 		colors.normalColor = color;
@@ -66,11 +66,11 @@ public class UISoundVolume : MonoBehaviour
 		slider = GetComponent<Slider>();
 		if (positive == null)
 		{
-			positive = base.transform.FindChild("positive").GetComponent<Button>();
+			positive = base.transform.FindChild("positive").GetComponent<UnityEngine.UI.Button>();
 		}
 		if (negative == null)
 		{
-			negative = base.transform.FindChild("negative").GetComponent<Button>();
+			negative = base.transform.FindChild("negative").GetComponent<UnityEngine.UI.Button>();
 		}
 		highlightColor = positive.colors.highlightedColor;
 		normalColor = positive.colors.normalColor;

@@ -54,4 +54,48 @@ public static class UnityExtensions
 
         return c;
     }
+
+    public static void SetLocalX(this Transform t, float x)
+    {
+        Vector3 p = t.localPosition;
+        p.x = x;
+        t.localPosition = p;
+    }
+
+    public static void SetLocalY(this Transform t, float y)
+    {
+        Vector3 p = t.localPosition;
+        p.y = y;
+        t.localPosition = p;
+    }
+
+    /// <summary>
+    /// The smallest rect holding both.
+    /// </summary>
+    public static Rect Encapsulate(this Rect a, Rect b)
+    {
+        return Rect.MinMaxRect(Mathf.Min(a.xMin, b.xMin), Mathf.Min(a.yMin, b.yMin), Mathf.Max(a.xMax, b.xMax), Mathf.Max(a.yMax, b.yMax));
+    }
+
+    /// <summary>
+    /// The part of a inside bounds; a rect outside them shrinks onto their nearest edge.
+    /// </summary>
+    public static Rect Clip(this Rect a, Rect bounds)
+    {
+        return Rect.MinMaxRect(Mathf.Clamp(a.xMin, bounds.xMin, bounds.xMax), Mathf.Clamp(a.yMin, bounds.yMin, bounds.yMax),
+                               Mathf.Clamp(a.xMax, bounds.xMin, bounds.xMax), Mathf.Clamp(a.yMax, bounds.yMin, bounds.yMax));
+    }
+
+    /// <summary>
+    /// Grows each side by the amount (shrinks when negative).
+    /// </summary>
+    public static Rect Expand(this Rect r, float amount)
+    {
+        return r.Expand(amount, amount);
+    }
+
+    public static Rect Expand(this Rect r, float horizontal, float vertical)
+    {
+        return Rect.MinMaxRect(r.xMin - horizontal, r.yMin - vertical, r.xMax + horizontal, r.yMax + vertical);
+    }
 }

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// On debug builds, logs once what build is running and where.
+/// </summary>
+public static class DebugBuildInfo
+{
+	static bool initialized;
+
+	// The name's typo is kept: Startup calls it so.
+	public static void Inititalize()
+	{
+		if (initialized) return;
+		initialized = true;
+		Debug.Log("Build " + Application.bundleIdentifier + " " + Application.version + ", " + Screen.width + "x" + Screen.height + ", " + Application.platform);
+	}
+}

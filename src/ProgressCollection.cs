@@ -1,0 +1,100 @@
+using System.Collections.Generic;
+using System.Linq;
+
+/// <summary>
+/// The completed levels of each catalogue chapter, and what they unlock: a chapter is enabled when
+/// it is the first, holds a completed level, or the previous chapter's last story level is done; a
+/// chapter's story level is playable once all its gameplay levels are done (storyProgress 1).
+/// chapters is empty without progress, otherwise it runs up to the last enabled chapter.
+/// </summary>
+public class ProgressCollection
+{
+	public List<LevelCollectionChapter> chapters = new List<LevelCollectionChapter>();
+	public int[] enabled;
+	public float[] progress;
+	public float[] storyProgress;
+
+	LevelCollectionContainer lCollection;
+	HashSet<string> completed = new HashSet<string>();
+	int[] gameplayDone;
+
+	public ProgressCollection(LevelCollectionContainer lCollection)
+	{
+		this.lCollection = lCollection;
+		Refresh();
+	}
+
+	/// <summary>
+	/// Marks the catalogue level with this GUID completed; other GUIDs are ignored.
+	/// </summary>
+	public void AddLevel(string guid)
+	{
+		if(lCollection.GetLevelByGUID(guid) != null && completed.Add(guid))
+		{
+			Refresh();
+		}
+	}
+
+	void Refresh()
+	{
+		int count = lCollection.chapters.Count;
+		enabled = new int[count];
+		progress = new float[count];
+		storyProgress = new float[count];
+		gameplayDone = new int[count];
+		List<LevelCollectionChapter> all = new List<LevelCollectionChapter>();
+		bool lastStoryDone = false;
+		int lastEnabled = -1;
+		for(int i = 0; i < count; i++)
+		{
+			LevelCollectionChapter source = lCollection.chapters[i];
+			LevelCollectionChapter chapter = new LevelCollectionChapter(source.displayName) { guid = source.guid };
+			foreach(LevelCollectionLevel level in source.levels)
+			{
+				if(completed.Contains(level.guid))
+				{
+					chapter.levels.Add(level);
+					if(!level.name.Contains("_story_"))
+					{
+						gameplayDone[i]++;
+					}
+				}
+			}
+			progress[i] = (float)chapter.levelCount / source.levelCount;
+			storyProgress[i] = source.gameplayLevelCount == 0 ? 1f : (float)gameplayDone[i] / source.gameplayLevelCount;
+			if(i == 0 || chapter.levelCount > 0 || lastStoryDone)
+			{
+				enabled[i] = 1;
+				lastEnabled = i;
+			}
+			LevelCollectionLevel story = source.levels.LastOrDefault(l => l.name.Contains("_story_"));
+			lastStoryDone = story != null && completed.Contains(story.guid);
+			all.Add(chapter);
+		}
+		chapters = completed.Count == 0 ? new List<LevelCollectionChapter>() : all.GetRange(0, lastEnabled + 1);
+	}
+
+	/// <summary>
+	/// Gameplay levels still to complete in the chapter holding this story level.
+	/// </summary>
+	public int GetLevelsLeftCount(string storyGuid)
+	{
+		int i = lCollection.GetChapterIndicesByLevelGUID(storyGuid)[0];
+		return lCollection.chapters[i].gameplayLevelCount - gameplayDone[i];
+	}
+
+	/// <summary>
+	/// Matched by chapter GUID, so a cloned chapter works too.
+	/// </summary>
+	public string[] GetCompletedLevelGUIDs(LevelCollectionChapter chapter)
+	{
+		foreach(LevelCollectionChapter done in chapters)
+		{
+			if(chapter != null && done.guid == chapter.guid)
+			{
+				return done.levels.Select(l => l.guid).ToArray();
+			}
+		}
+		return new string[0];
+	}
+}

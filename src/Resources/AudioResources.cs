@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// The game's sound assets as blank clips with a name and a length: the "audioManager" prefab holding
+/// every sound played by name, the "MusicContainer" prefab (tracks per chapter of the catalogue and for
+/// "Tutorial") and the voice-over lines "VoiceOver/&lt;scene&gt;_&lt;id&gt;".
+/// </summary>
+public static class AudioResources
+{
+	// Name and length in seconds.
+	static readonly string[] sounds =
+	{
+		"acceptance-redemption 3", "backgroundHole 2", "bargaining-win 3", "blackwall-death 2", "box-move 1",
+		"box-spawn 1", "box-stuck 1", "box-whisper-1 1", "box-whisper-2 1", "button-light 1", "button-pressed 0.5",
+		"button-released 0.5", "depression-death 2", "gate-end 0.5", "gate-move 1", "gate-timed 1",
+		"gravity-changed 0.5", "hidden-patform-despawning 1", "hidden-patform-spawning 1", "introBackground 10",
+		"introHeartbeat 1", "level-complete 2", "mindimage 2", "shatter-level 2", "shatterBass 2",
+		"unshatter-level 2", "menu-back 0.2", "menu-up 0.2", "menu-down 0.2", "menu-select 0.2", "menu-error 0.2"
+	};
+
+	// Chapter names as in LevelCollectionData, and the tracks of each.
+	static readonly string[] chapters = { "Tutorial", "Denial", "Anger", "Bargaining" };
+	const int tracksPerChapter = 2;
+	const float trackLength = 30f;
+
+	// The catalogue's gameplay levels: each has a start, death and exit line; one with a mind image ("_m") its line too.
+	static readonly string[] levels = { "L_denial_01", "L_denial_02_m", "L_anger_01", "L_anger_02_m", "L_bargaining_01", "L_bargaining_02_m" };
+
+	/// <summary>
+	/// The Resources paths of these assets with their builders.
+	/// </summary>
+	public static Dictionary<string, Func<Object>> Entries()
+	{
+		Dictionary<string, Func<Object>> table = new Dictionary<string, Func<Object>>
+		{
+			{ "audioManager", AudioManagerPrefab },
+			{ "MusicContainer", MusicContainerPrefab }
+		};
+		foreach (string level in levels)
+		{
+			AddVoice(table, level + "_start", 3f);
+			AddVoice(table, level + "_death", 2f);
+			AddVoice(table, level + "_exit", 2.5f);
+			if (level.EndsWith("_m"))
+			{
+				AddVoice(table, level + "_mind", 3f);
+			}
+		}
+		return table;
+	}
+
+	static void AddVoice(Dictionary<string, Func<Object>> table, string name, float seconds)
+	{
+		table.Add("VoiceOver/" + name, () => Clip(name, seconds));
+	}
+
+	public static AudioClip Clip(string name, float seconds)
+	{
+		return AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
+	}
+
+	public static Object AudioManagerPrefab()
+	{
+		GameObject root = new GameObject("audioManager");
+		AudioManager manager = root.AddComponent<AudioManager>();
+		foreach (string sound in sounds)
+		{
+			string[] parts = sound.Split(' ');
+			manager.clips.Add(Clip(parts[0], float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture)));
+		}
+		return root;
+	}
+
+	public static Object MusicContainerPrefab()
+	{
+		GameObject root = new GameObject("MusicContainer");
+		MusicContainer container = root.AddComponent<MusicContainer>();
+		foreach (string chapter in chapters)
+		{
+			MusicContainer.Container tracks = new MusicContainer.Container { name = chapter };
+			for (int i = 1; i <= tracksPerChapter; i++)
+			{
+				tracks.music.Add(Clip("music-" + chapter.ToLowerInvariant() + "-" + i, trackLength));
+			}
+			container.containers.Add(tracks);
+		}
+		return root;
+	}
+}

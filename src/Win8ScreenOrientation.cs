@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps a Windows 8 (Store) build in landscape; other builds have nothing to do.
+/// </summary>
+public static class Win8ScreenOrientation
+{
+	public static void SetScreenOrientationToLandscape()
+	{
+#if UNITY_WSA
+		Screen.autorotateToPortrait = false;
+		Screen.autorotateToPortraitUpsideDown = false;
+		Screen.autorotateToLandscapeLeft = true;
+		Screen.autorotateToLandscapeRight = true;
+		Screen.orientation = ScreenOrientation.AutoRotation;
+#endif
+	}
+}

@@ -1,0 +1,19 @@
+// Stand-in for the Steamworks SteamManager behaviour, written for this project: one persistent
+// "SteamManager" object; the stand-in's Steam client counts as running once it exists.
+using UnityEngine;
+
+public class SteamManager : MonoBehaviour
+{
+	static SteamManager instance;
+
+	public static bool Initialized { get { return instance != null; } }
+
+	public static void InstantiateManager()
+	{
+		if (instance != null)
+			return;
+		GameObject go = new GameObject("SteamManager");
+		instance = go.AddComponent<SteamManager>();
+		DontDestroyOnLoad(go);
+	}
+}

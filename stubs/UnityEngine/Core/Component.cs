@@ -1,0 +1,137 @@
+// Stand-in for the Unity engine's Component, Behaviour and MonoBehaviour, written for this project: forwarding, enabled state, coroutines, Invoke.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public partial class Component : Object
+	{
+		internal GameObject go;
+		internal bool awoken, started, enabledCalled;
+
+		public GameObject gameObject { get { return go; } internal set { go = value; } }
+		public Transform transform { get { return go.transform; } }
+		public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
+		public string tag { get { return go.tag; } set { go.tag = value; } }
+		public bool CompareTag(string tag) { return go.tag == tag; }
+
+		public Component GetComponent(Type type) { return go.GetComponent(type); }
+		public T GetComponent<T>() { return go.GetComponent<T>(); }
+		public Component GetComponent(string type) { return go.GetComponent(type); }
+		public Component[] GetComponents(Type type) { return go.GetComponents(type); }
+		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
+		public void GetComponents<T>(List<T> results) { go.GetComponents(results); }
+		public Component GetComponentInChildren(Type type, bool includeInactive = false) { return go.GetComponentInChildren(type, includeInactive); }
+		public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return go.GetComponentsInChildren(type, includeInactive); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
+		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { go.GetComponentsInChildren(includeInactive, results); }
+		public Component GetComponentInParent(Type type) { return go.GetComponentInParent(type); }
+		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
+		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return go.GetComponentsInParent<T>(includeInactive); }
+
+		public void SendMessage(string methodName) { go.SendMessage(methodName); }
+		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
+		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
+		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessageUpwards(methodName, value, options); }
+		public void SendMessageUpwards(string methodName, SendMessageOptions options) { go.SendMessageUpwards(methodName, options); }
+		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.BroadcastMessage(methodName, value, options); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
+
+		// Whether lifecycle messages reach this component (Behaviour overrides with its enabled flag).
+		internal virtual bool Enabled { get { return true; } }
+	}
+
+	public partial class Behaviour : Component
+	{
+		bool enabledValue = true;
+
+		public bool enabled
+		{
+			get { return enabledValue; }
+			set
+			{
+				if (enabledValue == value)
+					return;
+				enabledValue = value;
+				EngineHost.EnabledChanged(this);
+			}
+		}
+		public bool isActiveAndEnabled { get { return enabledValue && go != null && go.activeInHierarchy; } }
+		internal override bool Enabled { get { return enabledValue; } }
+	}
+
+	public partial class MonoBehaviour : Behaviour
+	{
+		public bool useGUILayout { get; set; } = true;
+
+		public static void print(object message) { Debug.Log(message); }
+
+		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			var m = EngineHost.FindMethod(GetType(), methodName, value != null ? 1 : 0);
+			if (m == null)
+			{
+				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				return null;
+			}
+			return EngineHost.StartCoroutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null), methodName);
+		}
+		public void StopCoroutine(IEnumerator routine) { EngineHost.coroutines.RemoveAll(c => c.owner == this && c.routine == routine); }
+		public void StopCoroutine(Coroutine routine) { EngineHost.coroutines.Remove(routine); }
+		public void StopCoroutine(string methodName) { EngineHost.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName); }
+		public void StopAllCoroutines() { EngineHost.coroutines.RemoveAll(c => c.owner == this); }
+
+		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
+		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		{
+			EngineHost.invokes.Add(new EngineHost.Invocation { owner = this, method = methodName, due = EngineHost.time + time, repeat = repeatRate });
+		}
+		public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => i.owner == this); }
+		public void CancelInvoke(string methodName) { EngineHost.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
+		public bool IsInvoking() { return EngineHost.invokes.Exists(i => i.owner == this); }
+		public bool IsInvoking(string methodName) { return EngineHost.invokes.Exists(i => i.owner == this && i.method == methodName); }
+	}
+
+	public class YieldInstruction
+	{
+	}
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour owner;
+		internal IEnumerator routine;
+		internal string methodName;
+		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal object wait;
+		internal double until;
+		internal int waitFrame;
+		internal bool done;
+	}
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal float seconds;
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+
+	public sealed class WaitForEndOfFrame : YieldInstruction
+	{
+	}
+
+	public sealed class WaitForFixedUpdate : YieldInstruction
+	{
+	}
+
+	public class AsyncOperation : YieldInstruction
+	{
+		public bool isDone { get; internal set; }
+		public float progress { get { return isDone ? 1f : 0f; } }
+		public bool allowSceneActivation { get; set; } = true;
+		public int priority { get; set; }
+	}
+}

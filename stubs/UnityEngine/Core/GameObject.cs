@@ -1,0 +1,216 @@
+// Stand-in for the Unity engine's GameObject, written for this project: components, hierarchy activity, tags, messages, lookups.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public partial class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		internal bool activeSelfValue = true;
+		internal bool isAsset;
+		internal bool dontDestroy;
+		Transform transformValue;
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, new Type[0]) { }
+		public GameObject(string name, params Type[] components)
+		{
+			this.name = name;
+			isAsset = EngineHost.assetBuild > 0;
+			transformValue = Array.IndexOf(components, typeof(RectTransform)) >= 0 ? new RectTransform() : new Transform();
+			transformValue.gameObject = this;
+			this.components.Add(transformValue);
+			if (!isAsset)
+				EngineHost.objects.Add(this);
+			foreach (Type t in components)
+				if (!typeof(Transform).IsAssignableFrom(t))
+					AddComponent(t);
+		}
+
+		public Transform transform { get { return transformValue; } }
+		public GameObject gameObject { get { return this; } }
+		public string tag { get; set; } = "Untagged";
+		public int layer { get; set; }
+		public bool activeSelf { get { return activeSelfValue; } }
+		public bool activeInHierarchy
+		{
+			get
+			{
+				for (Transform t = transformValue; t != null; t = t.parent)
+					if (!t.gameObject.activeSelfValue)
+						return false;
+				return true;
+			}
+		}
+		public bool CompareTag(string tag) { return this.tag == tag; }
+
+		public void SetActive(bool value)
+		{
+			if (activeSelfValue == value)
+				return;
+			bool before = activeInHierarchy;
+			activeSelfValue = value;
+			EngineHost.ActiveChanged(this, before);
+		}
+
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public Component AddComponent(Type type)
+		{
+			if (type == typeof(RectTransform))
+			{
+				if (!(transformValue is RectTransform))
+				{
+					var rt = new RectTransform();
+					rt.gameObject = this;
+					rt.TakeOver(transformValue);
+					components[0] = transformValue = rt;
+				}
+				return transformValue;
+			}
+			if (typeof(Transform).IsAssignableFrom(type))
+				return transformValue;
+			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+				foreach (Type need in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+					if (need != null && GetComponent(need) == null)
+						AddComponent(need);
+			var c = (Component)Activator.CreateInstance(type, true);
+			FillSerialized(c);
+			c.gameObject = this;
+			components.Add(c);
+			EngineHost.Activate(this);
+			return c;
+		}
+
+		internal IEnumerable<Component> Live()
+		{
+			foreach (Component c in components.ToArray())
+				if (!c.destroyed)
+					yield return c;
+		}
+
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in Live())
+				if (type.IsInstanceOfType(c))
+					return c;
+			return null;
+		}
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+		public Component GetComponent(string type)
+		{
+			foreach (Component c in Live())
+				for (Type t = c.GetType(); t != null; t = t.BaseType)
+					if (t.Name == type)
+						return c;
+			return null;
+		}
+		public Component[] GetComponents(Type type) { return Collect<Component>(type, false, false); }
+		public T[] GetComponents<T>() { return Collect<T>(typeof(T), false, false); }
+		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
+		public Component GetComponentInChildren(Type type, bool includeInactive = false) { return First<Component>(type, true, includeInactive); }
+		public T GetComponentInChildren<T>(bool includeInactive = false) { return First<T>(typeof(T), true, includeInactive); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Collect<Component>(type, true, includeInactive); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Collect<T>(typeof(T), true, includeInactive); }
+		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
+		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
+		public Component GetComponentInParent(Type type)
+		{
+			for (Transform t = transformValue; t != null; t = t.parent)
+				if (t.gameObject.activeInHierarchy)
+				{
+					Component c = t.gameObject.GetComponent(type);
+					if (c != null)
+						return c;
+				}
+			return null;
+		}
+		public T[] GetComponentsInParent<T>(bool includeInactive = false)
+		{
+			var list = new List<T>();
+			for (Transform t = transformValue; t != null; t = t.parent)
+				if (includeInactive || t.gameObject.activeInHierarchy)
+					list.AddRange(t.gameObject.GetComponents<T>());
+			return list.ToArray();
+		}
+
+		T First<T>(Type type, bool children, bool includeInactive)
+		{
+			T[] all = Collect<T>(type, children, includeInactive);
+			return all.Length > 0 ? all[0] : default(T);
+		}
+
+		T[] Collect<T>(Type type, bool children, bool includeInactive)
+		{
+			var list = new List<T>();
+			Gather(type, children, includeInactive, list);
+			return list.ToArray();
+		}
+
+		void Gather<T>(Type type, bool children, bool includeInactive, List<T> list)
+		{
+			if (children && !includeInactive && !activeInHierarchy)
+				return;
+			foreach (Component c in Live())
+				if (type.IsInstanceOfType(c))
+					list.Add((T)(object)c);
+			if (children)
+				foreach (Transform child in transformValue.children.ToArray())
+					if (!child.destroyed)
+						child.gameObject.Gather(type, true, includeInactive, list);
+		}
+
+		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			if (!EngineHost.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			bool any = false;
+			for (Transform t = transformValue; t != null; t = t.parent)
+				any |= EngineHost.Send(t.gameObject, methodName, value);
+			if (!any && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
+		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			bool any = false;
+			foreach (Transform t in transformValue.GetComponentsInChildren<Transform>())
+				any |= EngineHost.Send(t.gameObject, methodName, value);
+			if (!any && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+		}
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+
+		public static GameObject Find(string name)
+		{
+			string[] path = name.TrimStart('/').Split('/');
+			foreach (GameObject go in EngineHost.objects.ToArray())
+			{
+				if (go.destroyed || !go.activeInHierarchy || go.name != path[0] || name.StartsWith("/") && go.transform.parent != null)
+					continue;
+				if (path.Length == 1)
+					return go;
+				Transform t = go.transform.Find(string.Join("/", path, 1, path.Length - 1));
+				if (t != null && t.gameObject.activeInHierarchy)
+					return t.gameObject;
+			}
+			return null;
+		}
+		public static GameObject FindWithTag(string tag) { GameObject[] all = FindGameObjectsWithTag(tag); return all.Length > 0 ? all[0] : null; }
+		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			var list = new List<GameObject>();
+			foreach (GameObject go in EngineHost.objects.ToArray())
+				if (!go.destroyed && go.activeInHierarchy && go.tag == tag)
+					list.Add(go);
+			return list.ToArray();
+		}
+	}
+}

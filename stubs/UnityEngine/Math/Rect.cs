@@ -1,0 +1,47 @@
+// Stand-in for the Unity engine's Rect, written for this project: an axis-aligned 2D rectangle.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public struct Rect : IEquatable<Rect>
+	{
+		float xMinV, yMinV, widthV, heightV;
+
+		public Rect(float x, float y, float width, float height) { xMinV = x; yMinV = y; widthV = width; heightV = height; }
+		public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
+
+		public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
+		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) { return new Rect(xmin, ymin, xmax - xmin, ymax - ymin); }
+
+		public float x { get { return xMinV; } set { xMinV = value; } }
+		public float y { get { return yMinV; } set { yMinV = value; } }
+		public float width { get { return widthV; } set { widthV = value; } }
+		public float height { get { return heightV; } set { heightV = value; } }
+		public Vector2 position { get { return new Vector2(xMinV, yMinV); } set { xMinV = value.x; yMinV = value.y; } }
+		public Vector2 size { get { return new Vector2(widthV, heightV); } set { widthV = value.x; heightV = value.y; } }
+		public Vector2 center
+		{
+			get { return new Vector2(xMinV + widthV / 2f, yMinV + heightV / 2f); }
+			set { xMinV = value.x - widthV / 2f; yMinV = value.y - heightV / 2f; }
+		}
+		public Vector2 min { get { return new Vector2(xMin, yMin); } set { xMin = value.x; yMin = value.y; } }
+		public Vector2 max { get { return new Vector2(xMax, yMax); } set { xMax = value.x; yMax = value.y; } }
+		// Setting one edge keeps the opposite edge where it is.
+		public float xMin { get { return Mathf.Min(xMinV, xMinV + widthV); } set { float m = xMax; xMinV = value; widthV = m - value; } }
+		public float yMin { get { return Mathf.Min(yMinV, yMinV + heightV); } set { float m = yMax; yMinV = value; heightV = m - value; } }
+		public float xMax { get { return Mathf.Max(xMinV, xMinV + widthV); } set { widthV = value - xMinV; } }
+		public float yMax { get { return Mathf.Max(yMinV, yMinV + heightV); } set { heightV = value - yMinV; } }
+
+		public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
+		public bool Contains(Vector3 point) { return Contains((Vector2)point); }
+		public bool Overlaps(Rect other) { return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax; }
+
+		public static bool operator ==(Rect a, Rect b) { return a.xMinV == b.xMinV && a.yMinV == b.yMinV && a.widthV == b.widthV && a.heightV == b.heightV; }
+		public static bool operator !=(Rect a, Rect b) { return !(a == b); }
+		public bool Equals(Rect other) { return this == other; }
+		public override bool Equals(object other) { return other is Rect && this == (Rect)other; }
+		public override int GetHashCode() { return xMinV.GetHashCode() ^ (widthV.GetHashCode() << 2) ^ (yMinV.GetHashCode() >> 2) ^ (heightV.GetHashCode() >> 1); }
+		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
+	}
+}

@@ -1,0 +1,125 @@
+// Stand-in for the Unity engine's AudioSource, AudioClip and AudioListener, written for this project: silent; a source plays for its clip's length in engine time (unscaled, as Unity audio ignores timeScale) and prints "sound: <clip>" when a clip starts.
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+		public int samples { get; private set; }
+		public int channels { get; private set; }
+		public int frequency { get; private set; }
+		public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
+
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+		{
+			return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+		}
+	}
+
+	public class AudioListener : Behaviour
+	{
+		public static float volume = 1f;
+		public static bool pause;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public bool loop;
+		public bool mute;
+		public bool playOnAwake = true;
+		public float spatialBlend;
+		public float minDistance = 1f;
+		public float maxDistance = 500f;
+		public int priority = 128;
+		float _pitch = 1f;
+		[System.NonSerialized] bool playing, paused;
+		float startedAt;  // unscaled time at which the clip's position 0 was (or will be) reached
+		float position;   // seconds into the clip while not running
+
+		static float now { get { return Time.unscaledTime; } }
+		bool running { get { return playing && !paused; } }
+
+		void OnEnable()
+		{
+			if (playOnAwake)
+				Play();
+		}
+
+		void OnDisable()
+		{
+			Stop();
+		}
+
+		public float pitch
+		{
+			get { return _pitch; }
+			set { float at = time; _pitch = value; time = at; }
+		}
+
+		public float time
+		{
+			get
+			{
+				if (!running)
+					return position;
+				float at = Mathf.Max(0f, (now - startedAt) * _pitch);
+				float length = clip != null ? clip.length : 0f;
+				return loop && length > 0f ? at % length : Mathf.Min(at, length);
+			}
+			set
+			{
+				position = value;
+				startedAt = now - value / _pitch;
+			}
+		}
+
+		public bool isPlaying
+		{
+			get { return running && isActiveAndEnabled && clip != null && (loop || (now - startedAt) * _pitch < clip.length); }
+		}
+
+		// A paused or stopped source starts from its kept position, a running or finished one from the start.
+		void Begin(float delay)
+		{
+			if (clip == null)
+				return;
+			float from = running || position >= clip.length ? 0f : position;
+			playing = true;
+			paused = false;
+			position = from;
+			startedAt = now + delay - from / _pitch;
+			EngineHost.Print("sound: " + clip.name);
+		}
+
+		public void Play() { Begin(0f); }
+		public void PlayDelayed(float delay) { Begin(delay); }
+
+		public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
+		{
+			if (oneShot != null)
+				EngineHost.Print("sound: " + oneShot.name);
+		}
+
+		public void Stop()
+		{
+			playing = paused = false;
+			position = 0f;
+		}
+
+		public void Pause()
+		{
+			if (!running)
+				return;
+			position = time;
+			paused = true;
+		}
+
+		public void UnPause()
+		{
+			if (!paused)
+				return;
+			paused = false;
+			startedAt = now - position / _pitch;
+		}
+	}
+}

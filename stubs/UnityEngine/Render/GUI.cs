@@ -1,0 +1,40 @@
+// Stand-in for the Unity engine's immediate-mode GUI, GUITexture, TextAsset and Font, written for this project: nothing is drawn, a GUI button is never clicked.
+namespace UnityEngine
+{
+	public static class GUI
+	{
+		public static void Label(Rect position, string text) { }
+		public static bool Button(Rect position, string text) { return false; }
+	}
+
+	public class GUITexture : Behaviour
+	{
+		public Texture texture;
+		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+		public Rect pixelInset;
+
+		// The on-screen rect: the transform's viewport position and scale, plus the pixel inset.
+		public bool HitTest(Vector3 screenPosition)
+		{
+			Vector3 p = transform.position, s = transform.localScale;
+			float x = (p.x - s.x * 0.5f) * Screen.width + pixelInset.x;
+			float y = (p.y - s.y * 0.5f) * Screen.height + pixelInset.y;
+			return screenPosition.x >= x && screenPosition.x < x + s.x * Screen.width + pixelInset.width
+				&& screenPosition.y >= y && screenPosition.y < y + s.y * Screen.height + pixelInset.height;
+		}
+	}
+
+	public class TextAsset : Object
+	{
+		public string text { get; private set; }
+
+		public TextAsset(string text)
+		{
+			this.text = text;
+		}
+	}
+
+	public class Font : Object
+	{
+	}
+}

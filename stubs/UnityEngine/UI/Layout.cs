@@ -1,0 +1,82 @@
+// Stand-in for the Unity engine's UI layout and scrolling (ScrollRect, LayoutElement, GridLayoutGroup), written for this project.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	public class ScrollRect : UIBehaviour
+	{
+		[SerializeField]
+		private RectTransform m_Content;
+		[SerializeField]
+		private RectTransform m_Viewport;
+		private Vector2 m_Normalized = new Vector2(0f, 1f);
+
+		public RectTransform content { get { return m_Content; } set { m_Content = value; } }
+		public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
+
+		// 0,0 shows the content's bottom-left, 1,1 its top-right (content anchored at the top left).
+		public Vector2 normalizedPosition
+		{
+			get { return m_Normalized; }
+			set
+			{
+				m_Normalized = new Vector2(Mathf.Clamp01(value.x), Mathf.Clamp01(value.y));
+				if (m_Content == null)
+					return;
+				RectTransform view = m_Viewport != null ? m_Viewport : transform as RectTransform;
+				Rect c = m_Content.rect, v = view != null ? view.rect : new Rect(0f, 0f, 0f, 0f);
+				float hiddenX = Mathf.Max(0f, c.width - v.width), hiddenY = Mathf.Max(0f, c.height - v.height);
+				m_Content.anchoredPosition = new Vector2(-hiddenX * m_Normalized.x, hiddenY * (1f - m_Normalized.y));
+			}
+		}
+
+		public float horizontalNormalizedPosition
+		{
+			get { return m_Normalized.x; }
+			set { normalizedPosition = new Vector2(value, m_Normalized.y); }
+		}
+
+		public float verticalNormalizedPosition
+		{
+			get { return m_Normalized.y; }
+			set { normalizedPosition = new Vector2(m_Normalized.x, value); }
+		}
+	}
+
+	public class LayoutElement : UIBehaviour
+	{
+		public float minWidth = -1f;
+		public float minHeight = -1f;
+	}
+
+	// Lays its active children out in rows of cells from the top left, as many per row as fit.
+	public class GridLayoutGroup : UIBehaviour
+	{
+		[SerializeField]
+		private Vector2 m_CellSize = new Vector2(100f, 100f);
+		[SerializeField]
+		private Vector2 m_Spacing = Vector2.zero;
+
+		public Vector2 cellSize { get { return m_CellSize; } set { m_CellSize = value; } }
+		public Vector2 spacing { get { return m_Spacing; } set { m_Spacing = value; } }
+
+		private void LateUpdate()
+		{
+			RectTransform self = transform as RectTransform;
+			float width = self != null ? self.rect.width : 0f;
+			int cols = Mathf.Max(1, Mathf.FloorToInt((width + m_Spacing.x + 0.001f) / (m_CellSize.x + m_Spacing.x)));
+			int i = 0;
+			foreach (Transform child in transform)
+			{
+				RectTransform rt = child as RectTransform;
+				if (rt == null || !rt.gameObject.activeSelf)
+					continue;
+				rt.anchorMin = rt.anchorMax = new Vector2(0f, 1f);
+				rt.sizeDelta = m_CellSize;
+				rt.anchoredPosition = new Vector2((i % cols) * (m_CellSize.x + m_Spacing.x) + rt.pivot.x * m_CellSize.x,
+					-((i / cols) * (m_CellSize.y + m_Spacing.y) + (1f - rt.pivot.y) * m_CellSize.y));
+				i++;
+			}
+		}
+	}
+}
