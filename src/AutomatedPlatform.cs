@@ -38,12 +38,11 @@ public class AutomatedPlatform : MonoBehaviour, ITriggerable, IResettable
 
     void Start()
     {
-        // Placing the platform from currentTime first lets an inspector value set the starting
-        // phase.
-        transform.position = PositionAtTime(currentTime);
         // An exponent of 0 would make every eased value 0.5, so the exponent is kept at 0.1 or
         // above.
         easingParameter = Mathf.Max(0.1f, easingParameter);
+        // Placing the platform from currentTime lets an inspector value set the starting phase.
+        transform.position = PositionAtTime(currentTime);
 
         wheel = transform.Find("dyn_wheel");
         myRigidbody = GetComponent<Rigidbody2D>();

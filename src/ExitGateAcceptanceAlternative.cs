@@ -25,9 +25,8 @@ public class ExitGateAcceptanceAlternative : ExitGate
 			mainCamera.transform.position = new Vector3(	nextCameraPos.x,
 															nextCameraPos.y,
 															mainCamera.transform.position.z);
-		    // The gate can fire again only when a camera is assigned.
-		    wasActivated = false;
 		}
+		wasActivated = false;
         
         CameraFade.FadeIn(0f, 2f, 0.5f, Color.clear, null);
 	}

@@ -58,8 +58,8 @@ public class HiddenPlatform : MonoBehaviour, ITriggerable, IResettable {
 	}
 
 	/// <summary>
-	/// Only startHidden is stored; the collider and hidden animation follow from it in Start, not
-	/// on restore.
+	/// Only startHidden is stored; restoring puts back the start state that follows from it
+	/// (hidden, or shown at the end of its spawn).
 	/// </summary>
 	public void SaveObjectState(BinaryWriter writer)
 	{
@@ -69,5 +69,7 @@ public class HiddenPlatform : MonoBehaviour, ITriggerable, IResettable {
 	public void RestoreObjectState(BinaryReader reader)
 	{
 		startHidden = reader.ReadBoolean();
+		myAnimator.Play(startHidden ? "Hidden" : "Spawn", 0, startHidden ? 0f : 1f);
+		myCollider.enabled = !startHidden;
 	}
 }

@@ -67,7 +67,7 @@ public class LeaveGame : MonoBehaviour {
 			if(player != null) player.useInput = !active;
 		}
 
-		LeaveGame.inactive = !active;
+		if(active) LeaveGame.inactive = false;
 		instance.ui.SetActive(active);
 	}
 	

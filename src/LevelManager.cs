@@ -83,9 +83,9 @@ public class LevelManager : MonoBehaviour
 		}
 	}
 
-	private void OnApplicationFocus( bool pauseStatus )
+	private void OnApplicationFocus( bool hasFocus )
 	{
-		if ( !pauseStatus )
+		if ( hasFocus )
 		{
 			Startup.SetMouseCursor( false );
 		}
@@ -312,8 +312,11 @@ public class LevelManager : MonoBehaviour
 	public void NextLevel()
 	{
 		LastPlayedData lastPlayed = ProgressManager.GetLastPlayedData();
-		// Requires chapterContainer.Key to be set.
-		if ( chapterContainer.Key.gameplayLevelCount > 1 )
+		if ( chapterContainer.Key == null )
+		{
+			SceneLoader.Loader.Load( ProgressManager.GetNextLevel( Application.loadedLevel, true ).id );
+		}
+		else if ( chapterContainer.Key.gameplayLevelCount > 1 )
 		{
 			if ( lastPlayed.isAllowedToPlayLastStoryLevel && !lastPlayed.isLastStoryLevelPlayed && lastPlayed.storyLevelId != lastPlayed.nextLevelId )
 			{

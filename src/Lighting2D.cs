@@ -77,8 +77,9 @@ public class Lighting2D {
 			Object.Destroy(lc);
 		}
 
-		// An empty list differs from any nonzero numberOfScreens, which forces the rebuild.
+		// -1 differs from any count, including 0 when no camera was found, which forces the rebuild.
 		lightingCamera.Clear();
+		numberOfScreens = -1;
 		Initialize(false);
 	}
 	

@@ -24,14 +24,13 @@ public class PlayerDestroyBackground : MonoBehaviour {
         RaycastHit[] hits = Physics.RaycastAll(ray, 100.0f);
         foreach (RaycastHit hit in hits)
         {
-            // Returning here skips all remaining hits too.
             if (!hit.collider)
             {
-                return;
+                continue;
             }
             if (!hit.collider.GetComponent<Renderer>())
             {
-                return;
+                continue;
             }
             // Only meshes using the level background shader are damaged.
             if (hit.collider.GetComponent<Renderer>().material.shader.name == "InBetween/LevelBackground" )

@@ -141,7 +141,6 @@ public abstract class UISelector : MonoBehaviour
 		if (num != 0f)
 		{
 			flag = time > nextAction;
-			click = 0f;
 			if (num > 0f)
 			{
 				SetAllColors(positive, highlightColor);
@@ -160,6 +159,7 @@ public abstract class UISelector : MonoBehaviour
 		}
 		if (!flag)
 		{
+			click = 0f;
 			return;
 		}
 		if (num > 0f)
@@ -172,6 +172,7 @@ public abstract class UISelector : MonoBehaviour
 			activeIndex--;
 			Prev();
 		}
+		click = 0f;
 		// Holding the axis repeats at actionsPerSecond. With 5 per second, steps come every 0.2 s.
 		nextAction = time + 1f / InBetweenInputModule.actionsPerSecond;
 	}

@@ -12,6 +12,13 @@ public static class GameResources
 		Dictionary<string, Func<Object>> table = new Dictionary<string, Func<Object>>
 		{
 			{ "LevelCollection/LevelCollectionData", LevelCollectionData.Build },
+			{ "LevelCollection/PreviewCollectionData", PreviewCollectionData.Build },
+			{ "Prefabs/MainMenu", MainMenuPrefab.Build },
+			{ "EventSystem", EventSystemPrefab.Build },
+			{ "Prefabs/internal/Lighting2DLightingCamera", LevelEffectResources.LightingCamera },
+			{ "Prefabs/internal/Lighting2DShadowCamera", LevelEffectResources.ShadowCamera },
+			{ "effects/WallCrumble", LevelEffectResources.WallCrumble },
+			{ "T_fx_blackWallNoiseAtlas", LevelEffectResources.NoiseTexture },
 			{ "Languages/languages", () => LanguageTables.Load("languages") },
 			{ "Languages/en", () => LanguageTables.Load("en") },
 			{ "Languages/de", () => LanguageTables.Load("de") }

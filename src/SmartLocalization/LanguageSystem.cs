@@ -69,7 +69,7 @@ namespace SmartLocalization{
 					lang = cInfo.languageCode;	
 				}
 			}
-			if(lang != null){
+			if(!string.IsNullOrEmpty(lang)){
 				LanguageManager.Instance.ChangeLanguage(lang);
 			}
 			// languageValues and languages stay unset when no language exists.

@@ -17,6 +17,8 @@ namespace SmartLocalization
 		Dictionary<string, string> textDatabase = new Dictionary<string, string>();
 		SmartCultureInfo loadedCulture;
 
+		static LanguageManager() { EngineHost.onReset += () => instance = null; }
+
 		public static bool HasInstance { get { return instance != null; } }
 
 		public static LanguageManager Instance

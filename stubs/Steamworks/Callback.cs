@@ -31,6 +31,6 @@ namespace Steamworks
 				callback.func(param);
 		}
 
-		internal static void Reset() { registered.Clear(); }
+		static Callback() { UnityEngine.EngineHost.onReset += registered.Clear; }
 	}
 }

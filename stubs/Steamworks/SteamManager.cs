@@ -6,6 +6,8 @@ public class SteamManager : MonoBehaviour
 {
 	static SteamManager instance;
 
+	static SteamManager() { EngineHost.onReset += () => instance = null; }
+
 	public static bool Initialized { get { return instance != null; } }
 
 	public static void InstantiateManager()

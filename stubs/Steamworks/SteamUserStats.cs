@@ -11,6 +11,16 @@ namespace Steamworks
 		static readonly Dictionary<string, int> intStats = new Dictionary<string, int>();
 		static readonly Dictionary<string, float> floatStats = new Dictionary<string, float>();
 
+		static SteamUserStats()
+		{
+			EngineHost.onReset += () =>
+			{
+				achieved.Clear();
+				intStats.Clear();
+				floatStats.Clear();
+			};
+		}
+
 		public static bool RequestCurrentStats() { return true; }
 		public static bool StoreStats() { return true; }
 
@@ -70,11 +80,5 @@ namespace Steamworks
 			return true;
 		}
 
-		internal static void Reset()
-		{
-			achieved.Clear();
-			intStats.Clear();
-			floatStats.Clear();
-		}
 	}
 }

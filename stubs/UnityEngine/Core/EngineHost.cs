@@ -43,6 +43,13 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			// what the last run left is gone: singletons that hold it see null
+			foreach (GameObject go in objects)
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components)
+					c.destroyed = true;
+			}
 			objects.Clear();
 			pendingDestroys.Clear();
 			coroutines.Clear();
