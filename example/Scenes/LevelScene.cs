@@ -62,9 +62,11 @@ public static class LevelScene
 				Exit<ExitGate>(9f, player);
 				break;
 			case "L_anger_02_m":
-				// The plate raises a hidden bridge over a pit; a platform below moves against each step.
+				// The plate raises a hidden bridge over a pit; a platform below moves against each step;
+				// spikes lie to the left.
 				Room(top, 4f, 5f);
 				Pit(4f, 5f);
+				Spikes(new Vector2(-8f, 0.25f), new Vector2(1f, 0.5f));
 				GameObject bridge = Solid("HiddenPlatform", new Vector2(4.5f, -0.25f), new Vector2(1f, 0.5f));
 				Animator(bridge, Loop("Shown"), Loop("Hidden"), Once("Spawn", 0.5f, "Shown"), Once("Despawn", 0.5f, "Hidden"));
 				bridge.AddComponent<HiddenPlatform>().startHidden = true;
@@ -104,7 +106,9 @@ public static class LevelScene
 					GameObject light = new GameObject("DepressionLight");
 					light.transform.position = new Vector3(i * 5f, top * 0.5f, 0f);
 					light.AddComponent<MeshRenderer>();
-					light.AddComponent<Light2D>().lightRange = 8f;
+					Light2D light2D = light.AddComponent<Light2D>();
+					light2D.lightRange = 8f;
+					light2D.castShadow = i == 0;
 					light.AddComponent<DepressionLight>();
 				}
 				Exit<ExitGate>(14f, player);
