@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +18,7 @@ public class Game : IDisposable
 	{
 		this.prefs = prefs ?? Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid().ToString("N") + ".prefs");
 		EngineHost.Output = output;
+		FreshStatics();
 		UnityEngine.Random.InitState(1);
 		ExampleProgram.Start(this.prefs);
 	}
@@ -26,6 +30,54 @@ public class Game : IDisposable
 		foreach(string command in commands)
 			ExampleProgram.Command(command);
 		return output.ToString().Substring(start);
+	}
+
+	static Dictionary<FieldInfo, object> initialStatics;
+
+	/// The game's statics as a new process has them (taken before the first run), so each test is a fresh run.
+	static void FreshStatics()
+	{
+		if(initialStatics == null)
+		{
+			initialStatics = new Dictionary<FieldInfo, object>();
+			foreach(Type type in typeof(Startup).Assembly.GetTypes())
+			{
+				if(type.ContainsGenericParameters)
+					continue;
+				foreach(FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if(!field.IsLiteral)
+						initialStatics[field] = Copy(field.GetValue(null), null);
+				}
+			}
+			return;
+		}
+		foreach(KeyValuePair<FieldInfo, object> entry in initialStatics)
+		{
+			if(entry.Key.IsInitOnly)
+				Copy(entry.Value, entry.Key.GetValue(null));
+			else
+				entry.Key.SetValue(null, Copy(entry.Value, null));
+		}
+	}
+
+	/// A copy of a collection (into the given one, when a readonly field holds it); other values as they are.
+	static object Copy(object value, object into)
+	{
+		if(value is Array)
+			return into == null ? ((Array)value).Clone() : into;
+		if(value == null || !value.GetType().IsGenericType || value.GetType().Namespace != "System.Collections.Generic" || !(value is IEnumerable))
+			return value;
+		object copy = into ?? Activator.CreateInstance(value.GetType());
+		copy.GetType().GetMethod("Clear").Invoke(copy, null);
+		foreach(object item in (IEnumerable)value)
+		{
+			if(copy is IDictionary)
+				((IDictionary)copy).Add(item.GetType().GetProperty("Key").GetValue(item), item.GetType().GetProperty("Value").GetValue(item));
+			else
+				copy.GetType().GetMethod("Add").Invoke(copy, new[] { item });
+		}
+		return copy;
 	}
 
 	public string Output { get { return output.ToString(); } }

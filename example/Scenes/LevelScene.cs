@@ -72,7 +72,9 @@ public static class LevelScene
 				bridge.AddComponent<HiddenPlatform>().startHidden = true;
 				Plate(2f, bridge, true);
 				GameObject moving = Body(Solid("MovingPlatform", new Vector2(0f, -4f), new Vector2(2f, 0.5f), "Solid Objects"), true);
-				moving.AddComponent<AudioSource>();
+				AudioSource whirr = moving.AddComponent<AudioSource>();
+				whirr.clip = AudioResources.Clip("platform-move", 1f);
+				whirr.playOnAwake = false;
 				moving.AddComponent<MovingPlatform>();
 				Exit<ExitGate>(14f, player);
 				break;
@@ -81,7 +83,9 @@ public static class LevelScene
 				Room(top);
 				BlackWall wall = new GameObject("BlackWall").AddComponent<BlackWall>();
 				wall.gameObject.AddComponent<MeshRenderer>();
-				wall.gameObject.AddComponent<AudioSource>();
+				AudioSource hum = wall.gameObject.AddComponent<AudioSource>();
+				hum.clip = AudioResources.Clip("blackwall-loop", 4f);
+				hum.loop = true;
 				wall.transform.position = new Vector3(-12f, height * 0.5f, 0f);
 				wall.player = player;
 				wall.maxVolume = 1f;
@@ -240,6 +244,7 @@ public static class LevelScene
 		Child(go, "gear_right");
 		go.AddComponent<ParticleSystem>().playOnAwake = false;
 		go.AddComponent<Animator>();
+		go.AddComponent<AudioSource>().playOnAwake = false;
 		Door door = go.AddComponent<Door>();
 		door.waitClose = 3f;
 		// The gap in the floor fits the gate only at its own thickness.

@@ -16,10 +16,35 @@ public static class Scenes
 		return scenes;
 	}
 
+	// The touch sticks, kept across loads and found once by InputManager.SetupControls, are made on
+	// the first start only.
+	static void BuildStartup()
+	{
+		new GameObject("Startup").AddComponent<Startup>();
+		if(UnityEngine.Object.FindObjectOfType<ScreenJoystick>() != null)
+			return;
+		foreach(ScreenJoystick.AutoTouchZone zone in new[] { ScreenJoystick.AutoTouchZone.Left, ScreenJoystick.AutoTouchZone.Right })
+		{
+			ScreenJoystick stick = new GameObject("Touchpad" + zone).AddComponent<ScreenJoystick>();
+			stick.touchPad = true;
+			stick.autoTouchZone = zone;
+		}
+	}
+
+	// In the levels (the menu hides the start-up scene's objects): F12 opens the debug level list, and
+	// the main camera takes the trailer keys, Keypad5 showing a black screen kept hidden till then.
+	static void DebugKeys()
+	{
+		new GameObject("ListenForDebug").AddComponent<ListenForDebug>();
+		GameObject blackWall = new GameObject("TrailerBlackWall");
+		blackWall.SetActive(false);
+		Camera.main.gameObject.AddComponent<TrailerCamera>().blackWall = blackWall;
+	}
+
 	static void Build(string name)
 	{
 		if(name == "L_Startup")
-			new GameObject("Startup").AddComponent<Startup>();
+			BuildStartup();
 		else if(name == "L_loadingRoom")
 			LoadingRoomScene.BuildLoadingRoom();
 		else if(name.Contains("_story_"))
@@ -27,6 +52,9 @@ public static class Scenes
 		else if(name == "L_menuDebug")
 			MenuDebugScene.Build();
 		else
+		{
 			LevelScene.Build(name);
+			DebugKeys();
+		}
 	}
 }

@@ -52,6 +52,12 @@ public static class StoryScenes
 		menu.newCameraOffsetX = 4f;
 		menu.controllStick = new GameObject("ControllStick");
 		menu.controllStick.transform.SetParent(menuWorld.transform, false);
+		// The intro counts as a played level (LeaveGame's disguise), as the demo's end does.
+		LeaveGame leave = new GameObject("LeaveGame").AddComponent<LeaveGame>();
+		leave.player = player;
+		leave.disguiseAsLevel = true;
+		leave.ui = new GameObject("LeaveGameUI");
+		leave.ui.transform.SetParent(leave.transform, false);
 
 		GameObject canvas = new GameObject("MenuWorldCanvas", typeof(RectTransform), typeof(Canvas));
 		canvas.transform.SetParent(menuWorld.transform, false);

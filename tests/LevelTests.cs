@@ -1,0 +1,219 @@
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+public class LevelTests
+{
+	// Starts the game, then loads the level as the game's loader does and lets its rebuild finish.
+	static Game Level(string name)
+	{
+		Game game = new Game();
+		game.Type("frames 2");
+		SceneLoader.Loader.Load(name);
+		game.Type("frames 120");
+		return game;
+	}
+
+	static MainPlayer Player { get { return Object.FindObjectOfType<MainPlayer>(); } }
+
+	static bool Frozen { get { return LevelManager.Instance().freezeObjects; } }
+
+	static int Count(string output, string line)
+	{
+		return Regex.Matches(output, Regex.Escape(line)).Count;
+	}
+
+	[Fact]
+	public void WalkingOverThePlateOpensTheDoorAndTheExitLeadsToTheNextLevel()
+	{
+		using(Game game = new Game())
+		{
+			game.Type("frames 120");
+			Door door = Object.FindObjectOfType<Door>();
+			string output = game.Type("hold D", "frames 40");
+			Assert.Contains("sound: button-pressed", output);
+			Assert.True(door.IsOpen());
+			output = game.Type("frames 60");
+			Assert.True(Player.transform.position.x > 7f);
+			Assert.Contains("sound: level-complete", output);
+			Assert.True(Frozen);
+			output = game.Type("release D", "frames 400");
+			Assert.Contains("scene: L_denial_02_m (2)", output);
+			Assert.Contains("level-denial_01", PlayerPrefs.GetString("InBetween_InBetweenProgress"));
+		}
+	}
+
+	[Fact]
+	public void GravityTurnsOnlyOnTheGroundAndTheElevatorAnswersIt()
+	{
+		using(Game game = Level("L_bargaining_01"))
+		{
+			Rigidbody2D block = Object.FindObjectOfType<BigBlockElevator>().GetComponent<Rigidbody2D>();
+			string output = game.Type("press UpArrow", "frames 5", "press RightArrow");
+			Assert.Equal(1, Count(output, "sound: gravity-changed"));
+			Assert.Equal(Vector2.up, LevelManager.Instance().gravityVector);
+			game.Type("frames 60");
+			Assert.Equal(180f, Player.transform.eulerAngles.z, 1);
+			Assert.True(Player.transform.position.y > 5f);
+			// The block's gravity is the level's turned over: it falls to the floor.
+			Assert.True(block.position.y < 1.5f);
+			game.Type("press DownArrow", "frames 60");
+			Assert.Equal(0.6f, Player.transform.position.y, 1);
+			Assert.True(block.position.y > 4.5f);
+		}
+	}
+
+	[Fact]
+	public void GravityZoneTurnsThePlayerAndThePlateDropsABoxBesideTheAngerSpot()
+	{
+		using(Game game = Level("L_anger_01"))
+		{
+			MainPlayer player = Player;
+			game.Type("hold A");
+			for(int i = 0; i < 120 && player.GetGravityVector() != Vector2.up; i++)
+				game.Type("frames 1");
+			Assert.Equal(180f, player.transform.eulerAngles.z, 1);
+			Assert.Equal(-Vector2.up, LevelManager.Instance().gravityVector);
+			// Upside down, the same key walks the player back out, where the level's gravity holds again.
+			for(int i = 0; i < 30 && player.GetGravityVector() == Vector2.up; i++)
+				game.Type("frames 1");
+			Assert.Equal(0f, player.transform.eulerAngles.z, 1);
+			CircleCollider2D spot = Object.FindObjectOfType<LocalAngerSpot>().GetComponent<CircleCollider2D>();
+			float radius = spot.radius;
+			string output = game.Type("release A", "hold D", "frames 100", "release D");
+			Assert.Contains("sound: box-spawn", output);
+			FaceBox box = Object.FindObjectOfType<FaceBox>();
+			Assert.Equal(3f, box.transform.position.y, 1);
+			game.Type("frames 60");
+			Assert.True(box.transform.position.y < 2f);
+			Assert.NotEqual(radius, spot.radius);
+			Assert.NotNull(LevelManager.Instance().angerShatterizer);
+		}
+	}
+
+	[Fact]
+	public void PlateRaisesTheBridgeThePlatformBelowMovesAgainstTheStepsAndMeetingTheMirrorEndsTheLevel()
+	{
+		using(Game game = Level("L_anger_02_m"))
+		{
+			Transform moving = Object.FindObjectOfType<MovingPlatform>().transform;
+			Collider2D bridge = Object.FindObjectOfType<HiddenPlatform>().GetComponent<Collider2D>();
+			Assert.False(bridge.enabled);
+			string output = game.Type("hold D", "frames 100");
+			Assert.Contains("sound: hidden-patform-spawning", output);
+			Assert.True(bridge.enabled);
+			Assert.True(moving.position.x < -3f);
+			Assert.Equal(0.6f, Player.transform.position.y, 1);
+			Assert.Contains("sound: bargaining-win", output);
+			output = game.Type("release D", "frames 300");
+			// The chapter's other level is not played yet, so it comes next.
+			Assert.Contains("scene: L_anger_01 (4)", output);
+		}
+	}
+
+	[Fact]
+	public void FerryCarriesThePlayerStandingOnIt()
+	{
+		using(Game game = Level("L_denial_02_m"))
+		{
+			game.Type("frames 100", "hold D", "frames 38", "release D", "frames 10");
+			MainPlayer player = Player;
+			Transform ferry = Object.FindObjectOfType<AutomatedPlatform>().transform;
+			float offset = player.transform.position.x - ferry.position.x;
+			game.Type("frames 40");
+			Assert.Equal(offset, player.transform.position.x - ferry.position.x, 1);
+			Assert.Equal(0.6f, player.transform.position.y, 1);
+		}
+	}
+
+	[Fact]
+	public void AcceptanceGateTakesThePlayerOnAndWorksAgain()
+	{
+		using(Game game = Level("L_bargaining_01"))
+		{
+			string output = game.Type("hold D", "frames 38", "release D", "frames 200");
+			Assert.Contains("sound: level-complete", output);
+			Assert.Equal(7f, Player.transform.position.x, 1);
+			Assert.False(Frozen);
+			output = game.Type("hold A", "frames 30", "release A", "frames 200");
+			Assert.Contains("sound: level-complete", output);
+			Assert.Equal(7f, Player.transform.position.x, 1);
+		}
+	}
+
+	[Fact]
+	public void SpikesShatterTheLevelWhichIsRebuiltAsSavedAndPlaysOn()
+	{
+		using(Game game = new Game())
+		{
+			game.Type("frames 120");
+			string output = game.Type("hold A", "frames 60", "release A");
+			Assert.Contains("sound: shatter-level", output);
+			Assert.Contains("steam: stat A13_DeathCount = 1", output);
+			Assert.Equal("true", PlayerPrefs.GetString("InBetween_HasDied"));
+			output = game.Type("frames 250");
+			Assert.Contains("sound: L_denial_01_death", output);
+			Assert.Equal(0f, Player.transform.position.x, 2);
+			Assert.False(Frozen);
+			output = game.Type("hold A", "frames 60", "release A", "frames 250");
+			Assert.Equal(1, Count(output, "steam: stat A13_DeathCount = 2"));
+			Assert.DoesNotContain("sound: L_denial_01_death", output);
+			output = game.Type("hold D", "frames 200", "release D", "frames 200");
+			Assert.Contains("scene: L_denial_02_m (2)", output);
+		}
+	}
+
+	[Fact]
+	public void FireSkipsTheShatterDeath()
+	{
+		using(Game game = new Game())
+		{
+			game.Type("frames 120", "hold A", "frames 60", "release A", "press Return", "frames 10");
+			Assert.Equal(0f, Player.transform.position.x, 2);
+		}
+	}
+
+	[Fact]
+	public void BlackWallPassingThePlayerFadesAndRebuildsTheLevel()
+	{
+		using(Game game = Level("L_bargaining_01"))
+		{
+			Transform wall = Object.FindObjectOfType<BlackWall>().transform;
+			string output = game.Type("frames 300");
+			Assert.Contains("sound: blackwall-death", output);
+			Assert.True(Frozen);
+			output += game.Type("frames 300");
+			Assert.Equal(1, Count(output, "steam: stat A13_DeathCount = 1"));
+			Assert.DoesNotContain("shatter-level", output);
+			Assert.Equal(-12f, wall.position.x, 0);
+			Assert.False(Frozen);
+			Assert.Equal("true", PlayerPrefs.GetString("InBetween_HasDied"));
+		}
+	}
+
+	[Fact]
+	public void FacingTheBlackWallHoldsItBack()
+	{
+		using(Game game = Level("L_bargaining_01"))
+		{
+			Transform wall = Object.FindObjectOfType<BlackWall>().transform;
+			string output = game.Type("press A", "frames 600");
+			Assert.DoesNotContain("blackwall-death", output);
+			Assert.True(wall.position.x < -5f);
+		}
+	}
+
+	[Fact]
+	public void LeavingTheLightsFadesAndRebuildsTheLevel()
+	{
+		using(Game game = Level("L_bargaining_02_m"))
+		{
+			string output = game.Type("hold A", "frames 60", "release A", "frames 400");
+			Assert.Equal(1, Count(output, "sound: depression-death"));
+			Assert.Equal(1, Count(output, "steam: stat A13_DeathCount = 1"));
+			Assert.Equal(0f, Player.transform.position.x, 2);
+			Assert.Equal(10f, Object.FindObjectOfType<MirrorPlayer>().transform.position.x, 2);
+			Assert.False(Frozen);
+		}
+	}
+}

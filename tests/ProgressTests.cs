@@ -1,0 +1,229 @@
+using System;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class ProgressTests
+{
+	static readonly string[] toLevelSelection = { "frames 60", "press S", "frames 20", "press S", "frames 20", "press Return", "frames 60" };
+
+	static int Id(string scene)
+	{
+		return Array.IndexOf(SceneList.names, scene);
+	}
+
+	// The game restarted on prefs where these levels are done and lastPlayed was the last one played.
+	static Game WithProgress(string lastPlayed, params string[] done)
+	{
+		string prefs;
+		using(Game setup = new Game())
+		{
+			foreach(string level in done)
+				ProgressManager.AddLevel(Id(level));
+			ProgressManager.SetLastPlayedLevel(Id(lastPlayed));
+			prefs = setup.prefs;
+		}
+		return new Game(prefs);
+	}
+
+	static string Progress
+	{
+		get { return PlayerPrefs.GetString("InBetween_InBetweenProgress"); }
+	}
+
+	static int Count(string text, string part)
+	{
+		return Regex.Matches(text, Regex.Escape(part)).Count;
+	}
+
+	[Fact]
+	public void StartWithProgressOpensTheMenu()
+	{
+		using(Game game = WithProgress("L_denial_01", "L_denial_01"))
+		{
+			game.Type("frames 60");
+			Assert.Equal("L_Startup", Application.loadedLevelName);
+			Assert.Contains("text: \"Continue\"", EngineHost.Describe());
+		}
+	}
+
+	[Fact]
+	public void ContinueLoadsTheLastPlayedLevel()
+	{
+		using(Game game = WithProgress("L_denial_02_m", "L_denial_01"))
+		{
+			game.Type("frames 60", "press Return", "frames 5");
+			Assert.Equal("L_denial_02_m", Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
+	public void NewGameAsksFirstThenStartsOverAtTheFirstLevel()
+	{
+		using(Game game = WithProgress("L_denial_02_m", "L_denial_01", "L_denial_02_m"))
+		{
+			game.Type("frames 60", "press S", "frames 20", "press Return", "frames 20");
+			Assert.Equal((int)UIMenu.States.NewGame, UIMenu.activeState);
+			game.Type("press S", "frames 20", "press Return", "frames 5");
+			Assert.Equal("L_denial_01", Application.loadedLevelName);
+			Assert.Equal("level-denial_01", Progress);
+		}
+		// With only the first level done there is nothing to lose: it starts at once.
+		using(Game game = WithProgress("L_denial_01", "L_denial_01"))
+		{
+			game.Type("frames 60", "press S", "frames 20", "press Return", "frames 5");
+			Assert.Equal("L_denial_01", Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
+	public void FinishingALevelKeepsItAndLoadsTheNextOne()
+	{
+		using(Game game = new Game())
+		{
+			game.Type("frames 2", "hold D", "frames 300", "release D", "frames 300");
+			Assert.Equal("L_denial_02_m", Application.loadedLevelName);
+			Assert.Equal("level-denial_01", Progress);
+			Assert.Equal("level-denial_02_m", ProgressManager.GetLastPlayedGUID());
+		}
+	}
+
+	[Fact]
+	public void FinishingTheChaptersLastLevelLoadsItsStoryLevel()
+	{
+		using(Game game = WithProgress("L_denial_02_m", "L_denial_01"))
+		{
+			game.Type("frames 60", "press Return", "frames 5", "hold D", "frames 600");
+			Assert.Equal("L_denial_story_01", Application.loadedLevelName);
+			Assert.Equal("level-denial_01,level-denial_02_m,level-denial_story_01", Progress);
+		}
+	}
+
+	[Fact]
+	public void FinishingAChapterOutOfOrderGoesToTheLoadingRoom()
+	{
+		using(Game game = WithProgress("L_denial_01", "L_denial_02_m"))
+		{
+			game.Type("frames 60", "press Return", "frames 5", "hold D", "frames 300", "release D", "frames 300");
+			Assert.Equal("L_loadingRoom", Application.loadedLevelName);
+			string room = EngineHost.Describe();
+			Assert.Contains("L_denial_01 (done)", room);
+			Assert.Contains("L_denial_02_m (done)", room);
+			Assert.Equal("L_denial_story_01", EventSystem.current.currentSelectedGameObject.GetComponent<LoadingRoomButton>().level.name);
+			game.Type("press Return", "frames 5");
+			Assert.Equal("L_denial_story_01", Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
+	public void TheNextChapterUnlocksOnceTheStoryLevelIsDone()
+	{
+		using(Game game = WithProgress("L_denial_02_m", "L_denial_01", "L_denial_02_m"))
+		{
+			game.Type(toLevelSelection);
+			Assert.Equal(2, Count(EngineHost.Describe(), "text: \"LOCKED\""));
+		}
+		using(Game game = WithProgress("L_denial_story_01", "L_denial_01", "L_denial_02_m", "L_denial_story_01"))
+		{
+			game.Type(toLevelSelection);
+			Assert.Contains("text: \"ANGER\"", EngineHost.Describe());
+			Assert.Equal(1, Count(EngineHost.Describe(), "text: \"LOCKED\""));
+		}
+	}
+
+	[Fact]
+	public void TheStoryLevelStaysLockedUntilTheChaptersLevelsAreDone()
+	{
+		using(Game game = WithProgress("L_denial_01", "L_denial_01"))
+		{
+			game.Type(toLevelSelection);
+			game.Type("press A", "frames 60", "press Return", "frames 30");
+			Assert.Equal("L_Startup", Application.loadedLevelName);
+			Assert.Contains("Beat 1 more level to unlock this", EngineHost.Describe());
+		}
+	}
+
+	[Fact]
+	public void MindImagesUnlockOneAndThenAll()
+	{
+		using(Game game = new Game())
+		{
+			game.Type("frames 2");
+			foreach(string level in new[] { "L_denial_02_m", "L_anger_02_m", "L_bargaining_02_m" })
+			{
+				SceneLoader.Loader.Load(level);
+				game.Type("frames 2", "hold D", "frames 90", "release D");
+			}
+			Assert.Contains("steam: achievement A08_OneMindImage", game.Output);
+			Assert.Contains("steam: progress A09_AllMindImages 2/3", game.Output);
+			Assert.Contains("steam: achievement A09_AllMindImages", game.Output);
+		}
+	}
+
+	// The acceptance trigger, placed on the menu world's player (the menu opened in a level, where Steam runs).
+	static void EnterAcceptance(Game game)
+	{
+		game.Type("press Escape", "frames 30");
+		GameObject gate = new GameObject("Acceptance");
+		gate.transform.position = UnityEngine.Object.FindObjectOfType<StoryPlayer>().transform.position;
+		gate.AddComponent<BoxCollider2D>().isTrigger = true;
+		gate.AddComponent<AchievementDeathless>();
+		game.Type("frames 5");
+		Assert.Contains("steam: achievement A06_Acceptance", game.Output);
+	}
+
+	[Fact]
+	public void AcceptanceUnlocksDeathlessOnlyWithoutADeath()
+	{
+		using(Game game = new Game())
+		{
+			game.Type("frames 60");
+			EnterAcceptance(game);
+			Assert.Contains("steam: achievement A07_Deathless", game.Output);
+		}
+		using(Game game = new Game())
+		{
+			game.Type("frames 60", "hold A", "frames 120", "release A", "frames 200");
+			Assert.Contains("steam: progress A13_DeathCount 1/100", game.Output);
+			EnterAcceptance(game);
+			Assert.DoesNotContain("A07_Deathless", game.Output);
+		}
+	}
+
+	[Fact]
+	public void TenAcceptanceLoopsUnlockTheirAchievement()
+	{
+		using(Game game = new Game())
+		{
+			game.Type("frames 60");
+			Transform player = UnityEngine.Object.FindObjectOfType<MainPlayer>().transform;
+			GameObject loop = new GameObject("AcceptanceLoop");
+			loop.AddComponent<BoxCollider2D>().isTrigger = true;
+			loop.AddComponent<AchievementAcceptanceLoops>();
+			for(int i = 0; i < 10; i++)
+			{
+				loop.transform.position = player.position;
+				game.Type("frames 3");
+				loop.transform.position = player.position + new Vector3(0f, 50f, 0f);
+				game.Type("frames 3");
+			}
+			Assert.Contains("steam: progress A12_AcceptanceLoops 9/10", game.Output);
+			Assert.Contains("steam: achievement A12_AcceptanceLoops", game.Output);
+		}
+	}
+
+	[Fact]
+	public void TheCreditsEndingUnlocksItsAchievement()
+	{
+		using(Game game = new Game())
+		{
+			game.Type("frames 2");
+			SceneLoader.Loader.Load("L_bargaining_story_ending");
+			game.Type("frames 2");
+			UnityEngine.Object.FindObjectOfType<StoryPlayer>().transform.position = UnityEngine.Object.FindObjectOfType<Ending>().transform.position;
+			game.Type("frames 2400");
+			Assert.Contains("steam: achievement A11_Credits", game.Output);
+		}
+	}
+}
