@@ -11,33 +11,116 @@ public class ControlsTests
 		Assert.Contains("selected: " + name + "\n", EngineHost.Describe().Replace("\r", ""));
 	}
 
+	// One control's input (commands split by ';'), then a third of a second to settle.
+	static string Do(Game game, string input)
+	{
+		return game.Type((input + ";frames 20").Split(';'));
+	}
+
+	// Each control once, in the first level and in the menu (whose world the player walks out of with
+	// back and into again with right). The touch sticks are off while the menu's page is up.
+	static void Drive(Game game, string right, string left, string gravityUp, string gravityRight, string open, string down, string up, string fire, string back, bool moves = true)
+	{
+		game.Type("frames 60");
+		Do(game, right);
+		float x = X;
+		Assert.True(x > 1f, "walked to " + x);
+		Do(game, left);
+		Assert.True(X < x - 0.5f);
+		Do(game, "frames 20;" + open);
+		Selected("Continue");
+		Do(game, down);
+		Selected(moves ? "NewGame" : "Continue");
+		Do(game, up);
+		Selected("Continue");
+		Assert.Contains("sound: menu-back", Do(game, back));
+		Assert.DoesNotContain("text: \"Continue\"", EngineHost.Describe());
+		Do(game, right);
+		Assert.Contains("text: \"Continue\"", EngineHost.Describe());
+		Do(game, "frames 40;" + fire);
+		Assert.False(MenuActivator.bActive);
+		Do(game, gravityUp);
+		Assert.Equal(Vector2.up, Gravity);
+		Do(game, "frames 60;" + gravityRight);
+		Assert.Equal(Vector2.right, Gravity);
+	}
+
+	static string Hold(string key)
+	{
+		return "hold " + key + ";frames 30;release " + key;
+	}
+
 	[Theory]
 	[InlineData(KeyLayoutData.Types.Standard, "A", "D", "W", "S")]
 	[InlineData(KeyLayoutData.Types.AZERTY, "Q", "D", "Z", "S")]
 	[InlineData(KeyLayoutData.Types.Dvorak, "A", "E", "Comma", "O")]
-	public void EachKeyLayoutWalksAndMovesTheMenu(KeyLayoutData.Types layout, string left, string right, string up, string down)
+	public void KeysOfEachLayoutDriveEveryControl(KeyLayoutData.Types layout, string left, string right, string up, string down)
 	{
 		using(Game game = new Game())
 		{
 			KeyLayoutInspector.ChangeCurrentLayout(layout);
-			try
-			{
-				game.Type("frames 60", "hold " + right, "frames 30", "release " + right);
-				float x = X;
-				Assert.True(x > 1f, "walked to " + x);
-				game.Type("hold " + left, "frames 20", "release " + left);
-				Assert.True(X < x - 0.5f);
-				game.Type("press Escape", "frames 30", "press " + down, "frames 30");
-				Selected("NewGame");
-				game.Type("press " + up, "frames 30");
-				Selected("Continue");
-				game.Type("press Escape", "frames 30");
-				Assert.False(MenuActivator.bActive);
-			}
-			finally
-			{
-				KeyLayoutInspector.ChangeCurrentLayout(KeyLayoutData.Types.Standard);
-			}
+			Drive(game, Hold(right), Hold(left), "press UpArrow", "press RightArrow", "press Escape", "press " + down, "press " + up, "press Return", "press Escape");
+		}
+	}
+
+	static string Push(string axis, int value)
+	{
+		return "axis " + axis + " " + value + ";frames 2;axis " + axis + " 0";
+	}
+
+	// The pad's name picks the map: an Xbox pad's A/B/Start buttons, a PlayStation pad's cross/circle/start.
+	[Theory]
+	[InlineData("Controller (XBOX 360 For Windows)", "A_0", "B_0", "Start_0")]
+	[InlineData("Sony PLAYSTATION(R)3 Controller", "Cross_0", "Circle_0", "PS3_Start_0")]
+	public void PadDrivesEveryControl(string pad, string a, string b, string start)
+	{
+		using(Game game = new Game())
+		{
+			game.Type("pad " + pad);
+			Drive(game, "axis L_XAxis_0 1;frames 30;axis L_XAxis_0 0", "axis L_XAxis_0 -1;frames 30;axis L_XAxis_0 0", Push("R_YAxis_0", -1), Push("R_XAxis_0", 1),
+				"button " + start, Push("L_YAxis_0", 1), Push("L_YAxis_0", -1), "button " + a, "button " + b);
+		}
+	}
+
+	static string Swipe(int x, int y, int toX, int toY)
+	{
+		return "touch " + x + " " + y + ";frames 1;touch " + toX + " " + toY + ";frames 30;untouch";
+	}
+
+	// The left half of the screen is the walking stick, the right half the gravity stick; the menu
+	// keys have no touch source, so the keyboard opens, confirms and leaves the menu.
+	[Fact]
+	public void TouchSticksWalkTurnGravityAndMoveTheMenu()
+	{
+		using(Game game = new Game())
+		{
+			Drive(game, Swipe(200, 500, 680, 500), Swipe(680, 500, 200, 500), Swipe(1500, 300, 1500, 800), Swipe(1200, 500, 1700, 500),
+				"press Escape", Swipe(200, 500, 200, 0), Swipe(200, 100, 200, 600), "press Return", "press Escape", false);
+		}
+	}
+
+	[Fact]
+	public void F12InALevelOpensTheDebugLevelList()
+	{
+		using(Game game = new Game())
+		{
+			game.Type("frames 60", "button f12", "frames 2");
+			Assert.Equal("L_menuDebug", Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
+	public void TrailerKeysZoomPlayTheShotAndShowTheBlackWall()
+	{
+		using(Game game = new Game())
+		{
+			game.Type("frames 60", "press Keypad2");
+			Assert.Equal(4f, Camera.main.fieldOfView);
+			Assert.True(Object.FindObjectOfType<MainPlayer>().GetComponentInChildren<Animator>().GetCurrentAnimatorStateInfo(0).IsName("TrailerAnimation2"));
+			TrailerCamera trailer = Object.FindObjectOfType<TrailerCamera>();
+			Assert.False(trailer.blackWall.activeSelf);
+			game.Type("press Keypad5");
+			Assert.True(trailer.blackWall.activeSelf);
 		}
 	}
 }

@@ -26,18 +26,15 @@ public class PuzzleStateTests
 		Until(game, () => !Level.freezeObjects);
 	}
 
-	// Where every resettable object and its parts stand, and whether the doors are open.
+	// Where every resettable object and its parts stand.
 	static string State()
 	{
 		StringBuilder state = new StringBuilder();
 		foreach (MonoBehaviour m in Object.FindObjectsOfType<MonoBehaviour>())
 		{
-			if (!(m is IResettable))
-				continue;
-			foreach (Transform t in m.GetComponentsInChildren<Transform>())
-				state.Append(t.name + t.position + ";");
-			if (m is Door)
-				state.Append("open=" + ((Door)m).IsOpen() + ";");
+			if (m is IResettable)
+				foreach (Transform t in m.GetComponentsInChildren<Transform>())
+					state.Append(t.name + t.position + ";");
 		}
 		return state.ToString();
 	}

@@ -154,8 +154,6 @@ public class StoryTests
 			Assert.True(MenuActivator.bActive);
 			Assert.True(GameObject.Find("MainMenu(Clone)"));
 			Assert.Equal("music-credits", AudioManager.Instance().GetMusicClip().name);
-			// The menu stays open across runs in one process otherwise.
-			MenuActivator.CloseMenu();
 		}
 	}
 
@@ -191,7 +189,6 @@ public class StoryTests
 			Assert.Equal("level-anger_story_01", ProgressManager.GetLastPlayedGUID());
 			Assert.Contains("scene: L_Startup (0)", game.Type("press W", "frames 20", "press Return", "frames 2"));
 			Assert.True(MenuActivator.bActive);
-			MenuActivator.CloseMenu();
 		}
 		using(Game game = Story("L_anger_story_01"))
 		{
