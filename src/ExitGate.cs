@@ -18,7 +18,7 @@ public class ExitGate : MonoBehaviour, IResettable
 	public ActivationType activate;
 	public float delay;
 	
-	private bool touched;
+	protected bool touched;
 	
 	protected bool wasActivated;
 	

@@ -26,6 +26,8 @@ public class ExitGateAcceptanceAlternative : ExitGate
 															nextCameraPos.y,
 															mainCamera.transform.position.z);
 		}
+		// The player left the gate by teleport, before any physics step could tell it.
+		touched = false;
 		wasActivated = false;
         
         CameraFade.FadeIn(0f, 2f, 0.5f, Color.clear, null);

@@ -127,17 +127,20 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void AcceptanceGateTakesThePlayerOnAndWorksAgain()
+	public void AcceptanceGateTakesThePlayerOnOnceEachPass()
 	{
-		using(Game game = Level("L_bargaining_01"))
+		// Five physics steps fall in six frames; one of these starts leaves a frame without a step after the teleport.
+		for(int phase = 0; phase < 6; phase++)
 		{
-			string output = game.Type("hold D", "frames 38", "release D", "frames 200");
-			Assert.Contains("sound: level-complete", output);
-			Assert.Equal(7f, Player.transform.position.x, 1);
-			Assert.False(Frozen);
-			output = game.Type("hold A", "frames 30", "release A", "frames 200");
-			Assert.Contains("sound: level-complete", output);
-			Assert.Equal(7f, Player.transform.position.x, 1);
+			using(Game game = Level("L_bargaining_01"))
+			{
+				string output = game.Type("frames " + phase, "hold D", "frames 38", "release D", "frames 200");
+				Assert.Equal(1, Count(output, "sound: level-complete"));
+				Assert.Equal(7f, Player.transform.position.x, 1);
+				output = game.Type("hold A", "frames 30", "release A", "frames 200");
+				Assert.Equal(1, Count(output, "sound: level-complete"));
+				Assert.Equal(7f, Player.transform.position.x, 1);
+			}
 		}
 	}
 
@@ -192,14 +195,17 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void FacingTheBlackWallHoldsItBack()
+	public void FacingTheBlackWallHoldsItBackAndATurnIntoTheRoomWallIsRefused()
 	{
 		using(Game game = Level("L_bargaining_01"))
 		{
 			Transform wall = Object.FindObjectOfType<BlackWall>().transform;
-			string output = game.Type("press A", "frames 600");
+			string output = game.Type("hold A", "frames 150", "release A", "press LeftArrow", "frames 450");
 			Assert.DoesNotContain("blackwall-death", output);
 			Assert.True(wall.position.x < -5f);
+			Assert.DoesNotContain("gravity-changed", output);
+			Assert.Equal(0f, Player.transform.eulerAngles.z, 1);
+			Assert.Equal(-Vector2.up, LevelManager.Instance().gravityVector);
 		}
 	}
 
