@@ -1,28 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using SmartLocalization;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-public class MenuTests : System.IDisposable
+public class MenuTests
 {
-	// The game keeps these statics for the whole process; each test starts and leaves them as a fresh process has them.
-	public MenuTests() { Fresh(); }
-
-	public void Dispose() { Fresh(); }
-
-	static void Fresh()
-	{
-		MenuActivator.bActive = MenuActivator.inClosingState = UIMenu.inactive = UIMenu.stalled = GoToMenu.stalled = false;
-		UIMenu.activeState = 0;
-		LeaveGame.inactive = true;
-		InputManager.Enable();
-		typeof(KeyLayoutInspector).GetField("_current", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		typeof(LanguageSystem).GetField("IsQuitting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-	}
-
 	// Starts in the first level and opens the menu with the menu key once the level has settled.
 	static Game Open()
 	{

@@ -91,6 +91,7 @@ public static class LevelScene
 				wall.maxVolume = 1f;
 				ExitGateAcceptanceAlternative gate = Exit<ExitGateAcceptanceAlternative>(4f, player);
 				gate.mainCamera = camera;
+				gate.gameObject.AddComponent<AchievementAcceptanceLoops>();
 				gate.teleportPos = new GameObject("TeleportPosition").transform;
 				gate.teleportPos.position = new Vector3(7f, playerSize.y * 0.5f, 0f);
 				gate.nextCameraPos = new Vector2(7f, height * 0.5f);

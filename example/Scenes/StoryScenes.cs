@@ -132,6 +132,7 @@ public static class StoryScenes
 		endingObject.GetComponent<BoxCollider2D>().size = new Vector2(1f, 4f);
 		GameObject stages = new GameObject("Stages");
 		Ending ending = endingObject.AddComponent<Ending>();
+		endingObject.AddComponent<AchievementDeathless>();
 		ending.stagesContainer = stages;
 		ending.deadClip = AudioResources.Clip("music-dead", 12f);
 		ending.creditsClip = AudioResources.Clip("music-credits", 10f);
