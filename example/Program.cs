@@ -8,7 +8,7 @@ public static class ExampleProgram
 {
 	public static void Main(string[] args)
 	{
-		Start(args.Length > 0 ? args[0] : "example.prefs");
+		Start(args.Length > 0 ? args[0] : "example.prefs", args.Length > 1 && args[1] == "touch");
 		string line;
 		while(!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
 		{
@@ -16,9 +16,10 @@ public static class ExampleProgram
 		}
 	}
 
-	public static void Start(string prefsFile)
+	public static void Start(string prefsFile, bool touchDevice = false)
 	{
 		EngineHost.Reset();
+		Input.touchSupported = touchDevice;
 		EngineHost.SetPrefsFile(prefsFile);
 		EngineHost.SetResources(GameResources.Table());
 		EngineHost.SetScenes(Scenes.All());

@@ -87,15 +87,15 @@ public class ControlsTests
 		return "touch " + x + " " + y + ";frames 1;touch " + toX + " " + toY + ";frames 30;untouch";
 	}
 
-	// The left half of the screen is the walking stick, the right half the gravity stick; the menu
-	// keys have no touch source, so the keyboard opens, confirms and leaves the menu.
+	// On a touch device the left half of the screen is the walking stick, the right half the gravity
+	// stick, and a tap in the top right corner opens the menu; the keyboard confirms and leaves it.
 	[Fact]
 	public void TouchSticksWalkTurnGravityAndMoveTheMenu()
 	{
-		using(Game game = new Game())
+		using(Game game = new Game(null, true))
 		{
 			Drive(game, Swipe(200, 500, 680, 500), Swipe(680, 500, 200, 500), Swipe(1500, 300, 1500, 800), Swipe(1200, 500, 1700, 500),
-				"press Escape", Swipe(200, 500, 200, 0), Swipe(200, 100, 200, 600), "press Return", "press Escape", false);
+				"touch 1900 1060;frames 2;untouch", Swipe(200, 500, 200, 0), Swipe(200, 100, 200, 600), "press Return", "press Escape", false);
 		}
 	}
 

@@ -14,13 +14,13 @@ public class Game : IDisposable
 	public readonly string prefs;
 	readonly StringWriter output = new StringWriter();
 
-	public Game(string prefs = null)
+	public Game(string prefs = null, bool touchDevice = false)
 	{
 		this.prefs = prefs ?? Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid().ToString("N") + ".prefs");
 		EngineHost.Output = output;
 		FreshStatics();
 		UnityEngine.Random.InitState(1);
-		ExampleProgram.Start(this.prefs);
+		ExampleProgram.Start(this.prefs, touchDevice);
 	}
 
 	/// Runs the commands and returns what the game printed meanwhile.
