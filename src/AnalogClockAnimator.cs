@@ -8,7 +8,6 @@ public class AnalogClockAnimator : MonoBehaviour
 {
 	public Transform hourHand;
 	public Transform minuteHand;
-	public Transform secondHand;
 	public float startHour = 8f;
 	public float additionalSeconds;
 
@@ -18,6 +17,5 @@ public class AnalogClockAnimator : MonoBehaviour
 		// Hands turn clockwise, so the angles about z are negative.
 		if (hourHand) hourHand.localRotation = Quaternion.Euler(0f, 0f, -seconds / 120f);
 		if (minuteHand) minuteHand.localRotation = Quaternion.Euler(0f, 0f, -seconds / 10f);
-		if (secondHand) secondHand.localRotation = Quaternion.Euler(0f, 0f, -Mathf.Floor(seconds) * 6f);
 	}
 }

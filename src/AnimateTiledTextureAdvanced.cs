@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// A sprite sheet that also starts playing when its animation is changed, so a sheet held still
 /// (playOnStart off) comes alive on SetAnimation.

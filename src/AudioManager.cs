@@ -3,17 +3,14 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The game's sound player, made once from the Resources prefab "audioManager" and kept across scenes:
-/// sounds by name, one music track at a time (with fades) and the voice-over line, all scaled by the
-/// player's volumes, which are kept in PlayerPrefs.
+/// The game's sound player, made once from the Resources prefab "audioManager": sounds by name, one
+/// music track (with fades) and the voice-over line, scaled by the player's volumes in PlayerPrefs.
 /// </summary>
 public class AudioManager : MonoBehaviour
 {
 	private static AudioManager instance;
 
-	/// <summary>
-	/// The game's sounds, looked up by name.
-	/// </summary>
+	// The game's sounds, looked up by name.
 	public List<AudioClip> clips = new List<AudioClip>();
 
 	float soundVolume = 1f, musicVolume = 1f, voiceVolume = 1f;

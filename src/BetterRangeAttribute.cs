@@ -6,12 +6,7 @@ using System;
 [AttributeUsage(AttributeTargets.Field)]
 public class BetterRangeAttribute : Attribute
 {
-	public readonly float min;
-	public readonly float max;
-
 	public BetterRangeAttribute(float min, float max)
 	{
-		this.min = min;
-		this.max = max;
 	}
 }

@@ -3,16 +3,15 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Covers the view with a colour (FadeOut) or uncovers it (FadeIn) over game time: after a delay,
-/// over a duration, then holds before calling back. Only the colour's RGB is used; coverage is
-/// the fade's own. A new fade replaces the running one.
+/// Covers the view with a colour (FadeOut) or uncovers it (FadeIn): after a delay, over a duration,
+/// then holds before calling back. A new fade replaces the running one.
 /// </summary>
 public class CameraFade : MonoBehaviour
 {
 	static CameraFade screen;
 
 	// RGB of the overlay, and in alpha how much of the view it covers.
-	public Color color = Color.clear;
+	Color color = Color.clear;
 
 	public static void FadeOut(float delay, float duration, float hold, Color color, Action onDone)
 	{

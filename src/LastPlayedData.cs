@@ -6,14 +6,13 @@ using System.Linq;
 public class LastPlayedData
 {
 	public LevelCollectionChapter chapter;
-	public int levelIndex = -1;
 	public bool isAllowedToPlayLastStoryLevel;
 	public bool isLastStoryLevelPlayed;
 	public int storyLevelId = -1;
 	public int nextLevelId = -1;
 
 	LevelCollectionContainer lCollection;
-	int chapterIndex;
+	int chapterIndex, levelIndex;
 
 	public LastPlayedData(LevelCollectionContainer lCollection, ProgressCollection pCollection, string guid)
 	{

@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 
 /// <summary>
-/// The completed levels of each catalogue chapter, and what they unlock: a chapter is enabled when
-/// it is the first, holds a completed level, or the previous chapter's last story level is done; a
-/// chapter's story level is playable once all its gameplay levels are done (storyProgress 1).
-/// chapters is empty without progress, otherwise it runs up to the last enabled chapter.
+/// The completed levels of each catalogue chapter. A chapter is enabled when it is the first, holds a
+/// completed level, or the previous story level is done; its story is playable at storyProgress 1.
 /// </summary>
 public class ProgressCollection
 {

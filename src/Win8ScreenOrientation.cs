@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Keeps a Windows 8 (Store) build in landscape; other builds have nothing to do.
 /// </summary>
@@ -7,12 +5,5 @@ public static class Win8ScreenOrientation
 {
 	public static void SetScreenOrientationToLandscape()
 	{
-#if UNITY_WSA
-		Screen.autorotateToPortrait = false;
-		Screen.autorotateToPortraitUpsideDown = false;
-		Screen.autorotateToLandscapeLeft = true;
-		Screen.autorotateToLandscapeRight = true;
-		Screen.orientation = ScreenOrientation.AutoRotation;
-#endif
 	}
 }

@@ -4,9 +4,8 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The game's sound assets as blank clips with a name and a length: the "audioManager" prefab holding
-/// every sound played by name, the "MusicContainer" prefab (tracks per chapter of the catalogue and for
-/// "Tutorial") and the voice-over lines "VoiceOver/&lt;scene&gt;_&lt;id&gt;".
+/// The game's sounds as blank named clips: the "audioManager" and "MusicContainer" prefabs and the
+/// voice-over lines "VoiceOver/&lt;scene&gt;_&lt;id&gt;".
 /// </summary>
 public static class AudioResources
 {
@@ -29,9 +28,6 @@ public static class AudioResources
 	// The catalogue's gameplay levels: each has a start, death and exit line; one with a mind image ("_m") its line too.
 	static readonly string[] levels = { "L_denial_01", "L_denial_02_m", "L_anger_01", "L_anger_02_m", "L_bargaining_01", "L_bargaining_02_m" };
 
-	/// <summary>
-	/// The Resources paths of these assets with their builders.
-	/// </summary>
 	public static Dictionary<string, Func<Object>> Entries()
 	{
 		Dictionary<string, Func<Object>> table = new Dictionary<string, Func<Object>>
@@ -62,7 +58,7 @@ public static class AudioResources
 		return AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
 	}
 
-	public static Object AudioManagerPrefab()
+	static Object AudioManagerPrefab()
 	{
 		GameObject root = new GameObject("audioManager");
 		AudioManager manager = root.AddComponent<AudioManager>();
@@ -74,7 +70,7 @@ public static class AudioResources
 		return root;
 	}
 
-	public static Object MusicContainerPrefab()
+	static Object MusicContainerPrefab()
 	{
 		GameObject root = new GameObject("MusicContainer");
 		MusicContainer container = root.AddComponent<MusicContainer>();

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
-using UnityEngine;
 using Object = UnityEngine.Object;
 
 /// The game's Resources folder: each path that the code loads, with the builder of its asset.
@@ -26,23 +24,5 @@ public static class GameResources
 		foreach(KeyValuePair<string, Func<Object>> entry in AudioResources.Entries())
 			table.Add(entry.Key, entry.Value);
 		return table;
-	}
-}
-
-/// Sets what a prefab would have saved in its fields, private ones too.
-public static class Prefab
-{
-	public static void Set(object target, string field, object value)
-	{
-		for(Type type = target.GetType(); type != null; type = type.BaseType)
-		{
-			FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if(info != null)
-			{
-				info.SetValue(target, value);
-				return;
-			}
-		}
-		throw new MissingFieldException(target.GetType().Name, field);
 	}
 }

@@ -2,9 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The menu's level selection page: UILevelMenu with its chapter sidebar and chapter pages (built from
-/// the separate chapter, chapter selector and level button prefabs below), the play button and the
-/// locked notification.
+/// The menu's level selection page: UILevelMenu with its chapter sidebar and chapter pages, the play
+/// button and the locked notification.
 /// </summary>
 public static class LevelMenuPrefab
 {

@@ -126,7 +126,7 @@ public static class MainMenuPrefab
 	}
 
 	// A main-menu style button: MenuManager moves the focus, so the UI's own navigation is off.
-	internal static GameObject MenuButton(string name, Transform page, MenuManager manager, string key)
+	static GameObject MenuButton(string name, Transform page, MenuManager manager, string key)
 	{
 		GameObject go = UI(name, page);
 		go.AddComponent<UnityEngine.UI.Button>().navigation = new Navigation { mode = Navigation.Mode.None };
@@ -182,11 +182,9 @@ public static class MainMenuPrefab
 		return UI(name, parent, typeof(Image)).AddComponent<UnityEngine.UI.Button>();
 	}
 
-	internal static Text Label(Transform parent, string key)
+	internal static void Label(Transform parent, string key)
 	{
-		GameObject go = UI("label", parent, typeof(Text));
-		go.AddComponent<ChangeText>().key = key;
-		return go.GetComponent<Text>();
+		UI("label", parent, typeof(Text)).AddComponent<ChangeText>().key = key;
 	}
 
 	internal static GameObject UI(string name, Transform parent, params Type[] components)

@@ -9,7 +9,6 @@ namespace Steamworks
 	{
 		static readonly HashSet<string> achieved = new HashSet<string>();
 		static readonly Dictionary<string, int> intStats = new Dictionary<string, int>();
-		static readonly Dictionary<string, float> floatStats = new Dictionary<string, float>();
 
 		static SteamUserStats()
 		{
@@ -17,11 +16,8 @@ namespace Steamworks
 			{
 				achieved.Clear();
 				intStats.Clear();
-				floatStats.Clear();
 			};
 		}
-
-		public static bool RequestCurrentStats() { return true; }
 		public static bool StoreStats() { return true; }
 
 		public static bool SetAchievement(string pchName)
@@ -34,13 +30,6 @@ namespace Steamworks
 		public static bool GetAchievement(string pchName, out bool pbAchieved)
 		{
 			pbAchieved = achieved.Contains(pchName);
-			return true;
-		}
-
-		public static bool ClearAchievement(string pchName)
-		{
-			if (achieved.Remove(pchName))
-				EngineHost.Print("steam: achievement cleared " + pchName);
 			return true;
 		}
 
@@ -59,26 +48,10 @@ namespace Steamworks
 			return true;
 		}
 
-		public static bool SetStat(string pchName, float fData)
-		{
-			float old;
-			if (!floatStats.TryGetValue(pchName, out old) || old != fData)
-				EngineHost.Print("steam: stat " + pchName + " = " + fData.ToString(System.Globalization.CultureInfo.InvariantCulture));
-			floatStats[pchName] = fData;
-			return true;
-		}
-
 		public static bool GetStat(string pchName, out int pData)
 		{
 			intStats.TryGetValue(pchName, out pData);
 			return true;
 		}
-
-		public static bool GetStat(string pchName, out float pData)
-		{
-			floatStats.TryGetValue(pchName, out pData);
-			return true;
-		}
-
 	}
 }

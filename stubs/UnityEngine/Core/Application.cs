@@ -1,49 +1,35 @@
 // Stand-in for the Unity engine's Time, Application, Screen, Cursor and QualitySettings, written for this project: values advanced or kept by the host.
-using System;
-using System.IO;
-
 namespace UnityEngine
 {
 	public static class Time
 	{
 		public static float time { get { return (float)(EngineHost.inFixed ? EngineHost.fixedTime : EngineHost.time); } }
 		public static float deltaTime { get { return EngineHost.inFixed ? fixedDeltaTime : EngineHost.deltaTime; } }
-		public static float fixedTime { get { return (float)EngineHost.fixedTime; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static float unscaledTime { get { return (float)EngineHost.unscaledTime; } }
 		public static float unscaledDeltaTime { get { return EngineHost.unscaledDeltaTime; } }
-		public static float realtimeSinceStartup { get { return (float)EngineHost.unscaledTime; } }
 		public static float timeSinceLevelLoad { get { return (float)(EngineHost.time - EngineHost.levelLoadTime); } }
-		public static int frameCount { get { return EngineHost.frameCount; } }
 	}
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16,
-		WebGLPlayer = 17, WSAPlayerX86 = 18, WSAPlayerX64 = 19, WSAPlayerARM = 20, PS4 = 25, XboxOne = 27, tvOS = 31, Switch = 32
+		WindowsPlayer = 2
 	}
 
 	public enum SystemLanguage
 	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German,
-		Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian,
-		Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional,
-		Unknown, Hungarian = 18
+		English, French
 	}
 
 	public static class Application
 	{
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 		public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.WindowsPlayer;
 		public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
 		public static string version { get { return "1.0"; } }
 		public static string bundleIdentifier { get { return "com.game.player"; } }
-		public static string persistentDataPath { get { return Path.Combine(Path.GetTempPath(), "persistent"); } }
-		public static bool runInBackground { get; set; }
-		public static int targetFrameRate { get; set; } = -1;
 		public static int loadedLevel { get { return EngineHost.loadedLevel; } }
 		public static string loadedLevelName { get { return EngineHost.loadedLevel >= 0 ? EngineHost.scenes[EngineHost.loadedLevel].Key : ""; } }
 		public static int levelCount { get { return EngineHost.scenes.Count; } }
@@ -56,13 +42,6 @@ namespace UnityEngine
 				EngineHost.pendingLevel = index;
 		}
 		public static void LoadLevel(string name) { LoadLevel(IndexOf(name)); }
-		public static AsyncOperation LoadLevelAsync(int index)
-		{
-			LoadLevel(index);
-			EngineHost.pendingOp = new AsyncOperation();
-			return EngineHost.pendingOp;
-		}
-		public static AsyncOperation LoadLevelAsync(string name) { return LoadLevelAsync(IndexOf(name)); }
 		static int IndexOf(string name)
 		{
 			for (int i = 0; i < EngineHost.scenes.Count; i++)
@@ -92,7 +71,6 @@ namespace UnityEngine
 		public static int width { get; private set; }
 		public static int height { get; private set; }
 		public static bool fullScreen { get { return full; } set { full = value; PlayerPrefs.SetInt(fullKey, value ? 1 : 0); } }
-		public static float dpi { get { return 96f; } }
 		public static Resolution currentResolution { get { return monitor; } }
 		// The display modes of the stand-in's monitor, smallest first as Unity lists them.
 		public static Resolution[] resolutions
@@ -127,8 +105,7 @@ namespace UnityEngine
 	public enum CursorLockMode
 	{
 		None,
-		Locked,
-		Confined
+		Locked
 	}
 
 	public static class Cursor

@@ -420,7 +420,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { owner = owner, routine = routine, methodName = name };
+			var co = new Coroutine { owner = owner, methodName = name };
 			co.stack.Push(routine);
 			coroutines.Add(co);
 			Step(co);

@@ -18,7 +18,6 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public float deltaTime { get; set; }
 		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
@@ -35,27 +34,17 @@ namespace UnityEngine
 
 		public static bool mousePresent { get; internal set; } = true;
 		public static bool touchSupported { get; internal set; }
-		public static Vector3 mousePosition { get; internal set; }
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static bool anyKey { get { return held.Count > 0 || buttonsOnce.Count > 0 || touchList.Count > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0 || buttonsDown.Count > 0; } }
 		public static string[] GetJoystickNames() { return (string[])joysticks.Clone(); }
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetKey(string name) { return held.Contains(Key(name)); }
-		public static bool GetKeyDown(string name) { return down.Contains(Key(name)); }
-		public static bool GetKeyUp(string name) { return up.Contains(Key(name)); }
-		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
 		public static bool GetButton(string name) { return buttonsOnce.Contains(name) || GetAxisRaw(name) != 0f; }
 		public static bool GetButtonDown(string name) { return buttonsDown.Contains(name); }
-		public static bool GetButtonUp(string name) { return buttonsUp.Contains(name); }
 		public static float GetAxis(string name) { return GetAxisRaw(name); }
 		public static float GetAxisRaw(string name)
 		{
@@ -124,7 +113,6 @@ namespace UnityEngine
 		internal static void TouchAt(float x, float y)
 		{
 			var p = new Vector2(x, y);
-			mousePosition = new Vector3(x, y, 0f);
 			if (touchList.Count == 0)
 			{
 				touchList.Add(new Touch { position = p, phase = TouchPhase.Began, tapCount = 1, deltaTime = EngineHost.frameTime });
@@ -132,7 +120,6 @@ namespace UnityEngine
 				return;
 			}
 			Touch t = touchList[0];
-			t.deltaPosition = p - t.position;
 			t.position = p;
 			if (t.phase != TouchPhase.Began)
 				t.phase = TouchPhase.Moved;
@@ -168,7 +155,6 @@ namespace UnityEngine
 				else
 				{
 					t.phase = TouchPhase.Stationary;
-					t.deltaPosition = Vector2.zero;
 					touchList[i] = t;
 				}
 			}
@@ -185,7 +171,6 @@ namespace UnityEngine
 			joysticks = new string[0];
 			mousePresent = true;
 			touchSupported = false;
-			mousePosition = Vector3.zero;
 		}
 	}
 

@@ -97,10 +97,5 @@ namespace UnityEngine
 			store.Remove(key);
 			Save();
 		}
-		public static void DeleteAll()
-		{
-			store.Clear();
-			Save();
-		}
 	}
 }

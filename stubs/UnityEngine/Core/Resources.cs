@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's Resources, written for this project: assets built once from the table the host hands in.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -36,24 +35,5 @@ namespace UnityEngine
 		}
 
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-		public static Object[] LoadAll(string path, Type type)
-		{
-			string prefix = path.TrimEnd('/') + "/";
-			var list = new List<Object>();
-			foreach (string key in EngineHost.resources.Keys)
-				if (path.Length == 0 || key.StartsWith(prefix, StringComparison.OrdinalIgnoreCase) || string.Equals(key, path, StringComparison.OrdinalIgnoreCase))
-				{
-					Object o = Load(key, type);
-					if (o != null)
-						list.Add(o);
-				}
-			Array arr = Array.CreateInstance(type, list.Count);
-			for (int i = 0; i < list.Count; i++)
-				arr.SetValue(list[i], i);
-			return (Object[])arr;
-		}
-		public static T[] LoadAll<T>(string path) where T : Object { return (T[])LoadAll(path, typeof(T)); }
 	}
 }

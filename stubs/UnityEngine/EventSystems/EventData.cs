@@ -14,7 +14,6 @@ namespace UnityEngine.EventSystems
 	{
 		protected bool m_Used;
 		public virtual void Reset() { m_Used = false; }
-		public virtual void Use() { m_Used = true; }
 		public virtual bool used { get { return m_Used; } }
 	}
 
@@ -51,13 +50,11 @@ namespace UnityEngine.EventSystems
 		public enum InputButton
 		{
 			Left,
-			Right,
-			Middle
+			Right
 		}
 
 		public Vector2 position { get; set; }
 		public InputButton button { get; set; }
-		public GameObject pointerPress { get; set; }
 
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem)
 		{

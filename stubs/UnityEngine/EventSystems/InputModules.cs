@@ -15,11 +15,6 @@ namespace UnityEngine.EventSystems
 
 		public abstract void Process();
 
-		protected static MoveDirection DetermineMoveDirection(float x, float y)
-		{
-			return DetermineMoveDirection(x, y, 0.6f);
-		}
-
 		protected static MoveDirection DetermineMoveDirection(float x, float y, float deadZone)
 		{
 			if (new Vector2(x, y).sqrMagnitude < deadZone * deadZone)

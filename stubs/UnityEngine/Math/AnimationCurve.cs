@@ -11,12 +11,6 @@ namespace UnityEngine
 		public float value;
 		public float inTangent;
 		public float outTangent;
-
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-		public Keyframe(float time, float value, float inTangent, float outTangent)
-		{
-			this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
-		}
 	}
 
 	[Serializable]
@@ -25,7 +19,6 @@ namespace UnityEngine
 		List<Keyframe> list = new List<Keyframe>();
 
 		public AnimationCurve() { }
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
 		public Keyframe[] keys
 		{
@@ -35,30 +28,6 @@ namespace UnityEngine
 
 		public int length { get { return list.Count; } }
 		public Keyframe this[int index] { get { return list[index]; } }
-
-		public int AddKey(Keyframe key)
-		{
-			int i = 0;
-			while (i < list.Count && list[i].time < key.time)
-				i++;
-			if (i < list.Count && list[i].time == key.time)
-				return -1;
-			list.Insert(i, key);
-			return i;
-		}
-
-		public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
-		}
-
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-		}
 
 		// Before the first key and after the last the end values hold.
 		public float Evaluate(float time)

@@ -27,19 +27,6 @@ namespace UnityEngine
 			return point.x >= a.x && point.x <= b.x && point.y >= a.y && point.y <= b.y && point.z >= a.z && point.z <= b.z;
 		}
 
-		public bool Intersects(Bounds other)
-		{
-			Vector3 a = min, b = max, c = other.min, d = other.max;
-			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
-		}
-
-		public void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
-		public void Encapsulate(Bounds bounds) { Encapsulate(bounds.min); Encapsulate(bounds.max); }
-		public void Expand(float amount) { extentsV += new Vector3(amount, amount, amount) * 0.5f; }
-		public void Expand(Vector3 amount) { extentsV += amount * 0.5f; }
-
-		public static bool operator ==(Bounds a, Bounds b) { return a.centerV == b.centerV && a.extentsV == b.extentsV; }
-		public static bool operator !=(Bounds a, Bounds b) { return !(a == b); }
 		public bool Equals(Bounds other) { return centerV.Equals(other.centerV) && extentsV.Equals(other.extentsV); }
 		public override bool Equals(object other) { return other is Bounds && Equals((Bounds)other); }
 		public override int GetHashCode() { return centerV.GetHashCode() ^ (extentsV.GetHashCode() << 2); }

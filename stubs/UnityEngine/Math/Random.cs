@@ -14,8 +14,6 @@ namespace UnityEngine
 			rng = new System.Random(seed);
 		}
 
-		public static int seed { get { return seedV; } set { InitState(value); } }
-
 		// 0 to 1, both ends included.
 		public static float value { get { return (float)(rng.Next(0, 0x1000001) / (double)0x1000000); } }
 

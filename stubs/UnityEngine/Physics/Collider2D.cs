@@ -28,18 +28,6 @@ namespace UnityEngine
 		{
 			return Shape2D.Box(Center(), Vector2.zero);
 		}
-
-		public bool OverlapPoint(Vector2 point)
-		{
-			Vector2 n, p;
-			return Shape2D.Contact(Shape(), Shape2D.Box(point, Vector2.zero), out n, out p) >= 0f;
-		}
-
-		public bool IsTouching(Collider2D other)
-		{
-			Vector2 n, p;
-			return Shape2D.Contact(Shape(), other.Shape(), out n, out p) > -Physics2D.skin;
-		}
 	}
 
 	public class BoxCollider2D : Collider2D

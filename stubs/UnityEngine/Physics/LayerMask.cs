@@ -7,16 +7,6 @@ namespace UnityEngine
 			"Solid Objects", "Semi-Kinematic", "Player", "Static Level", "Lighting2D" };
 		public int value;
 
-		public static implicit operator int(LayerMask mask)
-		{
-			return mask.value;
-		}
-
-		public static implicit operator LayerMask(int value)
-		{
-			return new LayerMask { value = value };
-		}
-
 		public static int NameToLayer(string layerName)
 		{
 			return layerName == null ? -1 : System.Array.IndexOf(names, layerName);

@@ -16,8 +16,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
 		public float distance { get; internal set; }
 		public int triangleIndex { get; internal set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
@@ -47,8 +45,6 @@ namespace UnityEngine
 					if (u < 0f || v < 0f || u + v > 1f || t < 0f || t > hit.distance) continue;
 					hit.distance = t;
 					hit.triangleIndex = k / 3;
-					hit.point = o + d * t;
-					hit.normal = Vector3.Cross(e1, e2).normalized;
 				}
 				if (hit.triangleIndex >= 0) hits.Add(hit);
 			}

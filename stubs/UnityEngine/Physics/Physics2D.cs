@@ -125,7 +125,6 @@ namespace UnityEngine
 			public Collider2D a, b;
 			public Rigidbody2D ra, rb;
 			public bool trigger;
-			public Vector2 n, p;
 		}
 
 		public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
@@ -183,7 +182,7 @@ namespace UnityEngine
 					if (trigger ? depth <= 0f : depth <= -skin) continue;
 					int ia = a.GetInstanceID(), ib = b.GetInstanceID();
 					long key = ia < ib ? ((long)ia << 32) | (uint)ib : ((long)ib << 32) | (uint)ia;
-					now[key] = new Pair { a = a, b = b, ra = a.body, rb = b.body, trigger = trigger, n = n, p = p };
+					now[key] = new Pair { a = a, b = b, ra = a.body, rb = b.body, trigger = trigger };
 				}
 			}
 			var old = pairs;
@@ -226,19 +225,13 @@ namespace UnityEngine
 				Send(pair.b, pair.rb, "OnTrigger" + phase, pair.a);
 				return;
 			}
-			bool exit = phase == "Exit2D";
-			Send(pair.a, pair.ra, "OnCollision" + phase, Collision(pair.a, pair.ra, pair.b, pair.rb, pair.n, pair.p, exit));
-			Send(pair.b, pair.rb, "OnCollision" + phase, Collision(pair.b, pair.rb, pair.a, pair.ra, -pair.n, pair.p, exit));
+			Send(pair.a, pair.ra, "OnCollision" + phase, Collision(pair.b, pair.rb));
+			Send(pair.b, pair.rb, "OnCollision" + phase, Collision(pair.a, pair.ra));
 		}
 
-		static Collision2D Collision(Collider2D self, Rigidbody2D selfBody, Collider2D other, Rigidbody2D otherBody, Vector2 n, Vector2 p, bool exit)
+		static Collision2D Collision(Collider2D other, Rigidbody2D otherBody)
 		{
-			Vector2 v = selfBody != null ? selfBody.velocity : Vector2.zero, w = otherBody != null ? otherBody.velocity : Vector2.zero;
-			return new Collision2D
-			{
-				collider = other, otherCollider = self, rigidbody = otherBody, relativeVelocity = w - v,
-				contacts = exit ? new ContactPoint2D[0] : new[] { new ContactPoint2D { point = p, normal = n, collider = other, otherCollider = self } }
-			};
+			return new Collision2D { collider = other, rigidbody = otherBody };
 		}
 
 		// To the collider's object, and to its body's object when that is another one.
@@ -263,9 +256,7 @@ namespace UnityEngine
 				Vector2 n;
 				bool round = circle && s.round;
 				if (!s.Ray(origin, dir, round ? new Vector2(r, r) : h + new Vector2(r, r), round, out t, out n) || t > distance) continue;
-				var centroid = origin + dir * t;
-				hits.Add(new RaycastHit2D { collider = c, centroid = centroid, point = s.Closest(centroid), normal = n, distance = t,
-					fraction = float.IsInfinity(distance) ? 0f : t / distance });
+				hits.Add(new RaycastHit2D { collider = c, distance = t });
 			}
 			hits.Sort((x, y) => x.distance.CompareTo(y.distance));
 			return hits;
@@ -274,11 +265,6 @@ namespace UnityEngine
 		static RaycastHit2D First(List<RaycastHit2D> hits)
 		{
 			return hits.Count > 0 ? hits[0] : new RaycastHit2D();
-		}
-
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = defaultLayers)
-		{
-			return First(Cast(origin, Vector2.zero, 0f, true, direction, distance, layerMask));
 		}
 
 		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = defaultLayers)
@@ -290,11 +276,6 @@ namespace UnityEngine
 		public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = defaultLayers)
 		{
 			return First(Cast(origin, size * 0.5f, 0f, false, direction, distance, layerMask));
-		}
-
-		public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = defaultLayers)
-		{
-			return First(Cast(origin, Vector2.zero, radius, true, direction, distance, layerMask));
 		}
 
 		static Collider2D[] Overlap(Shape2D probe, int layerMask)
@@ -309,26 +290,6 @@ namespace UnityEngine
 		static Collider2D One(Collider2D[] found)
 		{
 			return found.Length > 0 ? found[0] : null;
-		}
-
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask = defaultLayers)
-		{
-			return One(Overlap(Shape2D.Box(point, Vector2.zero), layerMask));
-		}
-
-		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = defaultLayers)
-		{
-			return One(OverlapCircleAll(point, radius, layerMask));
-		}
-
-		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = defaultLayers)
-		{
-			return Overlap(Shape2D.Circle(point, radius), layerMask);
-		}
-
-		public static Collider2D OverlapArea(Vector2 pointA, Vector2 pointB, int layerMask = defaultLayers)
-		{
-			return One(OverlapAreaAll(pointA, pointB, layerMask));
 		}
 
 		public static Collider2D[] OverlapAreaAll(Vector2 pointA, Vector2 pointB, int layerMask = defaultLayers)

@@ -44,13 +44,7 @@ namespace UnityEngine
 	{
 		internal int shortHash, fullHash;
 		internal float time, stateLength;
-		internal bool looping;
-
-		public int shortNameHash { get { return shortHash; } }
-		public int fullPathHash { get { return fullHash; } }
-		public float normalizedTime { get { return time; } }
 		public float length { get { return stateLength; } }
-		public bool loop { get { return looping; } }
 		public bool IsName(string name) { int hash = Animator.StringToHash(name); return hash == shortHash || hash == fullHash; }
 	}
 
@@ -119,7 +113,7 @@ namespace UnityEngine
 			if (run.name == null)
 				return new AnimatorStateInfo();
 			string layerName = controller != null ? controller.layers[layer] : "Base Layer";
-			return new AnimatorStateInfo { shortHash = StringToHash(run.name), fullHash = StringToHash(layerName + "." + run.name), time = run.time / run.length, stateLength = run.length, looping = run.state != null && run.state.loop };
+			return new AnimatorStateInfo { shortHash = StringToHash(run.name), fullHash = StringToHash(layerName + "." + run.name), time = run.time / run.length, stateLength = run.length };
 		}
 
 		void Enter(int layer, string name, float normalizedTime)
@@ -147,11 +141,9 @@ namespace UnityEngine
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return Info(layerIndex); }
 
 		public void SetLayerWeight(int layerIndex, float weight) { Runs(); weights[layerIndex] = weight; }
-		public float GetLayerWeight(int layerIndex) { Runs(); return weights[layerIndex]; }
 
 		float Value(int id) { float value; values.TryGetValue(id, out value); return value; }
 		public void SetTrigger(string name) { triggers.Add(StringToHash(name)); }
-		public void ResetTrigger(string name) { triggers.Remove(StringToHash(name)); }
 		public void SetBool(int id, bool value) { values[id] = value ? 1f : 0f; }
 		public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
 		public bool GetBool(string name) { return Value(StringToHash(name)) != 0f; }

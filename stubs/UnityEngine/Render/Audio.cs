@@ -4,20 +4,18 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public int samples { get; private set; }
-		public int channels { get; private set; }
 		public int frequency { get; private set; }
 		public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
-			return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+			return new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
 		}
 	}
 
 	public class AudioListener : Behaviour
 	{
 		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	public class AudioSource : Behaviour
@@ -25,12 +23,8 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
-		public float spatialBlend;
 		public float minDistance = 1f;
-		public float maxDistance = 500f;
-		public int priority = 128;
 		float _pitch = 1f;
 		[System.NonSerialized] bool playing, paused;
 		float startedAt;  // unscaled time at which the clip's position 0 was (or will be) reached
@@ -92,7 +86,6 @@ namespace UnityEngine
 		}
 
 		public void Play() { Begin(0f); }
-		public void PlayDelayed(float delay) { Begin(delay); }
 
 		public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
 		{
@@ -112,14 +105,6 @@ namespace UnityEngine
 				return;
 			position = time;
 			paused = true;
-		}
-
-		public void UnPause()
-		{
-			if (!paused)
-				return;
-			paused = false;
-			startedAt = now - position / _pitch;
 		}
 	}
 }

@@ -1,10 +1,9 @@
-// Stand-in for the Unity engine's immediate-mode GUI, GUITexture, TextAsset and Font, written for this project: nothing is drawn, a GUI button is never clicked.
+// Stand-in for the Unity engine's immediate-mode GUI, GUITexture, and TextAsset, written for this project: nothing is drawn.
 namespace UnityEngine
 {
 	public static class GUI
 	{
 		public static void Label(Rect position, string text) { }
-		public static bool Button(Rect position, string text) { return false; }
 	}
 
 	public class GUITexture : Behaviour
@@ -32,9 +31,5 @@ namespace UnityEngine
 		{
 			this.text = text;
 		}
-	}
-
-	public class Font : Object
-	{
 	}
 }

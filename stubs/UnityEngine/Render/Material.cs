@@ -57,18 +57,13 @@ namespace UnityEngine
 		public void SetTexture(string name, Texture value) { props[name] = value; }
 		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
 		public void SetTextureOffset(string name, Vector2 value) { props[name + "#offset"] = value; }
-		public Vector2 GetTextureOffset(string name) { return Get(name + "#offset", Vector2.zero); }
 		public void SetTextureScale(string name, Vector2 value) { props[name + "#scale"] = value; }
-		public Vector2 GetTextureScale(string name) { return Get(name + "#scale", Vector2.one); }
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
 		public void EnableKeyword(string keyword) { keywords.Add(keyword); }
 		public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
-		public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
 		public string[] shaderKeywords
 		{
 			get { return new List<string>(keywords).ToArray(); }

@@ -5,8 +5,6 @@ namespace UnityEngine
 {
 	public struct BoneWeight
 	{
-		public int boneIndex0, boneIndex1, boneIndex2, boneIndex3;
-		public float weight0, weight1, weight2, weight3;
 	}
 
 	public struct CombineInstance
@@ -65,21 +63,6 @@ namespace UnityEngine
 				max = Vector3.Max(max, v);
 			}
 			bounds = new Bounds((min + max) * 0.5f, max - min);
-		}
-
-		// Each vertex gets the normalised sum of the face normals around it.
-		public void RecalculateNormals()
-		{
-			Vector3[] sums = new Vector3[_vertices.Length];
-			for (int i = 0; i + 2 < _triangles.Length; i += 3)
-			{
-				int a = _triangles[i], b = _triangles[i + 1], c = _triangles[i + 2];
-				Vector3 face = Vector3.Cross(_vertices[b] - _vertices[a], _vertices[c] - _vertices[a]);
-				sums[a] += face; sums[b] += face; sums[c] += face;
-			}
-			for (int i = 0; i < sums.Length; i++)
-				sums[i] = sums[i].normalized;
-			_normals = sums;
 		}
 
 		// Appends every instance's vertices, moved by its matrix, into one mesh with one index list.

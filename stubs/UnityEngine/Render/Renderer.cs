@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Renderer, MeshRenderer, SkinnedMeshRenderer and SpriteRenderer, written for this project: they keep materials and sorting, and draw nothing.
+// Stand-in for the Unity engine's Renderer, MeshRenderer, and SkinnedMeshRenderer, written for this project: they keep materials and sorting, and draw nothing.
 namespace UnityEngine
 {
 	public class Renderer : Component
@@ -7,8 +7,6 @@ namespace UnityEngine
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
 		public Material sharedMaterial;
-
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 
 		// Reading material gives this renderer its own copy of the shared one, made once.
 		public Material material
@@ -68,13 +66,5 @@ namespace UnityEngine
 		public Mesh sharedMesh;
 
 		internal override Bounds localBounds { get { return sharedMesh != null ? sharedMesh.bounds : base.localBounds; } }
-	}
-
-	public class SpriteRenderer : Renderer
-	{
-		public Sprite sprite;
-		public Color color = Color.white;
-
-		internal override Bounds localBounds { get { return sprite != null ? sprite.bounds : base.localBounds; } }
 	}
 }

@@ -1,9 +1,9 @@
 // Stand-in for the Unity engine's Texture, Texture2D, RenderTexture and Sprite, written for this project: sizes and pixels kept in memory, nothing drawn.
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-	public enum RenderTextureFormat { Default = 7, ARGB32 = 0, Depth = 1 }
-	public enum RenderTextureReadWrite { Default, Linear, sRGB }
+	public enum TextureFormat { RGBA32 = 4 }
+	public enum RenderTextureFormat { Default = 7 }
+	public enum RenderTextureReadWrite { Default, Linear }
 
 	public class Texture : Object
 	{
@@ -23,11 +23,7 @@ namespace UnityEngine
 			this.height = height;
 			pixels = new Color[width * height];
 		}
-
-		public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
 		public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
-		public Color[] GetPixels() { return GetPixels(0, 0, width, height); }
-		public void SetPixels(Color[] colors) { SetPixels(0, 0, width, height, colors); }
 
 		// Row by row from the bottom left of the block, as Unity lays them out.
 		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
@@ -38,36 +34,19 @@ namespace UnityEngine
 					block[j * blockWidth + i] = pixels[(y + j) * width + x + i];
 			return block;
 		}
-
-		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-		{
-			for (int j = 0; j < blockHeight; j++)
-				for (int i = 0; i < blockWidth; i++)
-					pixels[(y + j) * width + x + i] = colors[j * blockWidth + i];
-		}
-
-		public void Apply() { }
 	}
 
 	public class RenderTexture : Texture
 	{
-		public int depth;
-		public RenderTextureFormat format;
-
-		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default, RenderTextureReadWrite.Default) { }
-
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format, RenderTextureReadWrite readWrite)
 		{
 			this.width = width;
 			this.height = height;
-			this.depth = depth;
-			this.format = format;
 		}
 	}
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
 		public float pixelsPerUnit { get; private set; }
 		// In pixels from the rect's bottom left, as Unity gives it.
@@ -76,7 +55,7 @@ namespace UnityEngine
 		// pivot is given as a fraction of the rect.
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
 		{
-			Sprite sprite = new Sprite { texture = texture, rect = rect, pixelsPerUnit = pixelsPerUnit };
+			Sprite sprite = new Sprite { rect = rect, pixelsPerUnit = pixelsPerUnit };
 			sprite.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
 			if (texture != null)
 				sprite.name = texture.name;

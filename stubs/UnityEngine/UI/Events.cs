@@ -61,8 +61,6 @@ namespace UnityEngine.Events
 		private List<UnityAction> m_Calls;
 		private List<UnityAction> calls { get { return m_Calls ?? (m_Calls = new List<UnityAction>()); } }
 		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void RemoveListener(UnityAction call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
 		public void Invoke()
 		{
 			InvokePersistent(new object[0]);
@@ -78,8 +76,6 @@ namespace UnityEngine.Events
 		private List<UnityAction<T0>> m_Calls;
 		private List<UnityAction<T0>> calls { get { return m_Calls ?? (m_Calls = new List<UnityAction<T0>>()); } }
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
 		public void Invoke(T0 arg0)
 		{
 			InvokePersistent(new object[] { arg0 });

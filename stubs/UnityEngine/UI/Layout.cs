@@ -12,7 +12,6 @@ namespace UnityEngine.UI
 		private Vector2 m_Normalized = new Vector2(0f, 1f);
 
 		public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-		public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
 
 		// 0,0 shows the content's bottom-left, 1,1 its top-right (content anchored at the top left).
 		public Vector2 normalizedPosition
@@ -58,7 +57,6 @@ namespace UnityEngine.UI
 		private Vector2 m_Spacing = Vector2.zero;
 
 		public Vector2 cellSize { get { return m_CellSize; } set { m_CellSize = value; } }
-		public Vector2 spacing { get { return m_Spacing; } set { m_Spacing = value; } }
 
 		private void LateUpdate()
 		{
