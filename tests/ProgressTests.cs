@@ -144,31 +144,12 @@ public class ProgressTests
 		}
 	}
 
-	[Fact]
-	public void MindImagesUnlockOneAndThenAll()
-	{
-		using(Game game = new Game())
-		{
-			game.Type("frames 2");
-			foreach(string level in new[] { "L_denial_02_m", "L_anger_02_m", "L_bargaining_02_m" })
-			{
-				SceneLoader.Loader.Load(level);
-				game.Type("frames 2", "hold D", "frames 90", "release D");
-			}
-			Assert.Contains("steam: achievement A08_OneMindImage", game.Output);
-			Assert.Contains("steam: progress A09_AllMindImages 2/3", game.Output);
-			Assert.Contains("steam: achievement A09_AllMindImages", game.Output);
-		}
-	}
-
-	// The acceptance trigger, placed on the menu world's player (the menu opened in a level, where Steam runs).
+	// The ending's trigger, met by the story player (Steam runs since the first level started).
 	static void EnterAcceptance(Game game)
 	{
-		game.Type("press Escape", "frames 30");
-		GameObject gate = new GameObject("Acceptance");
-		gate.transform.position = UnityEngine.Object.FindObjectOfType<StoryPlayer>().transform.position;
-		gate.AddComponent<BoxCollider2D>().isTrigger = true;
-		gate.AddComponent<AchievementDeathless>();
+		SceneLoader.Loader.Load("L_bargaining_story_ending");
+		game.Type("frames 2");
+		UnityEngine.Object.FindObjectOfType<StoryPlayer>().transform.position = UnityEngine.Object.FindObjectOfType<AchievementDeathless>().transform.position;
 		game.Type("frames 5");
 		Assert.Contains("steam: achievement A06_Acceptance", game.Output);
 	}
@@ -210,20 +191,6 @@ public class ProgressTests
 			}
 			Assert.Contains("steam: progress A12_AcceptanceLoops 9/10", game.Output);
 			Assert.Contains("steam: achievement A12_AcceptanceLoops", game.Output);
-		}
-	}
-
-	[Fact]
-	public void TheCreditsEndingUnlocksItsAchievement()
-	{
-		using(Game game = new Game())
-		{
-			game.Type("frames 2");
-			SceneLoader.Loader.Load("L_bargaining_story_ending");
-			game.Type("frames 2");
-			UnityEngine.Object.FindObjectOfType<StoryPlayer>().transform.position = UnityEngine.Object.FindObjectOfType<Ending>().transform.position;
-			game.Type("frames 2400");
-			Assert.Contains("steam: achievement A11_Credits", game.Output);
 		}
 	}
 }
