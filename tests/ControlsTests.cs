@@ -99,13 +99,20 @@ public class ControlsTests
 		}
 	}
 
+	// The debug level list also reports the pad: its name, each button and the sticks.
 	[Fact]
-	public void F12InALevelOpensTheDebugLevelList()
+	public void F12InALevelOpensTheDebugLevelListWithThePadReport()
 	{
 		using(Game game = new Game())
 		{
 			game.Type("frames 60", "button f12", "frames 2");
 			Assert.Equal("L_menuDebug", Application.loadedLevelName);
+			Assert.Contains("gui: \"Active Joystick: none.\"", EngineHost.Describe());
+			game.Type("pad Sony PLAYSTATION(R)3 Controller", "hold JoystickButton3", "axis L_XAxis_0 0.5", "frames 1");
+			string report = EngineHost.Describe();
+			Assert.Contains("gui: \"Active Joystick: Sony PLAYSTATION(R)3 Controller.\"", report);
+			Assert.Contains("gui: \"Joy button 3 on: Start\"", report);
+			Assert.Contains("gui: \"Left Thumbstick: 0.5,0\"", report);
 		}
 	}
 

@@ -5,12 +5,14 @@ using UnityEngine.UI;
 /// <summary>
 /// The debug level list (L_menuDebug, loaded by F12): LevelSelection builds a header and a six-column
 /// grid of level buttons per chapter inside a scroll view; its prefabs are kept under an inactive object.
+/// The pad report shows beside it which pad is plugged in and what each of its buttons and sticks reads.
 /// </summary>
 public static class MenuDebugScene
 {
 	public static void Build()
 	{
 		EventSystemInstance.Create();
+		new GameObject("PadReport").AddComponent<GetPS3Mapping>();
 		GameObject templates = new GameObject("Prefabs");
 		templates.SetActive(false);
 		GameObject canvas = new GameObject("MenuDebug", typeof(RectTransform), typeof(Canvas));

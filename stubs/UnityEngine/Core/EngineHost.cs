@@ -51,6 +51,7 @@ namespace UnityEngine
 					c.destroyed = true;
 			}
 			objects.Clear();
+			GUI.labels.Clear();
 			pendingDestroys.Clear();
 			coroutines.Clear();
 			invokes.Clear();
@@ -128,6 +129,7 @@ namespace UnityEngine
 			Resume(null);
 			RunInvokes();
 			Broadcast("LateUpdate");
+			GUI.labels.Clear();
 			Broadcast("OnGUI");
 			Resume(typeof(WaitForEndOfFrame));
 			for (int i = 0; i < pendingDestroys.Count; i++)
@@ -178,6 +180,8 @@ namespace UnityEngine
 			var sb = new StringBuilder();
 			sb.Append("scene: " + (loadedLevel >= 0 ? scenes[loadedLevel].Key : "none") + " (" + loadedLevel + ")\n");
 			sb.Append(UnityEngine.EventSystems.EventSystem.Describe());
+			foreach (string label in GUI.labels)
+				sb.Append("gui: \"" + label + "\"\n");
 			return sb.ToString();
 		}
 

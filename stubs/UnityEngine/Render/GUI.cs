@@ -1,9 +1,13 @@
-// Stand-in for the Unity engine's immediate-mode GUI, GUITexture, and TextAsset, written for this project: nothing is drawn.
+// Stand-in for the Unity engine's immediate-mode GUI, GUITexture, and TextAsset, written for this project: nothing is drawn; the labels of the last frame are kept for the host's `show`.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public static class GUI
 	{
-		public static void Label(Rect position, string text) { }
+		internal static readonly List<string> labels = new List<string>();
+
+		public static void Label(Rect position, string text) { labels.Add(text); }
 	}
 
 	public class GUITexture : Behaviour
