@@ -23,6 +23,16 @@ public class Game : IDisposable
 		ExampleProgram.Start(this.prefs, touchDevice);
 	}
 
+	/// Starts the game (its first level starts Steam), then loads the scene as the game's loader does and runs the frames.
+	public static Game In(string scene, int frames)
+	{
+		Game game = new Game();
+		game.Type("frames 2");
+		SceneLoader.Loader.Load(scene);
+		game.Type("frames " + frames);
+		return game;
+	}
+
 	/// Runs the commands and returns what the game printed meanwhile.
 	public string Type(params string[] commands)
 	{

@@ -4,16 +4,6 @@ using Xunit;
 
 public class LevelTests
 {
-	// Starts the game, then loads the level as the game's loader does and lets its rebuild finish.
-	static Game Level(string name)
-	{
-		Game game = new Game();
-		game.Type("frames 2");
-		SceneLoader.Loader.Load(name);
-		game.Type("frames 120");
-		return game;
-	}
-
 	static MainPlayer Player { get { return Object.FindObjectOfType<MainPlayer>(); } }
 
 	static bool Frozen { get { return LevelManager.Instance().freezeObjects; } }
@@ -46,7 +36,7 @@ public class LevelTests
 	[Fact]
 	public void GravityTurnsOnlyOnTheGroundAndTheElevatorAnswersIt()
 	{
-		using(Game game = Level("L_bargaining_01"))
+		using(Game game = Game.In("L_bargaining_01", 120))
 		{
 			Rigidbody2D block = Object.FindObjectOfType<BigBlockElevator>().GetComponent<Rigidbody2D>();
 			string output = game.Type("press UpArrow", "frames 5", "press RightArrow");
@@ -66,7 +56,7 @@ public class LevelTests
 	[Fact]
 	public void GravityZoneTurnsThePlayerAndThePlateDropsABoxBesideTheAngerSpot()
 	{
-		using(Game game = Level("L_anger_01"))
+		using(Game game = Game.In("L_anger_01", 120))
 		{
 			MainPlayer player = Player;
 			game.Type("hold A");
@@ -94,7 +84,7 @@ public class LevelTests
 	[Fact]
 	public void PlateRaisesTheBridgeThePlatformBelowMovesAgainstTheStepsAndMeetingTheMirrorEndsTheLevel()
 	{
-		using(Game game = Level("L_anger_02_m"))
+		using(Game game = Game.In("L_anger_02_m", 120))
 		{
 			Transform moving = Object.FindObjectOfType<MovingPlatform>().transform;
 			Collider2D bridge = Object.FindObjectOfType<HiddenPlatform>().GetComponent<Collider2D>();
@@ -114,7 +104,7 @@ public class LevelTests
 	[Fact]
 	public void FerryCarriesThePlayerStandingOnIt()
 	{
-		using(Game game = Level("L_denial_02_m"))
+		using(Game game = Game.In("L_denial_02_m", 120))
 		{
 			game.Type("frames 100", "hold D", "frames 38", "release D", "frames 10");
 			MainPlayer player = Player;
@@ -132,7 +122,7 @@ public class LevelTests
 		// Five physics steps fall in six frames; one of these starts leaves a frame without a step after the teleport.
 		for(int phase = 0; phase < 6; phase++)
 		{
-			using(Game game = Level("L_bargaining_01"))
+			using(Game game = Game.In("L_bargaining_01", 120))
 			{
 				string output = game.Type("frames " + phase, "hold D", "frames 38", "release D", "frames 200");
 				Assert.Equal(1, Count(output, "sound: level-complete"));
@@ -179,7 +169,7 @@ public class LevelTests
 	[Fact]
 	public void BlackWallPassingThePlayerFadesAndRebuildsTheLevel()
 	{
-		using(Game game = Level("L_bargaining_01"))
+		using(Game game = Game.In("L_bargaining_01", 120))
 		{
 			Transform wall = Object.FindObjectOfType<BlackWall>().transform;
 			string output = game.Type("frames 300");
@@ -197,7 +187,7 @@ public class LevelTests
 	[Fact]
 	public void FacingTheBlackWallHoldsItBackAndATurnIntoTheRoomWallIsRefused()
 	{
-		using(Game game = Level("L_bargaining_01"))
+		using(Game game = Game.In("L_bargaining_01", 120))
 		{
 			Transform wall = Object.FindObjectOfType<BlackWall>().transform;
 			string output = game.Type("hold A", "frames 150", "release A", "press LeftArrow", "frames 450");
@@ -212,7 +202,7 @@ public class LevelTests
 	[Fact]
 	public void LeavingTheLightsFadesAndRebuildsTheLevel()
 	{
-		using(Game game = Level("L_bargaining_02_m"))
+		using(Game game = Game.In("L_bargaining_02_m", 120))
 		{
 			string output = game.Type("hold A", "frames 60", "release A", "frames 400");
 			Assert.Equal(1, Count(output, "sound: depression-death"));

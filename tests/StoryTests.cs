@@ -4,16 +4,6 @@ using Xunit;
 
 public class StoryTests
 {
-	// Starts the game (its first level starts Steam), then loads the scene as the game's loader does.
-	static Game Story(string scene)
-	{
-		Game game = new Game();
-		game.Type("frames 2");
-		SceneLoader.Loader.Load(scene);
-		game.Type("frames 1");
-		return game;
-	}
-
 	static StoryPlayer Player()
 	{
 		return Object.FindObjectOfType<StoryPlayer>();
@@ -27,7 +17,7 @@ public class StoryTests
 	[Fact]
 	public void IntroPlaysThroughAndGivesControlBack()
 	{
-		using(Game game = Story("L_denial_story_01"))
+		using(Game game = Game.In("L_denial_story_01", 1))
 		{
 			float x = Player().transform.position.x;
 			string intro = game.Type("hold D", "frames 250");
@@ -50,7 +40,7 @@ public class StoryTests
 	[Fact]
 	public void WalkingIntoTheMenuWorldEntersMenuModeAndLeavingGivesControlBack()
 	{
-		using(Game game = Story("L_denial_story_01"))
+		using(Game game = Game.In("L_denial_story_01", 1))
 		{
 			game.Type("frames 500", "hold D", "frames 300");
 			StoryPlayer player = Player();
@@ -73,7 +63,7 @@ public class StoryTests
 	[Fact]
 	public void MindImageRevealsItselfPlaysItsVoiceLineAndCounts()
 	{
-		using(Game game = Story("L_denial_02_m"))
+		using(Game game = Game.In("L_denial_02_m", 1))
 		{
 			string shown = game.Type("hold D", "frames 90");
 			MindImage image = Object.FindObjectOfType<MindImage>();
@@ -90,7 +80,7 @@ public class StoryTests
 	[Fact]
 	public void AllMindImagesUnlockOnceEachIsSeenAndASecondVisitCountsNoMore()
 	{
-		using(Game game = Story("L_denial_02_m"))
+		using(Game game = Game.In("L_denial_02_m", 1))
 		{
 			game.Type("hold D", "frames 90", "release D");
 			foreach(string level in new[] { "L_denial_02_m", "L_anger_02_m" })
@@ -107,7 +97,7 @@ public class StoryTests
 	[Fact]
 	public void HoldingRightRunsTheTimelapseToItsEvent()
 	{
-		using(Game game = Story("L_bargaining_story_ending"))
+		using(Game game = Game.In("L_bargaining_story_ending", 1))
 		{
 			AnalogClockAnimator clock = Object.FindObjectOfType<AnalogClockAnimator>();
 			game.Type("frames 30");
@@ -136,7 +126,7 @@ public class StoryTests
 	[Fact]
 	public void EndingRunsItsStagesThenTheCreditsUnlocksTheAchievementAndOpensTheMenu()
 	{
-		using(Game game = Story("L_bargaining_story_ending"))
+		using(Game game = Game.In("L_bargaining_story_ending", 1))
 		{
 			GameObject credits = GameObject.Find("Credits");
 			float creditsY = credits.transform.position.y;
@@ -160,7 +150,7 @@ public class StoryTests
 	[Fact]
 	public void MenuOpenedAndClosedDuringTheEndingKeepsTheMusicAndTheCreditsStillCome()
 	{
-		using(Game game = Story("L_bargaining_story_ending"))
+		using(Game game = Game.In("L_bargaining_story_ending", 1))
 		{
 			game.Type("hold D", "frames 600", "release D", "frames 120");
 			AudioManager audio = AudioManager.Instance();
@@ -178,7 +168,7 @@ public class StoryTests
 	[Fact]
 	public void DemoEndOffersQuitContinueAndTheStorePage()
 	{
-		using(Game game = Story("L_anger_story_01"))
+		using(Game game = Game.In("L_anger_story_01", 1))
 		{
 			Assert.Contains("selected: Continue", EngineHost.Describe());
 			// The menu key is blocked while the demo's end shows.
@@ -190,7 +180,7 @@ public class StoryTests
 			Assert.Contains("scene: L_Startup (0)", game.Type("press W", "frames 20", "press Return", "frames 2"));
 			Assert.True(MenuActivator.bActive);
 		}
-		using(Game game = Story("L_anger_story_01"))
+		using(Game game = Game.In("L_anger_story_01", 1))
 		{
 			game.Type("press W", "frames 20", "press Return", "frames 2");
 			Assert.True(EngineHost.QuitRequested);
