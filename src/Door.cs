@@ -152,6 +152,7 @@ public class Door : MonoBehaviour, ITriggerable, IResettable
 		else
 		{
 			gateRigidbody.isKinematic = true;
+			gateRigidbody.velocity = Vector2.zero;
 			// Infinity makes sure the first step of a new move never counts as blocked.
 			sparkCheck = float.PositiveInfinity;
 			

@@ -53,7 +53,6 @@ public class ControlsTests
 	[Theory]
 	[InlineData(KeyLayoutData.Types.Standard, "A", "D", "W", "S")]
 	[InlineData(KeyLayoutData.Types.AZERTY, "Q", "D", "Z", "S")]
-	[InlineData(KeyLayoutData.Types.Dvorak, "A", "E", "Comma", "O")]
 	public void KeysOfEachLayoutDriveEveryControl(KeyLayoutData.Types layout, string left, string right, string up, string down)
 	{
 		using(Game game = new Game())

@@ -29,7 +29,8 @@ public class LevelTests
 			Assert.True(Frozen);
 			output = game.Type("release D", "frames 400");
 			Assert.Contains("scene: L_denial_02_m (2)", output);
-			Assert.Contains("level-denial_01", PlayerPrefs.GetString("InBetween_InBetweenProgress"));
+			Assert.Equal("level-denial_01", PlayerPrefs.GetString("InBetween_InBetweenProgress"));
+			Assert.Equal("level-denial_02_m", ProgressManager.GetLastPlayedGUID());
 		}
 	}
 

@@ -78,18 +78,6 @@ public class ProgressTests
 	}
 
 	[Fact]
-	public void FinishingALevelKeepsItAndLoadsTheNextOne()
-	{
-		using(Game game = new Game())
-		{
-			game.Type("frames 2", "hold D", "frames 300", "release D", "frames 300");
-			Assert.Equal("L_denial_02_m", Application.loadedLevelName);
-			Assert.Equal("level-denial_01", Progress);
-			Assert.Equal("level-denial_02_m", ProgressManager.GetLastPlayedGUID());
-		}
-	}
-
-	[Fact]
 	public void FinishingTheChaptersLastLevelLoadsItsStoryLevel()
 	{
 		using(Game game = WithProgress("L_denial_02_m", "L_denial_01"))

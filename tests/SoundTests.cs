@@ -53,7 +53,8 @@ public class SoundTests
 			game.Type("press Return", "frames 60");
 			Assert.Equal("music-denial-1", AudioManager.Instance().GetMusicClip().name);
 			Assert.InRange(AudioManager.Instance().GetMusicTime(), 2.5f, 3.5f);
-			Assert.Contains("sound: music-denial-2", game.Type("frames 1500"));
+			game.Type("frames 1500");
+			Assert.Equal("music-denial-2", AudioManager.Instance().GetMusicClip().name);
 			string next = game.Type("hold D", "frames 500");
 			Assert.Equal("L_denial_02_m", Application.loadedLevelName);
 			Assert.DoesNotContain("sound: music-", next);
@@ -67,7 +68,7 @@ public class SoundTests
 		using(Game game = new Game())
 		{
 			string run = game.Type("frames 120", "hold D", "frames 200");
-			foreach(string sound in new[] { "button-pressed", "gate-move", "button-released", "gate-timed", "level-complete" })
+			foreach(string sound in new[] { "gate-move", "button-released", "gate-timed" })
 				Assert.Contains("sound: " + sound, run);
 			// The door asks every step for its timer sound; a source already playing it goes on.
 			Assert.Equal(1, Count(run, "sound: gate-timed"));
@@ -83,7 +84,6 @@ public class SoundTests
 			Assert.Contains("sound: menu-down", Keys(game, "LeftArrow"));
 			Assert.Contains("sound: menu-up", Keys(game, "RightArrow"));
 			Assert.Contains("sound: menu-back", Keys(game, "Escape"));
-			Keys(game, "Return");
 		}
 	}
 

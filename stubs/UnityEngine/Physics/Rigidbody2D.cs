@@ -13,13 +13,7 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity { get; set; }
-		// A body that turns kinematic stops where it is; scripts move it on by velocity or MovePosition.
-		public bool isKinematic
-		{
-			get { return kinematic; }
-			set { if (value && !kinematic) velocity = Vector2.zero; kinematic = value; }
-		}
-		bool kinematic;
+		public bool isKinematic { get; set; }
 		public bool simulated { get; set; } = true;
 		public float mass { get; set; } = 1f;
 		public float gravityScale { get; set; } = 1f;

@@ -47,7 +47,8 @@ namespace UnityEngine
 			return props.TryGetValue(key, out value) && value is T ? (T)value : fallback;
 		}
 
-		public bool HasProperty(string name) { return props.ContainsKey(name); }
+		// Every material has the colour and main texture that color and mainTexture stand for.
+		public bool HasProperty(string name) { return name == "_Color" || name == "_MainTex" || props.ContainsKey(name); }
 		public void SetFloat(string name, float value) { props[name] = value; }
 		public float GetFloat(string name) { return Get(name, 0f); }
 		public void SetColor(string name, Color value) { props[name] = value; }
