@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using UnityEngine;
 
-/// Does the engine's part: hands the stand-in the prefs file, the game's resources and the build's scenes,
+/// Does the engine's part: hands the stand-in the prefs file, the game's resources, the build's scenes and layers,
 /// loads scene 0 and runs frames from the commands typed on standard input.
 public static class ExampleProgram
 {
@@ -23,6 +23,7 @@ public static class ExampleProgram
 		EngineHost.SetPrefsFile(prefsFile);
 		EngineHost.SetResources(GameResources.Table());
 		EngineHost.SetScenes(Scenes.All());
+		EngineHost.SetLayers(LayerList.names);
 		EngineHost.LoadScene(0);
 	}
 

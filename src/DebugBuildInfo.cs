@@ -7,7 +7,6 @@ public static class DebugBuildInfo
 {
 	static bool initialized;
 
-	// The name's typo is kept: Startup calls it so.
 	public static void Inititalize()
 	{
 		if (initialized) return;

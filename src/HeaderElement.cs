@@ -6,7 +6,6 @@ public class HeaderElement : MonoBehaviour {
     public bool useLocalizationSystem = true;
 
     private string currentKey = string.Empty;
-    private string currentFragment = string.Empty;
     public string keyPrefix = "menu.selection.";
 
     public string text {
@@ -32,10 +31,10 @@ public class HeaderElement : MonoBehaviour {
 
     #region SmartLocalizationBased
     /// <summary>
-    /// Applies the stored key fragment again when the language changes.
+    /// Applies the stored key again when the language changes.
     /// </summary>
     private void OnChange(System.Collections.Generic.Dictionary<string, string> languageValues) {
-        Change(currentFragment);
+        Change(currentKey.Substring(keyPrefix.Length));
     }
 
     private void Change(string keyFragment) {
@@ -43,7 +42,6 @@ public class HeaderElement : MonoBehaviour {
             // Key is prefix plus the lowercased fragment, e.g. Chapter looks up
             // menu.selection.chapter; a missing key keeps the old text but still updates
             // currentKey.
-            currentFragment = keyFragment;
             currentKey = keyPrefix + keyFragment.ToLower();
             if (SmartLocalization.LanguageSystem.Instance.languageValues.ContainsKey(currentKey)) {
                 string _value = SmartLocalization.LanguageSystem.Instance.languageValues[currentKey];

@@ -21,7 +21,8 @@ public class LoadingRoomButton : MonoBehaviour
 		Text label = GetComponentInChildren<Text>();
 		if(label != null)
 		{
-			label.text = level.name + (success ? " (done)" : "") + (playable ? "" : " (locked)");
+			System.Collections.Generic.Dictionary<string, string> values = SmartLocalization.LanguageSystem.Instance.languageValues;
+			label.text = level.name + (success ? " (" + values["menu.loadingroom.done"] + ")" : "") + (playable ? "" : " (" + values["menu.loadingroom.locked"] + ")");
 		}
 	}
 

@@ -11,14 +11,6 @@ public class StoryCamera : MonoBehaviour
 
 	Vector3 velocity;
 
-	void Start()
-	{
-		if (target == null)
-		{
-			target = FindObjectOfType<StoryPlayer>().transform;
-		}
-	}
-
 	void LateUpdate()
 	{
 		Vector3 goal = new Vector3(target.position.x + cameraOffset.x, target.position.y + cameraOffset.y, transform.position.z);

@@ -20,17 +20,9 @@ public class VoiceOverTrigger : MonoBehaviour
 		clip = VoiceOverCore.LoadVoiceFile(clipName);
 	}
 
-	void Start()
-	{
-		if (clipName == null)
-		{
-			PreloadVoiceOver();
-		}
-	}
-
 	void OnTriggerEnter2D(Collider2D other)
 	{
-		if (!played && (other.GetComponent<Player>() != null || other.GetComponent<StoryPlayer>() != null))
+		if (!played && other.GetComponent<Player>() != null)
 		{
 			played = true;
 			VoiceOverCore.Play(clipName, clip);

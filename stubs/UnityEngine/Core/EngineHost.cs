@@ -25,6 +25,7 @@ namespace UnityEngine
 		internal static bool inFixed;
 		internal static IList<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
 		internal static int loadedLevel = -1, pendingLevel = -1;
+		internal static string[] layers = new string[0];
 		internal static AsyncOperation pendingOp;
 		internal static Dictionary<string, Func<Object>> resources = new Dictionary<string, Func<Object>>();
 		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
@@ -79,6 +80,7 @@ namespace UnityEngine
 
 		public static void SetPrefsFile(string path) { PlayerPrefs.SetFile(path); }
 		public static void SetScenes(IList<KeyValuePair<string, Action>> scenes) { EngineHost.scenes = scenes; }
+		public static void SetLayers(string[] layers) { EngineHost.layers = layers; }
 		public static void SetResources(IDictionary<string, Func<Object>> table)
 		{
 			resources = new Dictionary<string, Func<Object>>(table, StringComparer.OrdinalIgnoreCase);
@@ -182,7 +184,7 @@ namespace UnityEngine
 			sb.Append(UnityEngine.EventSystems.EventSystem.Describe());
 			foreach (string label in GUI.labels)
 				sb.Append("gui: \"" + label + "\"\n");
-			return sb.ToString();
+			return sb.ToString().TrimEnd('\n');
 		}
 
 		internal static void Quit()

@@ -163,7 +163,7 @@ namespace UnityEngine.EventSystems
 				if (t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text))
 					sb.Append("text: \"").Append(t.text.Replace("\n", "\\n")).Append("\"\n");
 			}
-			return sb.ToString().TrimEnd('\n');
+			return sb.ToString();
 		}
 	}
 }

@@ -1,15 +1,11 @@
-// Stand-in for Unity's LayerMask, written for this project: Unity's built-in layers plus the user layers the game names.
+// Stand-in for Unity's LayerMask, written for this project: layer names as the host hands them (EngineHost.SetLayers).
 namespace UnityEngine
 {
 	public struct LayerMask
 	{
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null,
-			"Solid Objects", "Semi-Kinematic", "Player", "Static Level", "Lighting2D" };
-		public int value;
-
 		public static int NameToLayer(string layerName)
 		{
-			return layerName == null ? -1 : System.Array.IndexOf(names, layerName);
+			return layerName == null ? -1 : System.Array.IndexOf(EngineHost.layers, layerName);
 		}
 
 		public static int GetMask(params string[] layerNames)
