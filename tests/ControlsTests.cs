@@ -50,15 +50,12 @@ public class ControlsTests
 		return "hold " + key + ";frames 30;release " + key;
 	}
 
-	[Theory]
-	[InlineData(KeyLayoutData.Types.Standard, "A", "D", "W", "S")]
-	[InlineData(KeyLayoutData.Types.AZERTY, "Q", "D", "Z", "S")]
-	public void KeysOfEachLayoutDriveEveryControl(KeyLayoutData.Types layout, string left, string right, string up, string down)
+	[Fact]
+	public void KeysDriveEveryControl()
 	{
 		using(Game game = new Game())
 		{
-			KeyLayoutInspector.ChangeCurrentLayout(layout);
-			Drive(game, Hold(right), Hold(left), "press UpArrow", "press RightArrow", "press Escape", "press " + down, "press " + up, "press Return", "press Escape");
+			Drive(game, Hold("D"), Hold("A"), "press UpArrow", "press RightArrow", "press Escape", "press S", "press W", "press Return", "press Escape");
 		}
 	}
 
@@ -68,16 +65,20 @@ public class ControlsTests
 	}
 
 	// The pad's name picks the map: an Xbox pad's A/B/Start buttons, a PlayStation pad's cross/circle/start.
-	[Theory]
-	[InlineData("Controller (XBOX 360 For Windows)", "A_0", "B_0", "Start_0")]
-	[InlineData("Sony PLAYSTATION(R)3 Controller", "Cross_0", "Circle_0", "PS3_Start_0")]
-	public void PadDrivesEveryControl(string pad, string a, string b, string start)
+	[Fact]
+	public void PadDrivesEveryControl()
 	{
 		using(Game game = new Game())
 		{
-			game.Type("pad " + pad);
+			game.Type("pad Controller (XBOX 360 For Windows)");
 			Drive(game, "axis L_XAxis_0 1;frames 30;axis L_XAxis_0 0", "axis L_XAxis_0 -1;frames 30;axis L_XAxis_0 0", Push("R_YAxis_0", -1), Push("R_XAxis_0", 1),
-				"button " + start, Push("L_YAxis_0", 1), Push("L_YAxis_0", -1), "button " + a, "button " + b);
+				"button Start_0", Push("L_YAxis_0", 1), Push("L_YAxis_0", -1), "button A_0", "button B_0");
+			game.Type("pad Sony PLAYSTATION(R)3 Controller");
+			Do(game, "button PS3_Start_0");
+			Selected("Continue");
+			Do(game, "frames 40;button Cross_0");
+			Assert.False(MenuActivator.bActive);
+			Assert.Contains("sound: menu-back", Do(game, "button PS3_Start_0;frames 20;button Circle_0"));
 		}
 	}
 
@@ -89,7 +90,7 @@ public class ControlsTests
 	// On a touch device the left half of the screen is the walking stick, the right half the gravity
 	// stick, and a tap in the top right corner opens the menu; the keyboard confirms and leaves it.
 	[Fact]
-	public void TouchSticksWalkTurnGravityAndMoveTheMenu()
+	public void TouchSticksWalkAndTurnGravityButAreOffOnTheMenuPage()
 	{
 		using(Game game = new Game(null, true))
 		{
@@ -112,6 +113,8 @@ public class ControlsTests
 			Assert.Contains("gui: \"Active Joystick: Sony PLAYSTATION(R)3 Controller.\"", report);
 			Assert.Contains("gui: \"Joy button 3 on: Start\"", report);
 			Assert.Contains("gui: \"Left Thumbstick: 0.5,0\"", report);
+			game.Type("press D", "frames 2", "press Return", "frames 5");
+			Assert.Equal("L_denial_02_m", Application.loadedLevelName);
 		}
 	}
 

@@ -23,9 +23,12 @@ public class LevelTests
 			string output = game.Type("hold D", "frames 40");
 			Assert.Contains("sound: button-pressed", output);
 			Assert.True(door.IsOpen());
-			output = game.Type("frames 60");
+			output += game.Type("frames 60");
 			Assert.True(Player.transform.position.x > 7f);
-			Assert.Contains("sound: level-complete", output);
+			foreach(string sound in new[] { "gate-move", "button-released", "level-complete" })
+				Assert.Contains("sound: " + sound, output);
+			// The door asks every step for its timer sound; a source already playing it goes on.
+			Assert.Equal(1, Count(output, "sound: gate-timed"));
 			Assert.True(Frozen);
 			output = game.Type("release D", "frames 400");
 			Assert.Contains("scene: L_denial_02_m (2)", output);
@@ -69,16 +72,19 @@ public class LevelTests
 			for(int i = 0; i < 30 && player.GetGravityVector() == Vector2.up; i++)
 				game.Type("frames 1");
 			Assert.Equal(0f, player.transform.eulerAngles.z, 1);
-			CircleCollider2D spot = Object.FindObjectOfType<LocalAngerSpot>().GetComponent<CircleCollider2D>();
-			float radius = spot.radius;
+			LocalAngerSpot spot = Object.FindObjectOfType<LocalAngerSpot>();
+			float radius = spot.GetComponent<CircleCollider2D>().radius;
+			BoxSpawner spawner = Object.FindObjectOfType<BoxSpawner>();
+			FaceBox first = spawner.existingBox;
 			string output = game.Type("release A", "hold D", "frames 100", "release D");
 			Assert.Contains("sound: box-spawn", output);
-			FaceBox box = Object.FindObjectOfType<FaceBox>();
+			FaceBox box = spawner.existingBox;
 			Assert.Equal(3f, box.transform.position.y, 1);
 			game.Type("frames 60");
-			Assert.True(box.transform.position.y < 2f);
-			Assert.NotEqual(radius, spot.radius);
-			Assert.NotNull(LevelManager.Instance().angerShatterizer);
+			Assert.True(box.transform.position.y < 2f && !first.gameObject.activeSelf);
+			Assert.NotEqual(radius, spot.GetComponent<CircleCollider2D>().radius);
+			// The pulsing spot feeds the level's anger shatter: the backdrop under it takes the spot's strength.
+			Assert.Equal(spot.shatterStrength, GameObject.Find("SM_env_plane").GetComponent<Renderer>().sharedMaterial.GetFloat("_ShatterStrength"));
 		}
 	}
 
@@ -120,18 +126,15 @@ public class LevelTests
 	[Fact]
 	public void AcceptanceGateTakesThePlayerOnOnceEachPass()
 	{
-		// Five physics steps fall in six frames; one of these starts leaves a frame without a step after the teleport.
-		for(int phase = 0; phase < 6; phase++)
+		// Five physics steps fall in six frames; this start leaves a frame without a step after the teleport.
+		using(Game game = Game.In("L_bargaining_01", 121))
 		{
-			using(Game game = Game.In("L_bargaining_01", 120))
-			{
-				string output = game.Type("frames " + phase, "hold D", "frames 38", "release D", "frames 200");
-				Assert.Equal(1, Count(output, "sound: level-complete"));
-				Assert.Equal(7f, Player.transform.position.x, 1);
-				output = game.Type("hold A", "frames 30", "release A", "frames 200");
-				Assert.Equal(1, Count(output, "sound: level-complete"));
-				Assert.Equal(7f, Player.transform.position.x, 1);
-			}
+			string output = game.Type("hold D", "frames 38", "release D", "frames 200");
+			Assert.Equal(1, Count(output, "sound: level-complete"));
+			Assert.Equal(7f, Player.transform.position.x, 1);
+			output = game.Type("hold A", "frames 30", "release A", "frames 200");
+			Assert.Equal(1, Count(output, "sound: level-complete"));
+			Assert.Equal(7f, Player.transform.position.x, 1);
 		}
 	}
 

@@ -8,9 +8,9 @@ using Xunit;
 public class MenuTests
 {
 	// Starts in the first level and opens the menu with the menu key once the level has settled.
-	static Game Open()
+	static Game Open(string prefs = null)
 	{
-		Game game = new Game();
+		Game game = new Game(prefs);
 		game.Type("frames 120", "press Escape", "frames 15");
 		return game;
 	}
@@ -70,35 +70,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void EachPageOpensFromTheMainPageAndGoesBack()
-	{
-		using(Game game = Open())
-		{
-			ProgressManager.AddLevel(1);
-			ProgressManager.AddLevel(2);
-			Keys(game, "S", "S", "Return");
-			Assert.Equal((int)UIMenu.States.LevelSelection, UIMenu.activeState);
-			Assert.Contains("\"Play\"", Shown);
-			Keys(game, "Escape");
-			Assert.Equal("Continue", Selected);
-			Options(game);
-			Assert.Equal((int)UIMenu.States.Options, UIMenu.activeState);
-			Assert.Equal("Language", Selected);
-			Keys(game, "Escape");
-			Assert.Contains("\"Continue\"", Shown);
-			// With progress beyond the first level, a new game asks first; "No" keeps the progress.
-			Keys(game, "S", "Return");
-			Assert.Equal((int)UIMenu.States.NewGame, UIMenu.activeState);
-			Assert.Contains("\"Start a new game? Your progress will be lost.\"", Shown);
-			Assert.Equal("No", Selected);
-			Keys(game, "Return");
-			Assert.Equal(0, UIMenu.activeState);
-			Assert.Equal(2, ProgressManager.pCollection.chapters[0].levelCount);
-			Assert.Equal("L_denial_01", Application.loadedLevelName);
-		}
-	}
-
-	[Fact]
 	public void LevelSelectionTellsLevelsLeftLocksChaptersAndLoadsTheChosenLevel()
 	{
 		using(Game game = Open())
@@ -116,25 +87,37 @@ public class MenuTests
 			string output = Keys(game, "DownArrow", "Return");
 			Assert.Contains("\"This chapter is locked\"", Shown);
 			Assert.Contains("sound: menu-error", output);
-			Keys(game, "UpArrow", "UpArrow", "D", "Return");
+			// Back on the main page; the page opens again at the last level played.
+			Keys(game, "Escape");
+			Assert.Equal("Continue", Selected);
+			Keys(game, "S", "S", "Return", "D", "Return");
 			game.Type("frames 60");
 			Assert.Equal("L_denial_02_m", Application.loadedLevelName);
-			Keys(game, "Escape");
-			Assert.True(MenuActivator.bActive);
+			// The menu opens again on this page at that level; the harness has no pointer, so Play's click as it comes.
+			Keys(game, "Escape", "A");
+			GameObject.Find("Play").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			game.Type("frames 60");
+			Assert.Equal("L_denial_01", Application.loadedLevelName);
 		}
 	}
 
 	[Fact]
-	public void LanguageChangesEveryTextShown()
+	public void LanguageChangesEveryTextShownAndStaysAfterARestart()
 	{
+		Dictionary<string, string> english;
+		string prefs;
 		using(Game game = Open())
 		{
-			Dictionary<string, string> english = new Dictionary<string, string>(LanguageSystem.Instance.languageValues);
+			english = new Dictionary<string, string>(LanguageSystem.Instance.languageValues);
 			Options(game);
 			Keys(game, "D");
-			Assert.Equal("de", PlayerPrefs.GetString("currentLanguageCode"));
 			AssertNoEnglish(english, "\"Sprache\"");
 			Keys(game, "Escape");
+			AssertNoEnglish(english, "\"Fortsetzen\"");
+			prefs = game.prefs;
+		}
+		using(Game game = Open(prefs))
+		{
 			AssertNoEnglish(english, "\"Fortsetzen\"");
 			Keys(game, "S", "S", "Return");
 			AssertNoEnglish(english, "\"GESPERRT\"");
@@ -150,17 +133,23 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void KeyLayoutRemapsTheKeysAtOnce()
+	public void KeyLayoutRemapsTheKeysAtOnceAndAfterARestart()
 	{
+		string prefs;
 		using(Game game = Open())
 		{
 			Options(game);
-			Keys(game, "S", "D");
-			Assert.Equal("Dvorak", PlayerPrefs.GetString("InBetween_KeyLayout"));
-			Keys(game, "S");
+			Keys(game, "S", "D", "S");
 			Assert.Equal("KeyLayout", Selected);
 			Keys(game, "O");
 			Assert.Equal("Resolution", Selected);
+			prefs = game.prefs;
+		}
+		// Dvorak's E walks right.
+		using(Game game = new Game(prefs))
+		{
+			game.Type("frames 60", "hold E", "frames 60");
+			Assert.True(Object.FindObjectOfType<MainPlayer>().transform.position.x > 1f);
 		}
 	}
 

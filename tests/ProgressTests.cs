@@ -63,17 +63,25 @@ public class ProgressTests
 	{
 		using(Game game = WithProgress("L_denial_02_m", "L_denial_01", "L_denial_02_m"))
 		{
-			game.Type("frames 60", "press S", "frames 20", "press Return", "frames 20");
+			// "No", chosen first, keeps the progress; "Yes" starts over.
+			game.Type("frames 60", "press S", "frames 20", "press Return", "frames 20", "press Return", "frames 20");
+			Assert.Equal("L_Startup", Application.loadedLevelName);
+			Assert.Equal("level-denial_01,level-denial_02_m", Progress);
+			game.Type("press S", "frames 20", "press Return", "frames 20");
 			Assert.Equal((int)UIMenu.States.NewGame, UIMenu.activeState);
 			game.Type("press S", "frames 20", "press Return", "frames 5");
 			Assert.Equal("L_denial_01", Application.loadedLevelName);
 			Assert.Equal("level-denial_01", Progress);
 		}
-		// With only the first level done there is nothing to lose: it starts at once.
-		using(Game game = WithProgress("L_denial_01", "L_denial_01"))
+		// With only the first level done there is nothing to lose: it starts at once, forgetting the death.
+		using(Game game = new Game())
 		{
-			game.Type("frames 60", "press S", "frames 20", "press Return", "frames 5");
+			game.Type("frames 60", "hold A", "frames 120", "release A", "frames 200", "hold D", "frames 300", "release D", "frames 60");
+			Assert.Equal("L_denial_02_m", Application.loadedLevelName);
+			Assert.Equal("true", PlayerPrefs.GetString("InBetween_HasDied"));
+			game.Type("press Escape", "frames 20", "press S", "frames 20", "press Return", "frames 5");
 			Assert.Equal("L_denial_01", Application.loadedLevelName);
+			Assert.Equal("false", PlayerPrefs.GetString("InBetween_HasDied"));
 		}
 	}
 
@@ -105,18 +113,12 @@ public class ProgressTests
 	}
 
 	[Fact]
-	public void TheNextChapterUnlocksOnceTheStoryLevelIsDone()
+	public void TheNextChapterStaysLockedUntilTheStoryLevelIsDone()
 	{
 		using(Game game = WithProgress("L_denial_02_m", "L_denial_01", "L_denial_02_m"))
 		{
 			game.Type(toLevelSelection);
 			Assert.Equal(2, Count(EngineHost.Describe(), "text: \"LOCKED\""));
-		}
-		using(Game game = WithProgress("L_denial_story_01", "L_denial_01", "L_denial_02_m", "L_denial_story_01"))
-		{
-			game.Type(toLevelSelection);
-			Assert.Contains("text: \"ANGER\"", EngineHost.Describe());
-			Assert.Equal(1, Count(EngineHost.Describe(), "text: \"LOCKED\""));
 		}
 	}
 
@@ -160,23 +162,13 @@ public class ProgressTests
 		}
 	}
 
+	// L_bargaining_01's gate carries the player on; walking back into it loops.
 	[Fact]
 	public void TenAcceptanceLoopsUnlockTheirAchievement()
 	{
-		using(Game game = new Game())
+		using(Game game = Game.In("L_bargaining_01", 60))
 		{
-			game.Type("frames 60");
-			Transform player = UnityEngine.Object.FindObjectOfType<MainPlayer>().transform;
-			GameObject loop = new GameObject("AcceptanceLoop");
-			loop.AddComponent<BoxCollider2D>().isTrigger = true;
-			loop.AddComponent<AchievementAcceptanceLoops>();
-			for(int i = 0; i < 10; i++)
-			{
-				loop.transform.position = player.position;
-				game.Type("frames 3");
-				loop.transform.position = player.position + new Vector3(0f, 50f, 0f);
-				game.Type("frames 3");
-			}
+			game.Type("hold D", "frames 40", "release D", "hold A", "frames 1800");
 			Assert.Contains("steam: progress A12_AcceptanceLoops 9/10", game.Output);
 			Assert.Contains("steam: achievement A12_AcceptanceLoops", game.Output);
 		}

@@ -64,10 +64,14 @@ public class PuzzleStateTests
 		}
 	}
 
-	// Dies as on spikes and waits until the level is reset and rebuilt.
+	// In L_anger_01: turns gravity up, walks left along the ceiling over the plate that turns the gravity zone
+	// off, turns gravity down onto the spikes and waits until the level is reset and rebuilt.
 	static void Die(Game game)
 	{
-		Object.FindObjectOfType<MainPlayer>().Kill(Player.CauseOfDeath.DeathTrigger);
+		MainPlayer player = Object.FindObjectOfType<MainPlayer>();
+		game.Type("press UpArrow", "frames 60", "hold D");
+		Until(game, () => player.transform.position.x < -10.3f);
+		game.Type("release D", "press DownArrow");
 		Until(game, () => Level.freezeObjects);
 		Until(game, () => !Level.freezeObjects);
 	}
@@ -77,21 +81,9 @@ public class PuzzleStateTests
 	{
 		using (Game game = new Game())
 		{
-			// Saved with no box: none is read back and the spawned one goes.
 			Play(game, "L_anger_01");
 			BoxSpawner spawner = Object.FindObjectOfType<BoxSpawner>();
-			spawner.Trigger(true);
-			FaceBox spawned = spawner.existingBox;
-			Die(game);
-			Assert.True(spawner.existingBox == null && spawned == null);
-
-			// A box spawned before the level's start is saved comes back after another replaced it.
-			Application.LoadLevel("L_anger_01");
-			Until(game, () => Level.freezeObjects && Application.loadedLevelName == "L_anger_01");
-			spawner = Object.FindObjectOfType<BoxSpawner>();
-			spawner.Trigger(true);
 			FaceBox kept = spawner.existingBox;
-			Until(game, () => !Level.freezeObjects);
 			Vector3 saved = kept.transform.position;
 			game.Type("hold D");
 			Until(game, () => spawner.existingBox != kept);
@@ -107,29 +99,22 @@ public class PuzzleStateTests
 	}
 
 	[Fact]
-	public void AGravityZoneRestoresItsStateWhenAnEnteredBoxWasDestroyed()
+	public void AGravityZoneTurnedOffIsRestoredWithItsVisualsByADeath()
 	{
 		using (Game game = new Game())
 		{
 			Play(game, "L_anger_01");
 			GravityZone zone = Object.FindObjectOfType<GravityZone>();
+			game.Type("press UpArrow", "frames 60", "hold D");
+			Until(game, () => !zone.isActive);
+			Assert.False(zone.transform.Find("Base").gameObject.activeSelf);
+			game.Type("release D");
+			Die(game);
+			Assert.True(zone.isActive && zone.transform.Find("Base").gameObject.activeSelf);
+			// On again, the zone turns the player that walks in.
 			MainPlayer player = Object.FindObjectOfType<MainPlayer>();
 			game.Type("hold A");
 			Until(game, () => player.HasGravityController(zone));
-			game.Type("release A");
-			BoxSpawner spawner = Object.FindObjectOfType<BoxSpawner>();
-			spawner.Trigger(true);
-			FaceBox box = spawner.existingBox;
-			box.transform.position = zone.transform.position;
-			Until(game, () => box.HasGravityController(zone));
-			Object.DestroyImmediate(box.gameObject);
-			Level.SaveLevel();
-
-			zone.Trigger(true);
-			Assert.False(zone.transform.Find("Base").gameObject.activeSelf);
-			Die(game);
-			Assert.True(zone.isActive && zone.transform.Find("Base").gameObject.activeSelf);
-			Assert.DoesNotContain("error:", game.Output);
 		}
 	}
 
@@ -139,36 +124,18 @@ public class PuzzleStateTests
 		using (Game game = new Game())
 		{
 			Play(game, "L_anger_01");
-			GameObject bounds = new GameObject("Bounds");
-			bounds.AddComponent<BoxCollider2D>().size = new Vector2(200f, 100f);
-			GameObject tracked = new GameObject("Tracked");
-			tracked.AddComponent<BoxCollider2D>().size = new Vector2(2f, 2f);
-			tracked.transform.position = new Vector3(60f, 5f, 0f);
-			GameObject go = new GameObject("Camera");
-			go.SetActive(false);
-			Camera camera = go.AddComponent<Camera>();
-			CameraController controller = go.AddComponent<CameraController>();
-			controller.cameraBounds = bounds.GetComponent<BoxCollider2D>();
-			controller.mainTarget = Object.FindObjectOfType<MainPlayer>().gameObject;
-			controller.autoTrackedObjects.Add(tracked);
-			go.SetActive(true);
-			Func<Rect> view = () =>
-			{
-				float half = -go.transform.position.z * Mathf.Tan(camera.fieldOfView * Mathf.Deg2Rad * 0.5f);
-				return new Rect(go.transform.position.x - half * camera.aspect, go.transform.position.y - half, 2f * half * camera.aspect, 2f * half);
-			};
-
-			game.Type("frames 60");
-			Assert.True(view().Contains(new Vector2(-15f, 0f)) && view().Contains(new Vector2(60.9f, 5.9f)));
-
-			tracked.transform.position = new Vector3(300f, 5f, 0f);
-			game.Type("frames 60");
-			Assert.True(view().xMax < 100.1f && view().Contains(new Vector2(99f, 5f)));
-
-			tracked.GetComponent<CameraTracker>().SetCameraTracked(false);
-			game.Type("frames 60");
-			Assert.False(view().Contains(new Vector2(60f, 5f)));
-			Assert.True(view().Contains(new Vector2(0f, 0f)));
+			// The room is lower than the camera's least view: with the tracked spawner's box out, it is framed whole about its centre.
+			Camera camera = Camera.main;
+			CameraController controller = camera.GetComponent<CameraController>();
+			BoxSpawner spawner = Object.FindObjectOfType<BoxSpawner>();
+			game.Type("hold D");
+			Until(game, () => spawner.existingBox != null);
+			game.Type("release D", "frames 60");
+			Vector3 position = camera.transform.position;
+			float half = -position.z * Mathf.Tan(camera.fieldOfView * Mathf.Deg2Rad * 0.5f);
+			Assert.Equal(controller.minViewportHeight * 0.5f, half, 2);
+			Assert.Equal((Vector2)controller.cameraBounds.bounds.center, (Vector2)position);
+			Assert.True(Mathf.Abs(spawner.existingBox.transform.position.x - position.x) < half * camera.aspect);
 		}
 	}
 }

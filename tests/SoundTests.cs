@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -26,11 +25,6 @@ public class SoundTests
 		return AudioManager.Instance().GetComponentsInChildren<AudioSource>().Single(s => s.isPlaying && s.clip.name == clip);
 	}
 
-	static int Count(string output, string line)
-	{
-		return Regex.Matches(output, "^" + Regex.Escape(line) + "$", RegexOptions.Multiline).Count;
-	}
-
 	[Fact]
 	public void ChapterMusicStartsWithTheLevelAndRestartsBeforeItEnds()
 	{
@@ -39,6 +33,9 @@ public class SoundTests
 			Assert.Contains("sound: music-denial-1", game.Type("frames 120"));
 			Assert.True(AudioManager.Instance().IsMusicPlaying());
 			Assert.Contains("sound: music-denial-2", game.Type("frames 1500"));
+			// The next chapter's first level starts that chapter's music.
+			SceneLoader.Loader.Load("L_anger_01");
+			Assert.Contains("sound: music-anger-1", game.Type("frames 120"));
 		}
 	}
 
@@ -59,19 +56,6 @@ public class SoundTests
 			Assert.Equal("L_denial_02_m", Application.loadedLevelName);
 			Assert.DoesNotContain("sound: music-", next);
 			Assert.True(AudioManager.Instance().IsMusicPlaying());
-		}
-	}
-
-	[Fact]
-	public void PuzzleObjectsPlayTheirSounds()
-	{
-		using(Game game = new Game())
-		{
-			string run = game.Type("frames 120", "hold D", "frames 200");
-			foreach(string sound in new[] { "gate-move", "button-released", "gate-timed" })
-				Assert.Contains("sound: " + sound, run);
-			// The door asks every step for its timer sound; a source already playing it goes on.
-			Assert.Equal(1, Count(run, "sound: gate-timed"));
 		}
 	}
 
@@ -98,7 +82,8 @@ public class SoundTests
 			Keys(game, "Escape");
 			Assert.DoesNotContain(startLine, EngineHost.Describe());
 			Keys(game, "Return");
-			Assert.NotNull(Source("L_denial_01_start"));
+			// The line plays on: Single finds its one playing source.
+			Source("L_denial_01_start");
 			Assert.Contains(startLine, EngineHost.Describe());
 			game.Type("frames 200");
 			Assert.DoesNotContain(startLine, EngineHost.Describe());

@@ -16,7 +16,7 @@ public static class LevelScene
 	{
 		bool mirror = name.EndsWith("_m");
 		float top = mirror ? corridor : height;
-		new GameObject("LevelManager").AddComponent<LevelManager>();
+		LevelManager manager = new GameObject("LevelManager").AddComponent<LevelManager>();
 		MainPlayer player = Player<MainPlayer>("MainPlayer", new Vector2(0f, playerSize.y * 0.5f), 0f);
 		player.transform.Find("Visuals").gameObject.AddComponent<AudioListener>();
 		player.gameObject.AddComponent<PlayerDestroyBackground>();
@@ -35,7 +35,7 @@ public static class LevelScene
 				Spikes(new Vector2(-6f, 0.25f), new Vector2(1f, 0.5f));
 				Plate(3f, Door(6f).gameObject, false);
 				Exit<ExitGate>(9f, player);
-				Background();
+				manager.shatterObjects.Add(Background());
 				break;
 			case "L_denial_02_m":
 				// A platform ferries the player over a pit of spikes.
@@ -50,16 +50,24 @@ public static class LevelScene
 				Exit<ExitGate>(14f, player);
 				break;
 			case "L_anger_01":
-				// Left: a zone of upward gravity. Right: a plate drops a box, an anger spot pulses.
+				// Left: a zone of upward gravity; a plate on its ceiling turns it off for good, over spikes.
+				// Right: a plate drops a new box in place of the one lying below the spawner; an anger
+				// spot pulses over the backdrop.
 				Room(top);
-				GravityZone(new Vector2(-8f, height * 0.5f), new Vector2(6f, height));
+				Button off = Plate(-8f, GravityZone(new Vector2(-8f, height * 0.5f), new Vector2(6f, height)), true);
+				off.transform.position = new Vector3(-8f, height, 0f);
+				off.transform.eulerAngles = new Vector3(0f, 0f, 180f);
+				Spikes(new Vector2(-10.5f, 0.25f), new Vector2(1f, 0.5f));
 				BoxSpawner spawner = new GameObject("BoxSpawner").AddComponent<BoxSpawner>();
 				spawner.transform.position = new Vector3(5f, 3f, 0f);
 				spawner.templateBox = Box(spawner.transform.position);
+				spawner.existingBox = Box(new Vector3(5f, 0.5f, 0f));
+				spawner.existingBox.gameObject.SetActive(true);
 				camera.GetComponent<CameraController>().autoTrackedObjects.Add(spawner.gameObject);
 				Plate(2f, spawner.gameObject, false);
 				AngerSpot(new Vector2(6f, 4f));
 				Exit<ExitGate>(9f, player);
+				manager.shatterObjects.Add(Background());
 				break;
 			case "L_anger_02_m":
 				// The plate raises a hidden bridge over a pit; a platform below moves against each step;
@@ -268,7 +276,7 @@ public static class LevelScene
 		return box;
 	}
 
-	static void GravityZone(Vector2 center, Vector2 size)
+	static GameObject GravityZone(Vector2 center, Vector2 size)
 	{
 		GameObject go = new GameObject("GravityZone");
 		go.transform.position = center;
@@ -279,6 +287,7 @@ public static class LevelScene
 		}
 		Child(go, "Particles").AddComponent<ParticleSystem>();
 		go.AddComponent<GravityZone>().fixedGravityDirection = GlobalEnums.GravityDirection.Up;
+		return go;
 	}
 
 	static void AngerSpot(Vector2 center)
@@ -293,17 +302,20 @@ public static class LevelScene
 		spot.pulsateCycleDuration = 4f;
 	}
 
-	// The level's backdrop, which the player's death cracks (PlayerDestroyBackground).
-	static void Background()
+	// The level's backdrop, which the player's death cracks (PlayerDestroyBackground) and the level's shatter takes.
+	static GameObject Background()
 	{
 		GameObject go = new GameObject("SM_env_plane");
 		go.transform.position = new Vector3(0f, 0f, 1f);
 		Mesh mesh = new Mesh();
 		mesh.vertices = new[] { new Vector3(left, -1f, 0f), new Vector3(right, -1f, 0f), new Vector3(right, height + 1f, 0f), new Vector3(left, height + 1f, 0f) };
+		mesh.uv = new[] { Vector2.zero, Vector2.right, Vector2.one, Vector2.up };
+		mesh.normals = new[] { Vector3.back, Vector3.back, Vector3.back, Vector3.back };
 		mesh.triangles = new[] { 0, 2, 1, 0, 3, 2 };
 		go.AddComponent<MeshFilter>().sharedMesh = mesh;
 		go.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("InBetween/LevelBackground"));
 		go.AddComponent<BackgroundPlane>();
+		return go;
 	}
 
 	static State Loop(string name)

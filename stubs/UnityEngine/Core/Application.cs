@@ -32,7 +32,6 @@ namespace UnityEngine
 		public static string bundleIdentifier { get { return "com.game.player"; } }
 		public static int loadedLevel { get { return EngineHost.loadedLevel; } }
 		public static string loadedLevelName { get { return EngineHost.loadedLevel >= 0 ? EngineHost.scenes[EngineHost.loadedLevel].Key : ""; } }
-		public static int levelCount { get { return EngineHost.scenes.Count; } }
 
 		public static void LoadLevel(int index)
 		{

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Debug and the UnityEngine.Assertions namespace, written for this project: log lines go to EngineHost.Print.
+// Stand-in for the Unity engine's Debug, SendMessageOptions and the UnityEngine.Assertions namespace, written for this project: log lines go to EngineHost.Print.
 using System;
 
 namespace UnityEngine

@@ -26,7 +26,6 @@ namespace UnityEngine
 		internal static IList<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
 		internal static int loadedLevel = -1, pendingLevel = -1;
 		internal static string[] layers = new string[0];
-		internal static AsyncOperation pendingOp;
 		internal static Dictionary<string, Func<Object>> resources = new Dictionary<string, Func<Object>>();
 		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 		// Other parts add their own static state clearing here.
@@ -37,7 +36,6 @@ namespace UnityEngine
 			public MonoBehaviour owner;
 			public string method;
 			public double due;
-			public float repeat;
 		}
 
 		public static void Print(string line) { Output.WriteLine(line); }
@@ -65,7 +63,6 @@ namespace UnityEngine
 			Time.fixedDeltaTime = 0.02f;
 			scenes = new List<KeyValuePair<string, Action>>();
 			loadedLevel = pendingLevel = -1;
-			pendingOp = null;
 			resources = new Dictionary<string, Func<Object>>();
 			assets.Clear();
 			PlayerPrefs.SetFile(null);
@@ -172,9 +169,6 @@ namespace UnityEngine
 			foreach (GameObject go in first ? new GameObject[0] : objects.ToArray())
 				if (!go.destroyed && go.activeInHierarchy)
 					Send(go, "OnLevelWasLoaded", index);
-			if (pendingOp != null)
-				pendingOp.isDone = true;
-			pendingOp = null;
 		}
 
 		public static string Describe()
@@ -481,7 +475,7 @@ namespace UnityEngine
 			}
 		}
 
-		// Resumes the coroutines waiting on the given kind (null: frame, seconds, other coroutines, loads).
+		// Resumes the coroutines waiting on the given kind (null: frame, seconds, other coroutines).
 		static void Resume(Type kind)
 		{
 			foreach (Coroutine co in coroutines.ToArray())
@@ -503,8 +497,6 @@ namespace UnityEngine
 					ready = time >= co.until - 1e-6;
 				else if (w is Coroutine other)
 					ready = other.done;
-				else if (w is AsyncOperation op)
-					ready = op.isDone;
 				else
 					ready = true;
 				if (ready)
@@ -518,10 +510,7 @@ namespace UnityEngine
 			{
 				if (!invokes.Contains(inv) || time < inv.due - 1e-6)
 					continue;
-				if (inv.repeat > 0)
-					inv.due += inv.repeat;
-				else
-					invokes.Remove(inv);
+				invokes.Remove(inv);
 				MethodInfo m = FindMethod(inv.owner.GetType(), inv.method, 0);
 				if (m == null || m.GetParameters().Length != 0)
 					Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");

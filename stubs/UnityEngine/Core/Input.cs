@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine's Input, KeyCode and Touch, written for this project: every key, button, axis, pad and touch is set by the host.
-using System;
 using System.Collections.Generic;
-using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -25,11 +23,10 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), once = new HashSet<KeyCode>();
-		static readonly HashSet<string> buttonsDown = new HashSet<string>(), buttonsUp = new HashSet<string>(), buttonsOnce = new HashSet<string>();
+		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), once = new HashSet<KeyCode>();
+		static readonly HashSet<string> buttonsDown = new HashSet<string>(), buttonsOnce = new HashSet<string>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static readonly List<Touch> touchList = new List<Touch>();
-		static Dictionary<string, KeyCode> keyNames;
 		internal static string[] joysticks = new string[0];
 
 		public static bool mousePresent { get; internal set; } = true;
@@ -52,39 +49,6 @@ namespace UnityEngine
 			return axes.TryGetValue(name, out v) ? v : 0f;
 		}
 
-		// Unity's key names: "a", "1", "[1]", "up", "left shift", "f12", "escape", "joystick button 0", "mouse 0".
-		static KeyCode Key(string name)
-		{
-			if (keyNames == null)
-			{
-				keyNames = new Dictionary<string, KeyCode>();
-				var special = new Dictionary<string, string> { { "Comma", "," }, { "Period", "." }, { "Slash", "/" }, { "Minus", "-" }, { "Equals", "=" }, { "Semicolon", ";" }, { "Quote", "'" },
-					{ "LeftBracket", "[" }, { "RightBracket", "]" }, { "Backslash", "\\" }, { "BackQuote", "`" }, { "Plus", "+" }, { "KeypadPeriod", "[.]" }, { "KeypadDivide", "[/]" },
-					{ "KeypadMultiply", "[*]" }, { "KeypadMinus", "[-]" }, { "KeypadPlus", "[+]" }, { "KeypadEnter", "enter" }, { "KeypadEquals", "equals" } };
-				foreach (string n in Enum.GetNames(typeof(KeyCode)))
-				{
-					string s;
-					Match m;
-					if (special.TryGetValue(n, out s)) { }
-					else if (n.Length == 1)
-						s = n.ToLowerInvariant();
-					else if (n.StartsWith("Alpha"))
-						s = n.Substring(5);
-					else if (Regex.IsMatch(n, "^Keypad[0-9]$"))
-						s = "[" + n.Substring(6) + "]";
-					else if ((m = Regex.Match(n, "^Joystick([0-9]*)Button([0-9]+)$")).Success)
-						s = "joystick " + (m.Groups[1].Value.Length > 0 ? m.Groups[1].Value + " " : "") + "button " + m.Groups[2].Value;
-					else if (n.StartsWith("Mouse"))
-						s = "mouse " + n.Substring(5);
-					else
-						s = Regex.Replace(n.Replace("Arrow", "").Replace("Control", "Ctrl").Replace("Command", "Cmd"), "(?<=[a-z])(?=[A-Z])", " ").ToLowerInvariant();
-					keyNames[s] = (KeyCode)Enum.Parse(typeof(KeyCode), n);
-				}
-			}
-			KeyCode k;
-			return keyNames.TryGetValue(name.ToLowerInvariant(), out k) ? k : KeyCode.None;
-		}
-
 		internal static void Press(KeyCode key) { Hold(key); once.Add(key); }
 		internal static void Hold(KeyCode key)
 		{
@@ -93,8 +57,7 @@ namespace UnityEngine
 		}
 		internal static void Release(KeyCode key)
 		{
-			if (held.Remove(key))
-				up.Add(key);
+			held.Remove(key);
 		}
 		internal static void PressButton(string name)
 		{
@@ -107,8 +70,6 @@ namespace UnityEngine
 			axes[name] = value;
 			if (old == 0f && value != 0f)
 				buttonsDown.Add(name);
-			else if (old != 0f && value == 0f)
-				buttonsUp.Add(name);
 		}
 		internal static void TouchAt(float x, float y)
 		{
@@ -138,14 +99,10 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			down.Clear();
-			up.Clear();
 			buttonsDown.Clear();
-			buttonsUp.Clear();
 			foreach (KeyCode k in once)
 				Release(k);
 			once.Clear();
-			foreach (string b in buttonsOnce)
-				buttonsUp.Add(b);
 			buttonsOnce.Clear();
 			for (int i = touchList.Count - 1; i >= 0; i--)
 			{

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI event data (AbstractEventData, BaseEventData, AxisEventData, PointerEventData), written for this project.
+// Stand-in for the Unity engine's UI event data (MoveDirection, AbstractEventData, BaseEventData, AxisEventData), written for this project.
 namespace UnityEngine.EventSystems
 {
 	public enum MoveDirection
@@ -42,22 +42,6 @@ namespace UnityEngine.EventSystems
 		{
 			moveVector = Vector2.zero;
 			moveDir = MoveDirection.None;
-		}
-	}
-
-	public class PointerEventData : BaseEventData
-	{
-		public enum InputButton
-		{
-			Left,
-			Right
-		}
-
-		public Vector2 position { get; set; }
-		public InputButton button { get; set; }
-
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem)
-		{
 		}
 	}
 }

@@ -30,15 +30,6 @@ namespace UnityEngine.EventSystems
 				s_EventSystems.RemoveAll(e => e == null);
 				return s_EventSystems.Count > 0 ? s_EventSystems[0] : null;
 			}
-			set
-			{
-				int i = s_EventSystems.IndexOf(value);
-				if (i >= 0)
-				{
-					s_EventSystems.RemoveAt(i);
-					s_EventSystems.Insert(0, value);
-				}
-			}
 		}
 
 		public bool sendNavigationEvents { get { return m_sendNavigationEvents; } set { m_sendNavigationEvents = value; } }

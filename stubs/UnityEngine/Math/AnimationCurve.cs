@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's AnimationCurve and Keyframe, written for this project: a Hermite
-// curve through keys (zero tangents ease in and out, Linear gives straight segments).
+// curve through keys (zero tangents ease in and out, an infinite tangent holds the value).
 using System;
 using System.Collections.Generic;
 
@@ -25,9 +25,6 @@ namespace UnityEngine
 			get { return list.ToArray(); }
 			set { list = new List<Keyframe>(value); list.Sort((a, b) => a.time.CompareTo(b.time)); }
 		}
-
-		public int length { get { return list.Count; } }
-		public Keyframe this[int index] { get { return list[index]; } }
 
 		// Before the first key and after the last the end values hold.
 		public float Evaluate(float time)

@@ -9,17 +9,11 @@ namespace UnityEngine
 
 		public Bounds(Vector3 center, Vector3 size) { centerV = center; extentsV = size * 0.5f; }
 
-		public Vector3 center { get { return centerV; } set { centerV = value; } }
-		public Vector3 extents { get { return extentsV; } set { extentsV = value; } }
-		public Vector3 size { get { return extentsV * 2f; } set { extentsV = value * 0.5f; } }
-		public Vector3 min { get { return centerV - extentsV; } set { SetMinMax(value, max); } }
-		public Vector3 max { get { return centerV + extentsV; } set { SetMinMax(min, value); } }
-
-		public void SetMinMax(Vector3 min, Vector3 max)
-		{
-			extentsV = (max - min) * 0.5f;
-			centerV = min + extentsV;
-		}
+		public Vector3 center { get { return centerV; } }
+		public Vector3 extents { get { return extentsV; } }
+		public Vector3 size { get { return extentsV * 2f; } }
+		public Vector3 min { get { return centerV - extentsV; } }
+		public Vector3 max { get { return centerV + extentsV; } }
 
 		public bool Contains(Vector3 point)
 		{

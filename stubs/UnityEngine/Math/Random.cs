@@ -5,12 +5,10 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static int seedV = Environment.TickCount;
-		static System.Random rng = new System.Random(seedV);
+		static System.Random rng = new System.Random(Environment.TickCount);
 
 		public static void InitState(int seed)
 		{
-			seedV = seed;
 			rng = new System.Random(seed);
 		}
 

@@ -17,20 +17,19 @@ namespace UnityEngine
 		public float y { get { return yMinV; } set { yMinV = value; } }
 		public float width { get { return widthV; } set { widthV = value; } }
 		public float height { get { return heightV; } set { heightV = value; } }
-		public Vector2 position { get { return new Vector2(xMinV, yMinV); } set { xMinV = value.x; yMinV = value.y; } }
-		public Vector2 size { get { return new Vector2(widthV, heightV); } set { widthV = value.x; heightV = value.y; } }
+		public Vector2 position { get { return new Vector2(xMinV, yMinV); } }
+		public Vector2 size { get { return new Vector2(widthV, heightV); } }
 		public Vector2 center
 		{
 			get { return new Vector2(xMinV + widthV / 2f, yMinV + heightV / 2f); }
 			set { xMinV = value.x - widthV / 2f; yMinV = value.y - heightV / 2f; }
 		}
-		public Vector2 min { get { return new Vector2(xMin, yMin); } set { xMin = value.x; yMin = value.y; } }
-		public Vector2 max { get { return new Vector2(xMax, yMax); } set { xMax = value.x; yMax = value.y; } }
-		// Setting one edge keeps the opposite edge where it is.
-		public float xMin { get { return Mathf.Min(xMinV, xMinV + widthV); } set { float m = xMax; xMinV = value; widthV = m - value; } }
-		public float yMin { get { return Mathf.Min(yMinV, yMinV + heightV); } set { float m = yMax; yMinV = value; heightV = m - value; } }
-		public float xMax { get { return Mathf.Max(xMinV, xMinV + widthV); } set { widthV = value - xMinV; } }
-		public float yMax { get { return Mathf.Max(yMinV, yMinV + heightV); } set { heightV = value - yMinV; } }
+		public Vector2 min { get { return new Vector2(xMin, yMin); } }
+		public Vector2 max { get { return new Vector2(xMax, yMax); } }
+		public float xMin { get { return Mathf.Min(xMinV, xMinV + widthV); } }
+		public float yMin { get { return Mathf.Min(yMinV, yMinV + heightV); } }
+		public float xMax { get { return Mathf.Max(xMinV, xMinV + widthV); } }
+		public float yMax { get { return Mathf.Max(yMinV, yMinV + heightV); } }
 
 		public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
 		public bool Contains(Vector3 point) { return Contains((Vector2)point); }

@@ -13,8 +13,6 @@ namespace UnityEngine
 	{
 		public float distance { get; internal set; }
 		public Collider2D collider { get; internal set; }
-		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public class PhysicsMaterial2D : Object

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
 	}
 
 	public class MeshCollider : Collider
@@ -18,19 +17,18 @@ namespace UnityEngine
 		public Collider collider { get; internal set; }
 		public float distance { get; internal set; }
 		public int triangleIndex { get; internal set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public static class Physics
 	{
-		// The nearest front-facing triangle of each enabled mesh collider on the ray (back faces are not hit, as in Unity).
+		// The nearest front-facing triangle of each mesh collider on the ray (back faces are not hit, as in Unity).
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = ~(1 << 2))
 		{
 			var hits = new List<RaycastHit>();
 			Vector3 o = ray.origin, d = ray.direction.normalized;
 			foreach (var mc in Object.FindObjectsOfType<MeshCollider>())
 			{
-				if (!mc.enabled || mc.sharedMesh == null || (layerMask & (1 << mc.gameObject.layer)) == 0) continue;
+				if (mc.sharedMesh == null || (layerMask & (1 << mc.gameObject.layer)) == 0) continue;
 				var verts = mc.sharedMesh.vertices;
 				var tris = mc.sharedMesh.triangles;
 				var hit = new RaycastHit { collider = mc, triangleIndex = -1, distance = maxDistance };

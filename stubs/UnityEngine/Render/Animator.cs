@@ -36,15 +36,12 @@ namespace UnityEngine
 	public abstract class StateMachineBehaviour : Object
 	{
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 	}
 
 	public struct AnimatorStateInfo
 	{
 		internal int shortHash, fullHash;
-		internal float time, stateLength;
-		public float length { get { return stateLength; } }
 		public bool IsName(string name) { int hash = Animator.StringToHash(name); return hash == shortHash || hash == fullHash; }
 	}
 
@@ -113,7 +110,7 @@ namespace UnityEngine
 			if (run.name == null)
 				return new AnimatorStateInfo();
 			string layerName = controller != null ? controller.layers[layer] : "Base Layer";
-			return new AnimatorStateInfo { shortHash = StringToHash(run.name), fullHash = StringToHash(layerName + "." + run.name), time = run.time / run.length, stateLength = run.length };
+			return new AnimatorStateInfo { shortHash = StringToHash(run.name), fullHash = StringToHash(layerName + "." + run.name) };
 		}
 
 		void Enter(int layer, string name, float normalizedTime)
@@ -199,9 +196,6 @@ namespace UnityEngine
 				float before = run.time / run.length;
 				run.time += dt * speed;
 				float after = run.time / run.length;
-				if (run.state != null)
-					foreach (StateMachineBehaviour behaviour in run.state.behaviours)
-						behaviour.OnStateUpdate(this, Info(layer), layer);
 				RuntimeAnimatorController.State state = run.state;
 				if (state == null || after < 1f || Mathf.Floor(after) <= Mathf.Floor(before) || (!state.loop && before >= 1f))
 					continue;

@@ -15,7 +15,6 @@ namespace UnityEngine
 
 	public class AudioListener : Behaviour
 	{
-		public static float volume = 1f;
 	}
 
 	public class AudioSource : Behaviour
@@ -24,7 +23,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public bool loop;
 		public bool playOnAwake = true;
-		public float minDistance = 1f;
 		float _pitch = 1f;
 		[System.NonSerialized] bool playing, paused;
 		float startedAt;  // unscaled time at which the clip's position 0 was (or will be) reached

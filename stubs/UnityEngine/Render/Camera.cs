@@ -13,13 +13,11 @@ namespace UnityEngine
 		public int cullingMask = -1;
 		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Rect rect = new Rect(0, 0, 1, 1);
 		public RenderTexture targetTexture;
-		float? _aspect;
 
-		public float pixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width * rect.width; } }
-		public float pixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height * rect.height; } }
-		public float aspect { get { return _aspect ?? pixelWidth / pixelHeight; } set { _aspect = value; } }
+		public float pixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
+		public float pixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
+		public float aspect { get { return pixelWidth / pixelHeight; } }
 
 		public static Camera[] allCameras
 		{

@@ -1,13 +1,8 @@
-// Stand-in for the Unity engine's ParticleSystem and ParticleSystemRenderer, written for this project: particles are emitted, aged and moved as game time passes, and never drawn.
+// Stand-in for the Unity engine's ParticleSystem, written for this project: particles are emitted, aged and moved as game time passes, and never drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class ParticleSystemRenderer : Renderer
-	{
-	}
-
-	[RequireComponent(typeof(ParticleSystemRenderer))]
 	public class ParticleSystem : Component
 	{
 		public struct Particle
@@ -60,7 +55,6 @@ namespace UnityEngine
 
 		public void Play() { Advance(); playing = true; }
 		public void Stop() { Advance(); playing = false; }
-		public void Clear() { particles.Clear(); }
 
 		public int GetParticles(Particle[] into)
 		{

@@ -48,28 +48,13 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Rect rect { get; private set; }
-		public float pixelsPerUnit { get; private set; }
-		// In pixels from the rect's bottom left, as Unity gives it.
-		public Vector2 pivot { get; private set; }
 
-		// pivot is given as a fraction of the rect.
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
 		{
-			Sprite sprite = new Sprite { rect = rect, pixelsPerUnit = pixelsPerUnit };
-			sprite.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
+			Sprite sprite = new Sprite { rect = rect };
 			if (texture != null)
 				sprite.name = texture.name;
 			return sprite;
-		}
-
-		public Bounds bounds
-		{
-			get
-			{
-				Vector3 size = new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0);
-				Vector3 center = new Vector3((rect.width * 0.5f - pivot.x) / pixelsPerUnit, (rect.height * 0.5f - pivot.y) / pixelsPerUnit, 0);
-				return new Bounds(center, size);
-			}
 		}
 	}
 }

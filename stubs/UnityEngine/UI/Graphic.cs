@@ -3,34 +3,11 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-	// Holds the alpha a Graphic is drawn with; a cross-fade is worked out from the clock when read.
+	// Nothing is drawn and nothing reads a Graphic's alpha, so none is kept.
 	public class CanvasRenderer : Component
 	{
-		private float m_From = 1f, m_To = 1f, m_Start, m_Duration;
-		private bool m_Unscaled;
-
-		private float now { get { return m_Unscaled ? Time.unscaledTime : Time.time; } }
-
-		public float GetAlpha()
-		{
-			if (m_Duration <= 0f)
-				return m_To;
-			return Mathf.Lerp(m_From, m_To, Mathf.Clamp01((now - m_Start) / m_Duration));
-		}
-
 		public void SetAlpha(float alpha)
 		{
-			m_From = m_To = alpha;
-			m_Duration = 0f;
-		}
-
-		internal void FadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-		{
-			m_From = GetAlpha();
-			m_To = alpha;
-			m_Unscaled = ignoreTimeScale;
-			m_Start = now;
-			m_Duration = duration;
 		}
 	}
 
@@ -54,11 +31,6 @@ namespace UnityEngine.UI
 {
 	public abstract class Graphic : UIBehaviour
 	{
-		[SerializeField]
-		private Color m_Color = Color.white;
-
-		public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-
 		public CanvasRenderer canvasRenderer
 		{
 			get
@@ -70,7 +42,6 @@ namespace UnityEngine.UI
 
 		public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
 		{
-			canvasRenderer.FadeAlpha(alpha, duration, ignoreTimeScale);
 		}
 	}
 

@@ -144,7 +144,7 @@ namespace UnityEngine.UI
 		public virtual void OnDeselect(BaseEventData eventData) { }
 	}
 
-	public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+	public class Button : Selectable, ISubmitHandler
 	{
 		[Serializable]
 		public class ButtonClickedEvent : UnityEvent { }
@@ -158,12 +158,6 @@ namespace UnityEngine.UI
 		{
 			if (IsActive() && IsInteractable())
 				m_OnClick.Invoke();
-		}
-
-		public virtual void OnPointerClick(PointerEventData eventData)
-		{
-			if (eventData.button == PointerEventData.InputButton.Left)
-				Press();
 		}
 
 		public virtual void OnSubmit(BaseEventData eventData)
@@ -241,7 +235,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+	public class Toggle : Selectable, ISubmitHandler
 	{
 		[Serializable]
 		public class ToggleEvent : UnityEvent<bool> { }
@@ -269,12 +263,6 @@ namespace UnityEngine.UI
 		{
 			if (IsActive() && IsInteractable())
 				isOn = !isOn;
-		}
-
-		public virtual void OnPointerClick(PointerEventData eventData)
-		{
-			if (eventData.button == PointerEventData.InputButton.Left)
-				InternalToggle();
 		}
 
 		public virtual void OnSubmit(BaseEventData eventData)
