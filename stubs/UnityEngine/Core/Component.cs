@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Component, Behaviour, MonoBehaviour and yield instructions (Coroutine, WaitForSeconds, WaitForEndOfFrame, WaitForFixedUpdate), written for this project: forwarding, enabled state, coroutines, Invoke.
+// Stand-in for the Unity engine's Component, Behaviour, MonoBehaviour and yield instructions (Coroutine, WaitForSeconds), written for this project: forwarding, enabled state, coroutines, Invoke.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -87,13 +87,5 @@ namespace UnityEngine
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction
-	{
-	}
-
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
 	}
 }

@@ -120,17 +120,15 @@ namespace UnityEngine
 				{
 					Report(e);
 				}
-				Resume(typeof(WaitForFixedUpdate));
 				inFixed = false;
 			}
 			RunStarts();
 			Broadcast("Update");
-			Resume(null);
+			Resume();
 			RunInvokes();
 			Broadcast("LateUpdate");
 			GUI.labels.Clear();
 			Broadcast("OnGUI");
-			Resume(typeof(WaitForEndOfFrame));
 			for (int i = 0; i < pendingDestroys.Count; i++)
 				if (pendingDestroys[i].Value <= time)
 				{
@@ -475,8 +473,8 @@ namespace UnityEngine
 			}
 		}
 
-		// Resumes the coroutines waiting on the given kind (null: frame, seconds, other coroutines).
-		static void Resume(Type kind)
+		// Resumes the coroutines waiting on a frame, seconds or other coroutines.
+		static void Resume()
 		{
 			foreach (Coroutine co in coroutines.ToArray())
 			{
@@ -489,9 +487,7 @@ namespace UnityEngine
 				}
 				object w = co.wait;
 				bool ready;
-				if (kind != null)
-					ready = w != null && w.GetType() == kind;
-				else if (w is WaitForFixedUpdate || w is WaitForEndOfFrame || co.waitFrame >= frameCount)
+				if (co.waitFrame >= frameCount)
 					ready = false;
 				else if (w is WaitForSeconds)
 					ready = time >= co.until - 1e-6;

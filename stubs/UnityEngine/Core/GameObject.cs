@@ -69,9 +69,8 @@ namespace UnityEngine
 			if (typeof(Transform).IsAssignableFrom(type))
 				return transformValue;
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (need != null && GetComponent(need) == null)
-						AddComponent(need);
+				if (GetComponent(req.m_Type0) == null)
+					AddComponent(req.m_Type0);
 			var c = (Component)Activator.CreateInstance(type, true);
 			FillSerialized(c);
 			c.gameObject = this;
