@@ -42,16 +42,9 @@ public class AudioManager : MonoBehaviour
 		soundVolume = PlayerPrefs.GetFloat("soundVolume", 1f);
 		musicVolume = PlayerPrefs.GetFloat("musicVolume", 1f);
 		voiceVolume = PlayerPrefs.GetFloat("voiceVolume", 1f);
-		music = NewSource();
-		fadingMusic = NewSource();
-		voice = NewSource();
-	}
-
-	AudioSource NewSource()
-	{
-		AudioSource source = gameObject.AddComponent<AudioSource>();
-		source.playOnAwake = false;
-		return source;
+		music = Add3DSource(gameObject);
+		fadingMusic = Add3DSource(gameObject);
+		voice = Add3DSource(gameObject);
 	}
 
 	public float userSoundVolume
@@ -144,13 +137,12 @@ public class AudioManager : MonoBehaviour
 		{
 			GameObject go = new GameObject("sound");
 			go.transform.SetParent(transform);
-			source = go.AddComponent<AudioSource>();
-			source.playOnAwake = false;
+			source = Add3DSource(go);
 		}
 		pool[source] = volume;
 		source.transform.position = position;
 		source.clip = clip;
-		source.volume = volume * soundVolume;
+		source.volume = AdjustSoundVolume(volume);
 		source.pitch = pitch;
 		source.loop = false;
 		source.Play();
@@ -168,7 +160,7 @@ public class AudioManager : MonoBehaviour
 	/// </summary>
 	public void Play(AudioSource source, float volume, float pitch, bool loop)
 	{
-		source.volume = volume * soundVolume;
+		source.volume = AdjustSoundVolume(volume);
 		source.pitch = pitch;
 		source.loop = loop;
 		AudioClip clip;

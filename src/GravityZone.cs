@@ -145,7 +145,7 @@ public class GravityZone : GravityController, ITriggerable, IResettable
         writer.Write(enteredObjects.Count);
         foreach (var obj in enteredObjects)
         {
-            writer.WriteReference(obj ? obj.gameObject : null);
+            writer.WriteReference(obj);
         }
     }
 

@@ -312,11 +312,8 @@ public class LevelManager : MonoBehaviour
 	public void NextLevel()
 	{
 		LastPlayedData lastPlayed = ProgressManager.GetLastPlayedData();
-		if ( chapterContainer.Key == null )
-		{
-			SceneLoader.Loader.Load( ProgressManager.GetNextLevel( Application.loadedLevel, true ).id );
-		}
-		else if ( chapterContainer.Key.gameplayLevelCount > 1 )
+		// Requires chapterContainer.Key to be set.
+		if ( chapterContainer.Key.gameplayLevelCount > 1 )
 		{
 			if ( lastPlayed.isAllowedToPlayLastStoryLevel && !lastPlayed.isLastStoryLevelPlayed && lastPlayed.storyLevelId != lastPlayed.nextLevelId )
 			{

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using SmartLocalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -21,7 +23,7 @@ public class LoadingRoomButton : MonoBehaviour
 		Text label = GetComponentInChildren<Text>();
 		if(label != null)
 		{
-			System.Collections.Generic.Dictionary<string, string> values = SmartLocalization.LanguageSystem.Instance.languageValues;
+			Dictionary<string, string> values = LanguageSystem.Instance.languageValues;
 			label.text = level.name + (success ? " (" + values["menu.loadingroom.done"] + ")" : "") + (playable ? "" : " (" + values["menu.loadingroom.locked"] + ")");
 		}
 	}

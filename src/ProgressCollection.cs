@@ -14,7 +14,8 @@ public class ProgressCollection
 
 	LevelCollectionContainer lCollection;
 	HashSet<string> completed = new HashSet<string>();
-	int[] gameplayDone;
+	// The completed levels of every chapter, enabled or not.
+	List<LevelCollectionChapter> done;
 
 	public ProgressCollection(LevelCollectionContainer lCollection)
 	{
@@ -39,8 +40,7 @@ public class ProgressCollection
 		enabled = new int[count];
 		progress = new float[count];
 		storyProgress = new float[count];
-		gameplayDone = new int[count];
-		List<LevelCollectionChapter> all = new List<LevelCollectionChapter>();
+		done = new List<LevelCollectionChapter>();
 		bool lastStoryDone = false;
 		int lastEnabled = -1;
 		for(int i = 0; i < count; i++)
@@ -52,14 +52,10 @@ public class ProgressCollection
 				if(completed.Contains(level.guid))
 				{
 					chapter.levels.Add(level);
-					if(!level.name.Contains("_story_"))
-					{
-						gameplayDone[i]++;
-					}
 				}
 			}
 			progress[i] = (float)chapter.levelCount / source.levelCount;
-			storyProgress[i] = source.gameplayLevelCount == 0 ? 1f : (float)gameplayDone[i] / source.gameplayLevelCount;
+			storyProgress[i] = source.gameplayLevelCount == 0 ? 1f : (float)chapter.gameplayLevelCount / source.gameplayLevelCount;
 			if(i == 0 || chapter.levelCount > 0 || lastStoryDone)
 			{
 				enabled[i] = 1;
@@ -67,9 +63,9 @@ public class ProgressCollection
 			}
 			LevelCollectionLevel story = source.levels.LastOrDefault(l => l.name.Contains("_story_"));
 			lastStoryDone = story != null && completed.Contains(story.guid);
-			all.Add(chapter);
+			done.Add(chapter);
 		}
-		chapters = completed.Count == 0 ? new List<LevelCollectionChapter>() : all.GetRange(0, lastEnabled + 1);
+		chapters = completed.Count == 0 ? new List<LevelCollectionChapter>() : done.GetRange(0, lastEnabled + 1);
 	}
 
 	/// <summary>
@@ -78,7 +74,7 @@ public class ProgressCollection
 	public int GetLevelsLeftCount(string storyGuid)
 	{
 		int i = lCollection.GetChapterIndicesByLevelGUID(storyGuid)[0];
-		return lCollection.chapters[i].gameplayLevelCount - gameplayDone[i];
+		return lCollection.chapters[i].gameplayLevelCount - done[i].gameplayLevelCount;
 	}
 
 	/// <summary>

@@ -23,14 +23,9 @@ public static class StorageInspector
 
 	static Repository instance;
 
-	// Made on first use too, so a level started without L_Startup can still save.
 	public static Repository repository
 	{
-		get
-		{
-			InstantiateInspector();
-			return instance;
-		}
+		get { return instance; }
 	}
 
 	public static void InstantiateInspector()

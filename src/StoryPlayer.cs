@@ -7,7 +7,7 @@ using UnityEngine;
 public class StoryPlayer : MonoBehaviour
 {
 	public float runSpeed = 4f;
-	// On from the start: Ending.OnEnable reads it before this Start runs.
+	// On from the start: Ending.OnEnable reads it before any Start runs.
 	public bool useInput = true;
 
 	Rigidbody2D body;

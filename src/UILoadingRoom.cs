@@ -27,8 +27,12 @@ public class UILoadingRoom : MonoBehaviour {
         GameObject selected = null;
         foreach (LevelCollectionLevel lvl in data.chapter.levels) {
             bool lastStory = lvl.id == data.storyLevelId;
-            GameObject button = lastStory ? (data.isAllowedToPlayLastStoryLevel ? AddButton(lastStoryLevelDoor) : AddLastLevelButton(row))
-                : (lvl.name.Contains("_story_") ? AddStoryButton(row) : AddLevelButton(row));
+            GameObject button;
+            if (lastStory) {
+                button = data.isAllowedToPlayLastStoryLevel ? AddButton(lastStoryLevelDoor) : AddLastLevelButton(row);
+            } else {
+                button = lvl.name.Contains("_story_") ? AddStoryButton(row) : AddLevelButton(row);
+            }
             LoadingRoomButton roomButton = button.GetComponent<LoadingRoomButton>();
             roomButton.level = lvl;
             roomButton.success = completed.Contains(lvl.guid);
@@ -37,9 +41,7 @@ public class UILoadingRoom : MonoBehaviour {
                 selected = button;
             }
         }
-        if (EventSystem.current != null) {
-            EventSystem.current.SetSelectedGameObject(selected);
-        }
+        EventSystem.current.SetSelectedGameObject(selected);
     }
 
 	// Update is called once per frame

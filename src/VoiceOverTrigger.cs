@@ -12,7 +12,7 @@ public class VoiceOverTrigger : MonoBehaviour
 	bool played;
 
 	/// <summary>
-	/// Loads the line; triggers added at runtime call it once localClipID is set.
+	/// Loads the line; call it once localClipID is set.
 	/// </summary>
 	public void PreloadVoiceOver()
 	{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -20,13 +21,9 @@ public static class AudioResources
 		"unshatter-level 2", "menu-back 0.2", "menu-up 0.2", "menu-down 0.2", "menu-select 0.2", "menu-error 0.2"
 	};
 
-	// Chapter names as in LevelCollectionData, and the tracks of each.
-	static readonly string[] chapters = { "Tutorial", "Denial", "Anger", "Bargaining" };
+	// The tracks of each chapter, and of "Tutorial" for a level outside them.
 	const int tracksPerChapter = 2;
 	const float trackLength = 30f;
-
-	// The catalogue's gameplay levels: each has a start, death and exit line; one with a mind image ("_m") its line too.
-	static readonly string[] levels = { "L_denial_01", "L_denial_02_m", "L_anger_01", "L_anger_02_m", "L_bargaining_01", "L_bargaining_02_m" };
 
 	public static Dictionary<string, Func<Object>> Entries()
 	{
@@ -35,7 +32,8 @@ public static class AudioResources
 			{ "audioManager", AudioManagerPrefab },
 			{ "MusicContainer", MusicContainerPrefab }
 		};
-		foreach (string level in levels)
+		// Each gameplay level of the catalogue has a start, death and exit line; one with a mind image ("_m") its line too.
+		foreach (string level in LevelCollectionData.chapters.SelectMany(c => c.Skip(1)).Where(l => !l.Contains("_story_")))
 		{
 			AddVoice(table, level + "_start", 3f);
 			AddVoice(table, level + "_death", 2f);
@@ -74,7 +72,7 @@ public static class AudioResources
 	{
 		GameObject root = new GameObject("MusicContainer");
 		MusicContainer container = root.AddComponent<MusicContainer>();
-		foreach (string chapter in chapters)
+		foreach (string chapter in new[] { "Tutorial" }.Concat(LevelCollectionData.chapters.Select(c => c[0])))
 		{
 			MusicContainer.Container tracks = new MusicContainer.Container { name = chapter };
 			for (int i = 1; i <= tracksPerChapter; i++)

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using Object = UnityEngine.Object;
 
+/// <summary>
 /// The game's Resources folder: each path that the code loads, with the builder of its asset.
+/// </summary>
 public static class GameResources
 {
 	public static Dictionary<string, Func<Object>> Table()

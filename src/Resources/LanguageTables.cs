@@ -1,8 +1,10 @@
 using System.IO;
 using UnityEngine;
 
+/// <summary>
 /// The language text tables, built from the files in Resources/Languages that are embedded in this
 /// assembly: "languages" (the list of codes) and one table per language code.
+/// </summary>
 public static class LanguageTables
 {
 	public static TextAsset Load(string name)

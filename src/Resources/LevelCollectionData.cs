@@ -7,7 +7,8 @@ using UnityEngine;
 /// </summary>
 public static class LevelCollectionData
 {
-	static readonly string[][] chapters =
+	// Each chapter's name, then its levels.
+	internal static readonly string[][] chapters =
 	{
 		new[] { "Denial", "L_denial_01", "L_denial_02_m", "L_denial_story_01" },
 		new[] { "Anger", "L_anger_01", "L_anger_02_m", "L_anger_story_01" },

@@ -12,7 +12,6 @@ public static class MainMenuPrefab
 	public static GameObject Build()
 	{
 		GameObject root = new GameObject("MainMenu");
-		root.AddComponent<MenuGameEnding>();
 		root.AddComponent<EnableInput>();
 		BuildWorld(root.transform);
 

@@ -14,10 +14,8 @@ public static class PreviewCollectionData
 		{
 			foreach (LevelCollectionLevel level in chapter.levels)
 			{
-				Texture2D texture = new Texture2D(1, 1);
-				texture.name = "preview_" + level.name;
 				container.guids.Add(level.guid);
-				container.sprites.Add(Sprite.Create(texture, new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f)));
+				container.sprites.Add(MainMenuPrefab.Blank("preview_" + level.name));
 			}
 		}
 		return root;
