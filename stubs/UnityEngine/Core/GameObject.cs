@@ -55,17 +55,6 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
-			if (type == typeof(RectTransform))
-			{
-				if (!(transformValue is RectTransform))
-				{
-					var rt = new RectTransform();
-					rt.gameObject = this;
-					rt.TakeOver(transformValue);
-					components[0] = transformValue = rt;
-				}
-				return transformValue;
-			}
 			if (typeof(Transform).IsAssignableFrom(type))
 				return transformValue;
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))

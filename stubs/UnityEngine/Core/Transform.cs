@@ -146,18 +146,6 @@ namespace UnityEngine
 					f.SetValue(this, f.GetValue(src));
 		}
 
-		// Takes the place of an old transform on the same object (a Transform becoming a RectTransform).
-		internal void TakeOver(Transform old)
-		{
-			CopyLocal(old);
-			parentValue = old.parentValue;
-			if (parentValue != null)
-				parentValue.children[parentValue.children.IndexOf(old)] = this;
-			children.AddRange(old.children);
-			foreach (Transform c in children)
-				c.parentValue = this;
-			old.destroyed = true;
-		}
 	}
 
 	public partial class RectTransform : Transform

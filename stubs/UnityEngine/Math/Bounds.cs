@@ -15,12 +15,6 @@ namespace UnityEngine
 		public Vector3 min { get { return centerV - extentsV; } }
 		public Vector3 max { get { return centerV + extentsV; } }
 
-		public bool Contains(Vector3 point)
-		{
-			Vector3 a = min, b = max;
-			return point.x >= a.x && point.x <= b.x && point.y >= a.y && point.y <= b.y && point.z >= a.z && point.z <= b.z;
-		}
-
 		public bool Equals(Bounds other) { return centerV.Equals(other.centerV) && extentsV.Equals(other.extentsV); }
 		public override bool Equals(object other) { return other is Bounds && Equals((Bounds)other); }
 		public override int GetHashCode() { return centerV.GetHashCode() ^ (extentsV.GetHashCode() << 2); }

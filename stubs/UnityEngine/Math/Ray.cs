@@ -7,8 +7,8 @@ namespace UnityEngine
 
 		public Ray(Vector3 origin, Vector3 direction) { originV = origin; directionV = direction.normalized; }
 
-		public Vector3 origin { get { return originV; } set { originV = value; } }
-		public Vector3 direction { get { return directionV; } set { directionV = value.normalized; } }
+		public Vector3 origin { get { return originV; } }
+		public Vector3 direction { get { return directionV; } }
 		public override string ToString() { return "Origin: " + originV + ", Dir: " + directionV; }
 	}
 }

@@ -10,22 +10,17 @@ namespace UnityEngine
 
 		public Rect(float x, float y, float width, float height) { xMinV = x; yMinV = y; widthV = width; heightV = height; }
 
-		public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
 		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) { return new Rect(xmin, ymin, xmax - xmin, ymax - ymin); }
 
 		public float x { get { return xMinV; } set { xMinV = value; } }
 		public float y { get { return yMinV; } set { yMinV = value; } }
 		public float width { get { return widthV; } set { widthV = value; } }
 		public float height { get { return heightV; } set { heightV = value; } }
-		public Vector2 position { get { return new Vector2(xMinV, yMinV); } }
-		public Vector2 size { get { return new Vector2(widthV, heightV); } }
 		public Vector2 center
 		{
 			get { return new Vector2(xMinV + widthV / 2f, yMinV + heightV / 2f); }
 			set { xMinV = value.x - widthV / 2f; yMinV = value.y - heightV / 2f; }
 		}
-		public Vector2 min { get { return new Vector2(xMin, yMin); } }
-		public Vector2 max { get { return new Vector2(xMax, yMax); } }
 		public float xMin { get { return Mathf.Min(xMinV, xMinV + widthV); } }
 		public float yMin { get { return Mathf.Min(yMinV, yMinV + heightV); } }
 		public float xMax { get { return Mathf.Max(xMinV, xMinV + widthV); } }

@@ -26,7 +26,6 @@ namespace UnityEngine
 		public float magnitude { get { return Mathf.Sqrt(x * x + y * y + z * z); } }
 		public Vector3 normalized { get { return Normalize(this); } }
 
-		public void Normalize() { this = Normalize(this); }
 		public static Vector3 Normalize(Vector3 v)
 		{
 			float m = v.magnitude;

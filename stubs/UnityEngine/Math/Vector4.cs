@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Vector4, written for this project: 4D vector maths.
+// Stand-in for the Unity engine's Vector4, written for this project: four components, magnitude and conversion to and from Vector3.
 using System;
 using System.Globalization;
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's 2D physics: Collider2D, BoxCollider2D and CircleCollider2D, written for this project.
+// Stand-in for the Unity engine's Collider2D, BoxCollider2D and CircleCollider2D, written for this project.
 namespace UnityEngine
 {
 	public class Collider2D : Behaviour

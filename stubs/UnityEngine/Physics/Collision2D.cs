@@ -1,4 +1,4 @@
-// Stand-in for Unity's 2D physics: Collision2D, RaycastHit2D and PhysicsMaterial2D, written for this project.
+// Stand-in for the Unity engine's Collision2D, RaycastHit2D and PhysicsMaterial2D, written for this project.
 namespace UnityEngine
 {
 	public class Collision2D
@@ -17,8 +17,5 @@ namespace UnityEngine
 
 	public class PhysicsMaterial2D : Object
 	{
-		public PhysicsMaterial2D()
-		{
-		}
 	}
 }

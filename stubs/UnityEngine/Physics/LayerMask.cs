@@ -1,4 +1,4 @@
-// Stand-in for Unity's LayerMask, written for this project: layer names as the host hands them (EngineHost.SetLayers).
+// Stand-in for the Unity engine's LayerMask, written for this project: layer names as the host hands them (EngineHost.SetLayers).
 namespace UnityEngine
 {
 	public struct LayerMask

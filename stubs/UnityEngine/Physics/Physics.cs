@@ -1,4 +1,4 @@
-// Stand-in for Unity's 3D physics as the game calls it, written for this project: RaycastAll against mesh colliders.
+// Stand-in for the Unity engine's 3D physics as the game calls it, written for this project: RaycastAll against mesh colliders.
 using System.Collections.Generic;
 
 namespace UnityEngine

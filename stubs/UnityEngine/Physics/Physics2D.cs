@@ -1,4 +1,4 @@
-// Stand-in for Unity's 2D physics: the Physics2D step and queries, written for this project (boxes as AABBs, circles).
+// Stand-in for the Unity engine's Physics2D, written for this project: the fixed step and queries (boxes as axis-aligned, circles).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -89,7 +89,7 @@ namespace UnityEngine
 				n = (m + dir * t).normalized;
 				return true;
 			}
-			var ext = (round ? new Vector2(r, r) : h) + e;
+			var ext = h + e;
 			if (Mathf.Abs(m.x) <= ext.x && Mathf.Abs(m.y) <= ext.y) return true;
 			float tmax = float.PositiveInfinity;
 			return Slab(m.x, dir.x, ext.x, new Vector2(-Mathf.Sign(dir.x), 0f), ref t, ref tmax, ref n)
@@ -127,15 +127,11 @@ namespace UnityEngine
 			public bool trigger;
 		}
 
-		public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
+		internal static readonly Vector2 gravity = new Vector2(0f, -9.81f);
 
 		static Physics2D()
 		{
-			EngineHost.onReset += () =>
-			{
-				pairs.Clear();
-				gravity = new Vector2(0f, -9.81f);
-			};
+			EngineHost.onReset += () => pairs.Clear();
 		}
 
 		// Enabled colliders of active objects whose body (if any) is simulated; caches each one's body.

@@ -1,4 +1,4 @@
-// Stand-in for Unity's 2D physics: Rigidbody2D, written for this project. Physics2D.Simulate moves it each fixed step.
+// Stand-in for the Unity engine's Rigidbody2D, written for this project: Physics2D.Simulate moves it each fixed step.
 namespace UnityEngine
 {
 	[System.Flags]

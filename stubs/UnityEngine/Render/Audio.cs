@@ -25,8 +25,8 @@ namespace UnityEngine
 		public bool playOnAwake = true;
 		float _pitch = 1f;
 		[System.NonSerialized] bool playing, paused;
-		float startedAt;  // unscaled time at which the clip's position 0 was (or will be) reached
-		float position;   // seconds into the clip while not running
+		[System.NonSerialized] float startedAt;  // unscaled time at which the clip's position 0 was (or will be) reached
+		[System.NonSerialized] float position;   // seconds into the clip while not running
 
 		static float now { get { return Time.unscaledTime; } }
 		bool running { get { return playing && !paused; } }

@@ -20,7 +20,7 @@ namespace UnityEngine
 		public Color startColor = Color.white;
 		[System.NonSerialized] bool? playing;
 		[System.NonSerialized] List<Particle> particles = new List<Particle>();
-		float last = -1f, due;
+		[System.NonSerialized] float last = -1f, due;
 
 		bool emitting { get { return playing ?? playOnAwake; } }
 

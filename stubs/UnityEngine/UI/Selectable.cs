@@ -140,8 +140,6 @@ namespace UnityEngine.UI
 			}
 		}
 
-		public virtual void OnSelect(BaseEventData eventData) { }
-		public virtual void OnDeselect(BaseEventData eventData) { }
 	}
 
 	public class Button : Selectable, ISubmitHandler
