@@ -30,7 +30,7 @@ public static class ExampleProgram
 	public static void Command(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-		if(words.Length == 0 || words[0].StartsWith("#"))
+		if(words.Length == 0)
 			return;
 		string arg = words.Length > 1 ? words[1] : null;
 		switch(words[0])

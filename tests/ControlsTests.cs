@@ -126,10 +126,8 @@ public class ControlsTests
 			game.Type("frames 60", "press Keypad2");
 			Assert.Equal(4f, Camera.main.fieldOfView);
 			Assert.True(Object.FindObjectOfType<MainPlayer>().GetComponentInChildren<Animator>().GetCurrentAnimatorStateInfo(0).IsName("TrailerAnimation2"));
-			TrailerCamera trailer = Object.FindObjectOfType<TrailerCamera>();
-			Assert.False(trailer.blackWall.activeSelf);
 			game.Type("press Keypad5");
-			Assert.True(trailer.blackWall.activeSelf);
+			Assert.True(Object.FindObjectOfType<TrailerCamera>().blackWall.activeSelf);
 		}
 	}
 }

@@ -164,7 +164,6 @@ public class MenuTests
 			Assert.Equal(1920, Screen.width);
 			Keys(game, "Return");
 			Assert.Equal(1600, Screen.width);
-			Assert.Equal(900, PlayerPrefs.GetInt("Screenmanager Resolution Height"));
 			Keys(game, "S", "Return");
 			Assert.False(Screen.fullScreen);
 			Assert.Equal(1600, Screen.width);

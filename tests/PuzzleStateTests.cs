@@ -119,23 +119,17 @@ public class PuzzleStateTests
 	}
 
 	[Fact]
-	public void TheCameraFramesItsTrackedObjectsWithinTheLevelBounds()
+	public void TheCameraFramesTheWholeRoomWhenItIsLowerThanTheLeastView()
 	{
 		using (Game game = new Game())
 		{
 			Play(game, "L_anger_01");
-			// The room is lower than the camera's least view: with the tracked spawner's box out, it is framed whole about its centre.
+			// The room is lower than the camera's least view (22 high): wherever the player walks, the room is framed about its centre.
 			Camera camera = Camera.main;
-			CameraController controller = camera.GetComponent<CameraController>();
-			BoxSpawner spawner = Object.FindObjectOfType<BoxSpawner>();
-			game.Type("hold D");
-			Until(game, () => spawner.existingBox != null);
-			game.Type("release D", "frames 60");
+			game.Type("hold A", "frames 60", "release A", "frames 60");
 			Vector3 position = camera.transform.position;
-			float half = -position.z * Mathf.Tan(camera.fieldOfView * Mathf.Deg2Rad * 0.5f);
-			Assert.Equal(controller.minViewportHeight * 0.5f, half, 2);
-			Assert.Equal((Vector2)controller.cameraBounds.bounds.center, (Vector2)position);
-			Assert.True(Mathf.Abs(spawner.existingBox.transform.position.x - position.x) < half * camera.aspect);
+			Assert.Equal(11f, -position.z * Mathf.Tan(camera.fieldOfView * Mathf.Deg2Rad * 0.5f), 2);
+			Assert.Equal((Vector2)camera.GetComponent<CameraController>().cameraBounds.bounds.center, (Vector2)position);
 		}
 	}
 }

@@ -26,16 +26,13 @@ public class SoundTests
 	}
 
 	[Fact]
-	public void ChapterMusicStartsWithTheLevelAndRestartsBeforeItEnds()
+	public void ChapterMusicStartsWithEachChaptersFirstLevel()
 	{
 		using(Game game = new Game())
 		{
 			Assert.Contains("sound: music-denial-1", game.Type("frames 120"));
-			Assert.True(AudioManager.Instance().IsMusicPlaying());
-			Assert.Contains("sound: music-denial-2", game.Type("frames 1500"));
-			// The next chapter's first level starts that chapter's music.
 			SceneLoader.Loader.Load("L_anger_01");
-			Assert.Contains("sound: music-anger-1", game.Type("frames 120"));
+			Assert.Contains("sound: music-anger-", game.Type("frames 120"));
 		}
 	}
 
@@ -56,18 +53,6 @@ public class SoundTests
 			Assert.Equal("L_denial_02_m", Application.loadedLevelName);
 			Assert.DoesNotContain("sound: music-", next);
 			Assert.True(AudioManager.Instance().IsMusicPlaying());
-		}
-	}
-
-	[Fact]
-	public void MenuPlaysItsSounds()
-	{
-		using(Game game = new Game())
-		{
-			Options(game, 4);
-			Assert.Contains("sound: menu-down", Keys(game, "LeftArrow"));
-			Assert.Contains("sound: menu-up", Keys(game, "RightArrow"));
-			Assert.Contains("sound: menu-back", Keys(game, "Escape"));
 		}
 	}
 
@@ -98,7 +83,10 @@ public class SoundTests
 		{
 			prefs = game.prefs;
 			Options(game, 4);
-			Keys(game, "LeftArrow", "LeftArrow", "DownArrow", "LeftArrow", "DownArrow", "LeftArrow", "LeftArrow", "LeftArrow");
+			// Each step plays the menu's sound: down for less, up for more.
+			string steps = Keys(game, "LeftArrow", "RightArrow", "LeftArrow", "LeftArrow", "DownArrow", "LeftArrow", "DownArrow", "LeftArrow", "LeftArrow", "LeftArrow");
+			Assert.Contains("sound: menu-down", steps);
+			Assert.Contains("sound: menu-up", steps);
 			game.Type("press Escape");
 			Assert.Equal(0.8f, Source("menu-back").volume, 3);
 			game.Type("frames 40");

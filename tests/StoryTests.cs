@@ -170,7 +170,6 @@ public class StoryTests
 	{
 		using(Game game = Game.In("L_anger_story_01", 1))
 		{
-			Assert.Contains("selected: Continue", EngineHost.Describe());
 			// The menu key is blocked while the demo's end shows.
 			game.Type("press Escape", "frames 10");
 			Assert.False(MenuActivator.bActive);

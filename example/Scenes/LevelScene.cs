@@ -100,8 +100,7 @@ public static class LevelScene
 				ExitGateAcceptanceAlternative gate = Exit<ExitGateAcceptanceAlternative>(4f, player);
 				gate.mainCamera = camera;
 				gate.gameObject.AddComponent<AchievementAcceptanceLoops>();
-				gate.teleportPos = new GameObject("TeleportPosition").transform;
-				gate.teleportPos.position = new Vector3(7f, playerSize.y * 0.5f, 0f);
+				gate.teleportPos = StoryScenes.Marker("TeleportPosition", new Vector3(7f, playerSize.y * 0.5f, 0f));
 				gate.nextCameraPos = new Vector2(7f, height * 0.5f);
 				GameObject block = Body(Solid("BigBlockElevator", new Vector2(15f, height - 1f), new Vector2(2f, 2f), "Solid Objects"), false);
 				PhysicsSimulatedObject body = block.AddComponent<PhysicsSimulatedObject>();
@@ -136,7 +135,7 @@ public static class LevelScene
 		return go;
 	}
 
-	static GameObject Solid(string name, Vector2 center, Vector2 size, string layer = "Static Level")
+	internal static GameObject Solid(string name, Vector2 center, Vector2 size, string layer = "Static Level")
 	{
 		GameObject go = new GameObject(name);
 		go.transform.position = center;
@@ -145,13 +144,12 @@ public static class LevelScene
 		return go;
 	}
 
-	static BoxCollider2D Trigger(GameObject go, Vector2 size, Vector2 offset)
+	static void Trigger(GameObject go, Vector2 size, Vector2 offset)
 	{
 		BoxCollider2D trigger = go.AddComponent<BoxCollider2D>();
 		trigger.size = size;
 		trigger.offset = offset;
 		trigger.isTrigger = true;
-		return trigger;
 	}
 
 	// A body moved by the game's code, never by the engine's gravity.

@@ -20,27 +20,18 @@ public static class LoadingRoomScene
 		UILoadingRoom room = canvas.AddComponent<UILoadingRoom>();
 		room.parent = camera.transform;
 		room.mainContainer = buttons.transform;
-		room.container = Template(templates, "Row", false);
-		room.level = Template(templates, "LevelButton", true);
-		room.story = Template(templates, "StoryButton", true);
-		room.lastStoryLevel = Template(templates, "LastStoryButton", true);
-		room.lastStoryLevelDoor = Template(templates, "LastStoryDoor", true);
+		room.container = MenuDebugScene.Template(templates, "Row");
+		room.level = Button(templates, "LevelButton");
+		room.story = Button(templates, "StoryButton");
+		room.lastStoryLevel = Button(templates, "LastStoryButton");
+		room.lastStoryLevelDoor = Button(templates, "LastStoryDoor");
 		canvas.AddComponent<LastPlayedContainer>();
 	}
 
-	static GameObject Template(GameObject templates, string name, bool button)
+	static GameObject Button(GameObject templates, string name)
 	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(templates.transform, false);
-		if(button)
-		{
-			go.AddComponent<Image>();
-			go.AddComponent<UnityEngine.UI.Button>();
-			go.AddComponent<LoadingRoomButton>();
-			GameObject label = new GameObject("Label", typeof(RectTransform));
-			label.transform.SetParent(go.transform, false);
-			label.AddComponent<Text>();
-		}
+		GameObject go = MenuDebugScene.Template(templates, name, typeof(Image), typeof(UnityEngine.UI.Button), typeof(LoadingRoomButton));
+		MenuDebugScene.AddText(go);
 		return go;
 	}
 }

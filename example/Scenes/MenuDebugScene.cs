@@ -11,7 +11,6 @@ public static class MenuDebugScene
 {
 	public static void Build()
 	{
-		EventSystemInstance.Create();
 		new GameObject("PadReport").AddComponent<GetPS3Mapping>();
 		GameObject templates = new GameObject("Prefabs");
 		templates.SetActive(false);
@@ -31,7 +30,7 @@ public static class MenuDebugScene
 		AddText(selection.levelButton);
 	}
 
-	static GameObject Template(GameObject templates, string name, params System.Type[] components)
+	internal static GameObject Template(GameObject templates, string name, params System.Type[] components)
 	{
 		GameObject go = new GameObject(name, typeof(RectTransform));
 		go.transform.SetParent(templates.transform, false);
@@ -40,7 +39,7 @@ public static class MenuDebugScene
 		return go;
 	}
 
-	static void AddText(GameObject parent)
+	internal static void AddText(GameObject parent)
 	{
 		GameObject label = new GameObject("Text", typeof(RectTransform), typeof(Text));
 		label.transform.SetParent(parent.transform, false);

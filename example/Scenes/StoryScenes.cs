@@ -32,9 +32,8 @@ public static class StoryScenes
 
 		Beginning beginning = new GameObject("Beginning").AddComponent<Beginning>();
 		beginning.blackWall = Quad("BlackWall", null, new Vector3(0f, 0f, -1f), 30f, 16f).transform;
-		beginning.playerStartPosition = new GameObject("PlayerStartPosition").transform;
-		beginning.playerStartPosition.position = new Vector3(0f, 0.05f, 0f);
-		beginning.shatterizerPosition = new GameObject("ShatterizerPosition").transform;
+		beginning.playerStartPosition = Marker("PlayerStartPosition", new Vector3(0f, 0.05f, 0f));
+		beginning.shatterizerPosition = Marker("ShatterizerPosition", Vector3.zero);
 
 		GameObject menuWorld = new GameObject("MenuWorld");
 		beginning.enableObjects.Add(menuWorld);
@@ -85,8 +84,7 @@ public static class StoryScenes
 		UnityEngine.UI.Button support = UIButton("SupportUs", canvas.transform, 60f, "Support us");
 		support.onClick.AddListener(endDemo.SupportUs);
 		// The scene's first selection.
-		if(EventSystem.current != null)
-			EventSystem.current.SetSelectedGameObject(go.gameObject);
+		EventSystem.current.SetSelectedGameObject(go.gameObject);
 	}
 
 	// Holding right lets the hours fly by on the wall clock until the event; the player then goes
@@ -260,13 +258,10 @@ public static class StoryScenes
 
 	static GameObject Solid(string name, Vector3 position, Vector2 size)
 	{
-		GameObject go = new GameObject(name);
-		go.transform.position = position;
-		go.AddComponent<BoxCollider2D>().size = size;
-		return go;
+		return LevelScene.Solid(name, position, size, "Default");
 	}
 
-	static Transform Marker(string name, Vector3 position)
+	internal static Transform Marker(string name, Vector3 position)
 	{
 		Transform t = new GameObject(name).transform;
 		t.position = position;

@@ -63,6 +63,7 @@ namespace UnityEngine
 			Time.fixedDeltaTime = 0.02f;
 			scenes = new List<KeyValuePair<string, Action>>();
 			loadedLevel = pendingLevel = -1;
+			layers = new string[0];
 			resources = new Dictionary<string, Func<Object>>();
 			assets.Clear();
 			PlayerPrefs.SetFile(null);

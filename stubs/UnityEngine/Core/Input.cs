@@ -16,7 +16,6 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public float deltaTime { get; set; }
 		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
@@ -76,7 +75,7 @@ namespace UnityEngine
 			var p = new Vector2(x, y);
 			if (touchList.Count == 0)
 			{
-				touchList.Add(new Touch { position = p, phase = TouchPhase.Began, tapCount = 1, deltaTime = EngineHost.frameTime });
+				touchList.Add(new Touch { position = p, phase = TouchPhase.Began, tapCount = 1 });
 				Hold(KeyCode.Mouse0);
 				return;
 			}

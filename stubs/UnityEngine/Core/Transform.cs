@@ -145,7 +145,6 @@ namespace UnityEngine
 				foreach (FieldInfo f in typeof(RectTransform).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					f.SetValue(this, f.GetValue(src));
 		}
-
 	}
 
 	public partial class RectTransform : Transform

@@ -103,11 +103,6 @@ namespace UnityEngine.EventSystems
 			if (current != this)
 				return;
 			UpdateModules();
-			foreach (BaseInputModule m in m_SystemInputModules.ToArray())
-			{
-				if (m != null)
-					m.UpdateModule();
-			}
 			bool changedModule = false;
 			foreach (BaseInputModule m in m_SystemInputModules.ToArray())
 			{

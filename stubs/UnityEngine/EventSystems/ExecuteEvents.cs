@@ -61,15 +61,12 @@ namespace UnityEngine.EventSystems
 
 	public enum EventTriggerType
 	{
-		UpdateSelected,
 		Select,
 		Deselect,
-		Move,
-		Submit,
-		Cancel
+		Submit
 	}
 
-	public class EventTrigger : MonoBehaviour, IUpdateSelectedHandler, ISelectHandler, IDeselectHandler, IMoveHandler, ISubmitHandler, ICancelHandler
+	public class EventTrigger : MonoBehaviour, ISelectHandler, IDeselectHandler, ISubmitHandler
 	{
 		[Serializable]
 		public class TriggerEvent : UnityEvent<BaseEventData> { }
@@ -99,10 +96,8 @@ namespace UnityEngine.EventSystems
 			}
 		}
 
-		public virtual void OnUpdateSelected(BaseEventData eventData) { Execute(EventTriggerType.UpdateSelected, eventData); }
 		public virtual void OnSelect(BaseEventData eventData) { Execute(EventTriggerType.Select, eventData); }
 		public virtual void OnDeselect(BaseEventData eventData) { Execute(EventTriggerType.Deselect, eventData); }
 		public virtual void OnSubmit(BaseEventData eventData) { Execute(EventTriggerType.Submit, eventData); }
-		public virtual void OnCancel(BaseEventData eventData) { Execute(EventTriggerType.Cancel, eventData); }
 	}
 }

@@ -49,8 +49,6 @@ namespace UnityEngine.EventSystems
 		public virtual void DeactivateModule() { }
 
 		public virtual void ActivateModule() { }
-
-		public virtual void UpdateModule() { }
 	}
 
 	public abstract class PointerInputModule : BaseInputModule

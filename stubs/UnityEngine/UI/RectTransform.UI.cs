@@ -14,7 +14,7 @@ namespace UnityEngine
 
 		public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
 		public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
-		public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
+		public Vector2 pivot { get { return m_Pivot; } }
 		public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
 
 		// Size is sizeDelta plus the share of the parent rect spanned by the anchors.

@@ -50,7 +50,7 @@ namespace UnityEngine.UI
 		public static Navigation defaultNavigation { get { return new Navigation { mode = Mode.Automatic }; } }
 	}
 
-	public class Selectable : UIBehaviour, IMoveHandler, ISelectHandler, IDeselectHandler
+	public class Selectable : UIBehaviour, IMoveHandler
 	{
 		[SerializeField]
 		private Navigation m_Navigation = Navigation.defaultNavigation;
@@ -139,7 +139,6 @@ namespace UnityEngine.UI
 				case MoveDirection.Down: Navigate(eventData, FindSelectableOnDown()); break;
 			}
 		}
-
 	}
 
 	public class Button : Selectable, ISubmitHandler
