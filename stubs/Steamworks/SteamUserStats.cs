@@ -1,5 +1,5 @@
 // Stand-in for the Steamworks API's SteamUserStats, written for this project: achievements and
-// stats kept in memory, each change printed.
+// stats kept in memory, each change and each progress report printed.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -83,22 +83,10 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in Live())
-				for (Type t = c.GetType(); t != null; t = t.BaseType)
-					if (t.Name == type)
-						return c;
-			return null;
-		}
 		public Component[] GetComponents(Type type) { return Collect<Component>(type, false, false); }
 		public T[] GetComponents<T>() { return Collect<T>(typeof(T), false, false); }
-		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
-		public Component GetComponentInChildren(Type type, bool includeInactive = false) { return First<Component>(type, true, includeInactive); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return First<T>(typeof(T), true, includeInactive); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Collect<Component>(type, true, includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Collect<T>(typeof(T), true, includeInactive); }
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
 		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 		public Component GetComponentInParent(Type type)
 		{
@@ -138,8 +126,6 @@ namespace UnityEngine
 						child.gameObject.Gather(type, true, includeInactive, list);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{

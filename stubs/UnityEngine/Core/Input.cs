@@ -48,7 +48,13 @@ namespace UnityEngine
 			return axes.TryGetValue(name, out v) ? v : 0f;
 		}
 
-		internal static void Press(KeyCode key) { Hold(key); once.Add(key); }
+		// A key the host already holds stays held after the frame.
+		internal static void Press(KeyCode key)
+		{
+			if (!held.Contains(key))
+				once.Add(key);
+			Hold(key);
+		}
 		internal static void Hold(KeyCode key)
 		{
 			if (held.Add(key))

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 
 namespace UnityEngine.Events
 {
@@ -41,13 +42,15 @@ namespace UnityEngine.Events
 				if (c.target == null)
 					continue;
 				object[] args = c.hasArgument ? new object[] { c.argument } : dynamicArgs;
-				foreach (MethodInfo m in c.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				MethodInfo m = EngineHost.FindMethod(c.target.GetType(), c.methodName, args.Length);
+				try
 				{
-					if (m.Name == c.methodName && m.GetParameters().Length == args.Length)
-					{
-						m.Invoke(m.IsStatic ? null : c.target, args);
-						break;
-					}
+					m.Invoke(c.target, args);
+				}
+				catch (TargetInvocationException e)
+				{
+					// The handler's own exception, as a direct call would throw it.
+					ExceptionDispatchInfo.Capture(e.InnerException).Throw();
 				}
 			}
 		}
