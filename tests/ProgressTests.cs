@@ -134,13 +134,11 @@ public class ProgressTests
 		}
 	}
 
-	// The ending's trigger, met by the story player (Steam runs since the first level started).
+	// The ending's trigger, which the story player walks into (Steam runs since the first level started).
 	static void EnterAcceptance(Game game)
 	{
 		SceneLoader.Loader.Load("L_bargaining_story_ending");
-		game.Type("frames 2");
-		UnityEngine.Object.FindObjectOfType<StoryPlayer>().transform.position = UnityEngine.Object.FindObjectOfType<AchievementDeathless>().transform.position;
-		game.Type("frames 5");
+		game.Type("frames 2", "hold D", "frames 600", "release D");
 		Assert.Contains("steam: achievement A06_Acceptance", game.Output);
 	}
 

@@ -21,7 +21,7 @@ public class PuzzleStateTests
 	{
 		game.Type("frames 2");
 		if (level != null)
-			Application.LoadLevel(level);
+			SceneLoader.Loader.Load(level);
 		Until(game, () => Application.loadedLevelName == (level ?? "L_denial_01") && Level.freezeObjects);
 		Until(game, () => !Level.freezeObjects);
 	}
