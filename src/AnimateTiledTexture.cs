@@ -181,7 +181,7 @@ public class AnimateTiledTexture : MonoBehaviour
 			if(_spriteAnimations[currentAnimationName].mode == SpriteAnimation.Mode.custom)
 			{
 				_spriteAnimations[currentAnimationName].customIndex++;
-				if(_spriteAnimations[currentAnimationName].customIndex >= _spriteAnimations[currentAnimationName].customSequence.Count-1)
+				if(_spriteAnimations[currentAnimationName].customIndex >= _spriteAnimations[currentAnimationName].customSequence.Count)
 				{
 					_spriteAnimations[currentAnimationName].customIndex = 0;
 				}
@@ -214,7 +214,10 @@ public class AnimateTiledTexture : MonoBehaviour
 		if(currentAnimationName == inName || inName == null || !_spriteAnimations.ContainsKey(inName)){return;}
 		currentAnimationName = inName;
 		index = _spriteAnimations[currentAnimationName].start;
-		GetComponent<Renderer>().material.SetTextureOffset("_MainTex", _tiles[index]);
+		if(_tiles.ContainsKey(index))
+		{
+			GetComponent<Renderer>().material.SetTextureOffset("_MainTex", _tiles[index]);
+		}
 
 		if(_spriteAnimations[currentAnimationName].mode == SpriteAnimation.Mode.custom)
 		{

@@ -23,9 +23,9 @@ public class AnimateWithOffset : MonoBehaviour {
 	void Update () {
         distanceX = Mathf.Abs(startParentPositionX - parent.transform.localPosition.x);
         // Anchored x shrinks to 0 as the parent moves from its start x, e.g. start 40, range 10,
-        // moved 5 gives 20.
+        // moved 5 gives 20. Not moved keeps the start x, also with a range of 0.
         rtrans.anchoredPosition = new Vector2(
-            startPositionX * (1f - Mathf.Clamp01(distanceX / maxRange)),
+            startPositionX * (1f - (distanceX > 0f ? Mathf.Clamp01(distanceX / maxRange) : 0f)),
             rtrans.anchoredPosition.y
             );
 	}

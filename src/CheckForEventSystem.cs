@@ -13,7 +13,7 @@ public class CheckForEventSystem : MonoBehaviour {
         if (makeDominant) {
             EventSystem[] events = null;
             // FindObjectsOfType returns only active objects, so EventSystems that are already
-            // disabled are left alone.
+            // disabled are left alone, and eventSystemGO is activated after the loop.
             events = FindObjectsOfType<EventSystem>();
             Debug.Log(events.Length);
 
@@ -26,6 +26,7 @@ public class CheckForEventSystem : MonoBehaviour {
                     e.gameObject.SetActive(true);
                 }
             }
+            eventSystemGO.SetActive(true);
 
             eventSystemGO.GetComponent<EventSystem>().SetSelectedGameObject(selectable);
         } else {

@@ -117,11 +117,12 @@ public class ControllTimelapseByInput : MonoBehaviour
 			
 			float progressionIndicator = clock.additionalSeconds / (float)(hoursUntilEvent * 3600);
 			
-			musicSrc01.volume = AudioManager.Instance().AdjustMusicVolume(1f);
+			// A layer whose clip is unassigned has no source.
+			if(musicSrc01 != null) musicSrc01.volume = AudioManager.Instance().AdjustMusicVolume(1f);
 			// Layer 2 is silent at scale 1 and full at 16: (16 - 1) / 15 = 1.
-			musicSrc02.volume = AudioManager.Instance().AdjustMusicVolume((Time.timeScale-1f)/15);
+			if(musicSrc02 != null) musicSrc02.volume = AudioManager.Instance().AdjustMusicVolume((Time.timeScale-1f)/15);
 			// Layer 3 rises steeply near the end: halfway gives 0.5^6, about 0.016.
-			musicSrc03.volume = AudioManager.Instance().AdjustMusicVolume(Mathf.Pow(progressionIndicator, 6f));
+			if(musicSrc03 != null) musicSrc03.volume = AudioManager.Instance().AdjustMusicVolume(Mathf.Pow(progressionIndicator, 6f));
 
 		}
 		else
@@ -164,9 +165,9 @@ public class ControllTimelapseByInput : MonoBehaviour
 
 		}
 		
-		musicSrc01.Stop();
-		musicSrc02.Stop();
-		musicSrc03.Stop();
+		if(musicSrc01 != null) musicSrc01.Stop();
+		if(musicSrc02 != null) musicSrc02.Stop();
+		if(musicSrc03 != null) musicSrc03.Stop();
 		
 		AudioManager.Instance().PlayMusic(aftermathLoop, 2f, true);
 		

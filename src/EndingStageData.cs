@@ -145,6 +145,8 @@ public class EndingStageData : MonoBehaviour
 
 	public void UpdateStage()
 	{
+		// Ending's StageUpdate still calls a stage that destroyed itself.
+		if (this == null) return;
 		shatterizer.origin = shatterPos.position;
 		// Strength follows the radius: radius 5 of 10 with strength 1 gives 0.5.
 		shatterizer.strength = Mathf.Lerp(0, shatterStrength, shatterizer.radius / shatterRadius);

@@ -40,6 +40,7 @@ public class FadeAnimatorLayer : MonoBehaviour {
 
 	void OnTriggerStay2D(Collider2D other)
 	{
+		if (!other.GetComponent<StoryPlayer>()) return;
 		// Falls from 1 at the collider's left edge to 0 at its right edge, e.g. width 10 and
 		// player 3 units in gives 0.7.
 		float weight = (startPos.x + fadeDistanceX - player.transform.position.x) / fadeDistanceX;
@@ -75,6 +76,7 @@ public class FadeAnimatorLayer : MonoBehaviour {
 	
 	void OnTriggerExit2D(Collider2D other) 
 	{
+		if (!other.GetComponent<StoryPlayer>()) return;
 		Time.timeScale = 1f;
 		
 		if(blendLayerName != string.Empty)

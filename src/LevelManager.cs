@@ -312,8 +312,12 @@ public class LevelManager : MonoBehaviour
 	public void NextLevel()
 	{
 		LastPlayedData lastPlayed = ProgressManager.GetLastPlayedData();
-		// Requires chapterContainer.Key to be set.
-		if ( chapterContainer.Key.gameplayLevelCount > 1 )
+		// A level outside any chapter goes on to the next level, as ProgressManager finds it.
+		if ( chapterContainer.Key == null )
+		{
+			SceneLoader.Loader.Load( ProgressManager.GetNextLevel( Application.loadedLevel, true ).id );
+		}
+		else if ( chapterContainer.Key.gameplayLevelCount > 1 )
 		{
 			if ( lastPlayed.isAllowedToPlayLastStoryLevel && !lastPlayed.isLastStoryLevelPlayed && lastPlayed.storyLevelId != lastPlayed.nextLevelId )
 			{

@@ -139,7 +139,7 @@ public class LevelSelection : MonoBehaviour {
                 if (j <= allGridButtons.Length - 7) {
                     //Set the current button's name down-button to the one 6 indexes away from itself
                     lvlNav.selectOnDown = allGridButtons[j + 6];
-                }else if(Mathf.Ceil(j / 6) != Mathf.Ceil(allGridButtons.Length / 6)) {
+                }else if(Mathf.Ceil(j / 6) != Mathf.Ceil((allGridButtons.Length - 1) / 6)) {
                     lvlNav.selectOnDown = allGridButtons[allGridButtons.Length - 1];
                 }else if (i + 1 < allGrids.Length) {
                     //Set the current button's down-button to the first button in the grid below

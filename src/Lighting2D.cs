@@ -15,7 +15,7 @@ public class Lighting2D {
 			// 512 by default.
 			if (_lightmapSize != value) {
 				_lightmapSize = value;
-				lightmap = null;
+				if (lightmap != null) Object.Destroy(lightmap);
 				lightmap = new RenderTexture((int)lightmapSize.x, (int)lightmapSize.y, 0, RenderTextureFormat.Default, RenderTextureReadWrite.Linear);
 			}
 		}
@@ -32,9 +32,10 @@ public class Lighting2D {
 	public static bool allowEffectLights = true;
 	
 	public static void Initialize(bool castShadows = false) {
-		// Cameras are rebuilt when their count differs from numberOfScreens or the first one was
-		// destroyed.
+		// Cameras are destroyed and rebuilt when their count differs from numberOfScreens or the
+		// first one was destroyed.
 		if (lightingCamera.Count != numberOfScreens || (lightingCamera.Count > 0 && lightingCamera[0] == null)) {
+			foreach (GameObject lc in lightingCamera) Object.Destroy(lc);
 			lightingCamera.Clear();
 			Lighting2DApplyLightingToCamera[] lightingCameras = (Lighting2DApplyLightingToCamera[])Object.FindObjectsOfType(typeof(Lighting2DApplyLightingToCamera));
 			

@@ -228,7 +228,7 @@ public static class MeshFactory
 			
 			CombineInstance temp = new CombineInstance();
 			temp.mesh = obj.GetComponentInChildren<MeshFilter>().sharedMesh;
-			temp.transform = obj.transform.localToWorldMatrix;
+			temp.transform = obj.GetComponentInChildren<MeshFilter>().transform.localToWorldMatrix;
 			// The world matrix is baked into the combined mesh, which sits on a new object at the
 			// origin, so spikes keep their world positions.
 			combine.Add(temp);

@@ -83,6 +83,7 @@ public class PreviewSlider : MonoBehaviour
             }
             else
             {
+                rTrans.anchoredPosition = new Vector2(-counter * rTrans.rect.width, rTrans.anchoredPosition.y);
                 animating = false;
                 _counter = counter;
             }

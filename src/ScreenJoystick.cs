@@ -141,6 +141,8 @@ public class ScreenJoystick : MonoBehaviour
 	}
 	void OnLevelWasLoaded()
 	{
+		// The new scene's joysticks join the static list at the next Update.
+		enumeratedJoysticks = false;
 		StartCoroutine(ReSetup());
 	}
 	private IEnumerator ReSetup()

@@ -27,7 +27,7 @@ public class SizeImageWidthBasedOnSprite : MonoBehaviour
 
     /// <summary>
     /// The width is left alone until a sprite exists. After that it follows the sprite's pixel
-    /// width every frame, and the height is untouched.
+    /// width every frame while it has one, and the height is untouched.
     /// </summary>
     private void Update()
     {
@@ -36,7 +36,7 @@ public class SizeImageWidthBasedOnSprite : MonoBehaviour
             rTrans.sizeDelta = new Vector2(image.sprite.rect.width, rTrans.sizeDelta.y);
             sizeDeltaInit = true;
         }
-        if (sizeDeltaInit)
+        if (sizeDeltaInit && image.sprite != null)
         {
             if (rTrans.sizeDelta.x != image.sprite.rect.width)
                 rTrans.sizeDelta = new Vector2(image.sprite.rect.width, rTrans.sizeDelta.y);

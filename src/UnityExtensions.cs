@@ -26,7 +26,7 @@ public static class UnityExtensions
     /// <returns>A collection of Components of the Unity interface.</returns>
     public static I[] GetInterfaceComponents<I>(this GameObject obj) where I : class
     {
-        return obj.GetComponents(typeof(I)) as I[];
+        return System.Array.ConvertAll(obj.GetComponents(typeof(I)), c => c as I);
     }
 
     /// <summary>

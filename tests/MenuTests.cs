@@ -167,6 +167,10 @@ public class MenuTests
 			Keys(game, "S", "Return");
 			Assert.False(Screen.fullScreen);
 			Assert.Equal(1600, Screen.width);
+			// A click on the resolution's arrow applies the next one at once.
+			GameObject.Find("Resolution").GetComponent<UIResolutionSelector>().positive.onClick.Invoke();
+			game.Type("frames 2");
+			Assert.Equal(1920, Screen.width);
 		}
 	}
 
