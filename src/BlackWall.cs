@@ -41,7 +41,7 @@ public class BlackWall : MonoBehaviour, IResettable
         myAudioSource = GetComponent<AudioSource>();
 
         //mobiles also need this too now, but is way cheaper
-        if (Startup.qfxQuality == Startup.GFXQuality.Mobile)
+        if (Startup.gfxQuality == Startup.GFXQuality.Mobile)
         {
             Mesh mesh = GetComponent<MeshFilter>().mesh;
             // 76x76 gives 5776 colors, so the mesh must have exactly that many vertices.

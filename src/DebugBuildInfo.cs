@@ -7,7 +7,7 @@ public static class DebugBuildInfo
 {
 	static bool initialized;
 
-	public static void Inititalize()
+	public static void Initialize()
 	{
 		if (initialized) return;
 		initialized = true;

@@ -10,7 +10,7 @@ public class Startup : MonoBehaviour
 		Desktop
 	}
 	
-	public static GFXQuality qfxQuality = GFXQuality.Desktop;
+	public static GFXQuality gfxQuality = GFXQuality.Desktop;
 
 	// Determines if upon opening the game, all levels are reported as completed (even if they are untouched)
 	public bool markAllLevelsAsDone = false;
@@ -50,7 +50,7 @@ public class Startup : MonoBehaviour
 		// Quick test of various platform-based information toggling (loaded only on debug builds)
 		// Provides easy access for application id, application version, resolution, environment, whether or not the platform is being emulated, info about the environment, etc
 		if(Debug.isDebugBuild)
-			DebugBuildInfo.Inititalize();
+			DebugBuildInfo.Initialize();
 		
 		// Toggle VSync
 		QualitySettings.vSyncCount = 1;
