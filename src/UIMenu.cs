@@ -15,7 +15,7 @@ public class UIMenu : MonoBehaviour
 		NewGame
 	}
 
-	public static int activeState = 0;
+	public static int activeState = (int)States.Main;
 
 	public MenuAudio menuAudio;
 
@@ -71,8 +71,8 @@ public class UIMenu : MonoBehaviour
 		{
 			base.transform.GetChild(i).gameObject.SetActive(false);
 		}
-		activeState = 0;
-		_activeState = 0;
+		activeState = (int)States.Main;
+		_activeState = (int)States.Main;
 		inactive = true;
 	}
 
@@ -94,7 +94,7 @@ public class UIMenu : MonoBehaviour
 				inactive = false;
 			}
 			// Pushing left on the Main page leaves the menu.
-			if (activeState == 0 && InBetweenInputModule.GetButtonsDown(InBetweenInputModule.hAxes) && InBetweenInputModule.GetAxesRaw(InBetweenInputModule.hAxes) < 0f)
+			if (activeState == (int)States.Main && InBetweenInputModule.GetButtonsDown(InBetweenInputModule.hAxes) && InBetweenInputModule.GetAxesRaw(InBetweenInputModule.hAxes) < 0f)
 			{
 				GoToMenu.Reactivate(true);
 			}
@@ -108,7 +108,7 @@ public class UIMenu : MonoBehaviour
 				// Back from a sub-page returns to Main; back from Main leaves the menu.
 				if (activeState > 0)
 				{
-					activeState = 0;
+					activeState = (int)States.Main;
 				}
 				else
 				{
@@ -123,8 +123,8 @@ public class UIMenu : MonoBehaviour
 			{
 				base.transform.GetChild(i).gameObject.SetActive(false);
 			}
-			activeState = 0;
-			_activeState = 0;
+			activeState = (int)States.Main;
+			_activeState = (int)States.Main;
 			inactive = true;
 		}
 	}

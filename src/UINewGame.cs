@@ -25,15 +25,15 @@ public class UINewGame : MonoBehaviour
 		}
 		StorageInspector.repository.SetString("HasDied", "false");
 		ProgressManager.Delete();
-		string text = "InBetween_InBetweenLastPlayedLevel";
-		string text2 = "InBetween_InBetweenProgress";
-		if (PlayerPrefs.HasKey(text))
+		string lastPlayedLevelKey = "InBetween_InBetweenLastPlayedLevel";
+		string progressKey = "InBetween_InBetweenProgress";
+		if (PlayerPrefs.HasKey(lastPlayedLevelKey))
 		{
-			PlayerPrefs.DeleteKey(text);
+			PlayerPrefs.DeleteKey(lastPlayedLevelKey);
 		}
-		if (PlayerPrefs.HasKey(text2))
+		if (PlayerPrefs.HasKey(progressKey))
 		{
-			PlayerPrefs.DeleteKey(text2);
+			PlayerPrefs.DeleteKey(progressKey);
 		}
 		LevelCollectionLevel levelCollectionLevel = ProgressManager.lCollection.chapters[0].levels[0];
 		ProgressManager.pCollection = new ProgressCollection(ProgressManager.lCollection);
@@ -56,7 +56,7 @@ public class UINewGame : MonoBehaviour
 		}
 		else
 		{
-			UIMenu.activeState = 3;
+			UIMenu.activeState = (int)UIMenu.States.NewGame;
 		}
 	}
 
