@@ -79,19 +79,19 @@ public class AnimateTiledTexture : MonoBehaviour
 
 		// crop arrives in pixels and is divided by the cell size. E.g. a 512-px-wide texture with
 		// 4 columns has 128-px cells, so crop.x 16 becomes 0.125.
-		crop.x /= (float)GetComponent<Renderer>().material.mainTexture.width / (float)columns;
-        crop.y /= (float)GetComponent<Renderer>().material.mainTexture.height / (float)rows;
+		crop.x /= (float)GetComponent<Renderer>().material.mainTexture.width / columns;
+        crop.y /= (float)GetComponent<Renderer>().material.mainTexture.height / rows;
 
         int count = 1;
-		// Keys run 1..rows*columns; x counts down so key 1 is the top-left cell. For 2×2 (plus
+		// Keys run 1..rows*columns; row counts down so key 1 is the top-left cell. For 2×2 (plus
 		// crop/2): 1→(0,0.5), 2→(0.5,0.5), 3→(0,0), 4→(0.5,0).
 		if(_tiles.Count == 0)
 		{
-			for(int x = rows; x > 0; x--)
+			for(int row = rows; row > 0; row--)
 			{
-                for (int y = 0; y < columns; y++)
+                for (int column = 0; column < columns; column++)
                 {
-                    _tiles.Add(count, new Vector2((float)y / (float)columns, (float)(x - 1) / (float)rows) + crop * 0.5f);
+                    _tiles.Add(count, new Vector2((float)column / columns, (float)(row - 1) / rows) + crop * 0.5f);
                     count++;
 				}
 			}

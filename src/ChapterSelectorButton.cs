@@ -39,7 +39,7 @@ public class ChapterSelectorButton : SelectorButton {
         defaultSprite = this.image.sprite;
         // Takes the third Image, with the root's own Image counted first, as the glow; the prefab
         // needs at least three.
-        glowImage = images[2] as Image;
+        glowImage = images[2];
         SetGlow(false);
         slider = transform.GetComponentInChildren<Slider>();
         // Setting progress goes through the slider, so one must exist among the children.

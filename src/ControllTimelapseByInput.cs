@@ -115,7 +115,7 @@ public class ControllTimelapseByInput : MonoBehaviour
 				}
 			}
 			
-			float progressionIndicator = clock.additionalSeconds / (float)(hoursUntilEvent * 3600);
+			float progressionIndicator = clock.additionalSeconds / (hoursUntilEvent * 3600);
 			
 			// A layer whose clip is unassigned has no source.
 			if(musicSrc01 != null) musicSrc01.volume = AudioManager.Instance().AdjustMusicVolume(1f);

@@ -666,7 +666,7 @@ public class LevelManager : MonoBehaviour
 
 	public T SafeInstantiate<T>( T original ) where T : MonoBehaviour
 	{
-		T newObj = Instantiate( original ) as T;
+		T newObj = Instantiate( original );
 		newObj.gameObject.name = Utilities.FixInstantiatedObjectName( newObj.gameObject.name );
 		// Tracked so the next ResetLevel destroys it.
 		destroyOnReset.Add( newObj.gameObject );
@@ -675,7 +675,7 @@ public class LevelManager : MonoBehaviour
 
 	public GameObject SafeInstantiate( GameObject original )
 	{
-		GameObject newObj = Instantiate( original ) as GameObject;
+		GameObject newObj = Instantiate( original );
 		destroyOnReset.Add( newObj );
 		return newObj;
 	}

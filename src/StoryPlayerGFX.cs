@@ -44,7 +44,7 @@ public class StoryPlayerGFX : MonoBehaviour
 		Look look = Find(id);
 		if (!look.gfx.transform.IsChildOf(transform))
 		{
-			look.gfx = (GameObject)Instantiate(look.gfx, transform.position, transform.rotation);
+			look.gfx = Instantiate(look.gfx, transform.position, transform.rotation);
 			look.gfx.transform.SetParent(transform, true);
 			look.gfx.SetActive(false);
 		}

@@ -344,7 +344,7 @@ public class UILevelMenu : MonoBehaviour
     /// </summary>
     public static GameObject Instantiate(Object obj, Transform parent)
     {
-        GameObject GO = (Instantiate(obj as GameObject) as GameObject);
+        GameObject GO = Instantiate(obj as GameObject);
         GO.transform.SetParent(parent, false);
         return GO;
     }

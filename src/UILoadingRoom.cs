@@ -52,7 +52,7 @@ public class UILoadingRoom : MonoBehaviour {
 	}
 
     public GameObject AddContainer() {
-        return InstantiateUI(container as GameObject, mainContainer);
+        return InstantiateUI(container, mainContainer);
     }
 
     /// <summary>
