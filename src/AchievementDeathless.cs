@@ -9,8 +9,7 @@ public class AchievementDeathless : MonoBehaviour
 		if( collider.GetComponent<StoryPlayer>() != null)
 		{
 			Achievements.Unlock(Achievements.Steam.A06_Acceptance);
-			string temp = StorageInspector.repository.GetString("HasDied", "false");
-			if( temp == "false")
+			if( StorageInspector.repository.GetString("HasDied", "false") == "false")
 			{
 				Achievements.Unlock(Achievements.Steam.A07_Deathless);
 			}

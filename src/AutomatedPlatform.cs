@@ -103,8 +103,7 @@ public class AutomatedPlatform : MonoBehaviour, ITriggerable, IResettable
         var tn = Mathf.Pow(t, easingParameter);
         // The curve is t^p/(t^p+(1-t)^p), with f(0)=0, f(0.5)=0.5 and f(1)=1. p=1 is linear. p=2
         // at t=0.25 gives 0.0625/0.625 = 0.1.
-        var v = tn / (tn + Mathf.Pow((1f - t), easingParameter));
-        return v;
+        return tn / (tn + Mathf.Pow((1f - t), easingParameter));
     }
 
     public void Trigger(bool signal)

@@ -12,8 +12,7 @@ public class EndingCredits : MonoBehaviour
 		List<GameObject> shatterObjects = new List<GameObject>();
 		
 		// The results include this object's own transform, so the root is shattered too.
-		Transform[] ts = this.GetComponentsInChildren<Transform>();
-		foreach (Transform t in ts)
+		foreach (Transform t in this.GetComponentsInChildren<Transform>())
 		{
 			shatterObjects.Add(t.gameObject);
 		}

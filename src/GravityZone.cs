@@ -78,9 +78,8 @@ public class GravityZone : GravityController, ITriggerable, IResettable
             return !phys;
         });
 
-        foreach (var physTemp in enteredObjects)
+        foreach (var phys in enteredObjects)
         {
-            var phys = physTemp;
             var player = phys.GetComponent<Player>();
             // The player decides for itself when to leave, and the test uses its center instead of
             // its transform position.
@@ -115,8 +114,7 @@ public class GravityZone : GravityController, ITriggerable, IResettable
         {
             if (enterZoneBounds.Contains(player.GetCenter()))
             {
-                var result = player.EnterGravityZone(this);
-                if (result)
+                if (player.EnterGravityZone(this))
                 {
                     enteredObjects.Add(player);
                     if (stopObjects) player.GetComponent<Rigidbody2D>().velocity = Vector2.zero;

@@ -44,8 +44,7 @@ public class HeaderElement : MonoBehaviour {
             // currentKey.
             currentKey = keyPrefix + keyFragment.ToLower();
             if (SmartLocalization.LanguageSystem.Instance.languageValues.ContainsKey(currentKey)) {
-                string _value = SmartLocalization.LanguageSystem.Instance.languageValues[currentKey];
-                textUIObject.text = _value.ToUpper();
+                textUIObject.text = SmartLocalization.LanguageSystem.Instance.languageValues[currentKey].ToUpper();
             }
         } else {
             textUIObject.text = keyFragment;

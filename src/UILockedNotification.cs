@@ -58,9 +58,7 @@ public class UILockedNotification : MonoBehaviour
 			{
 				text = LanguageSystem.Instance.languageValues[instance.keyPlural];
 			}
-			Text obj = instance.textObject;
-			string text2 = obj.text;
-			obj.text = text2 + levelsLeft + " " + text;
+			instance.textObject.text += levelsLeft + " " + text;
 			if (instance.uppercase)
 			{
 				instance.textObject.text = instance.textObject.text.ToUpper();
@@ -80,7 +78,7 @@ public class UILockedNotification : MonoBehaviour
 
 	public static void Hide()
 	{
-		if (!(instance == null))
+		if (instance != null)
 		{
 			instance.canvasGroup.alpha = 0f;
 		}

@@ -42,8 +42,7 @@ public class UIResolutionSelector : UISelector
 		resolutions = new System.Collections.Generic.List<SimpleResolution>();
 		// Screen.resolutions can list one size several times at different refresh rates, so sizes
 		// are de-duplicated.
-		Resolution[] array = Screen.resolutions;
-		foreach (Resolution resolution in array)
+		foreach (Resolution resolution in Screen.resolutions)
 		{
 			SimpleResolution item = new SimpleResolution(resolution.width, resolution.height);
 			if (!resolutions.Exists((SimpleResolution r) => r.width == item.width && r.height == item.height))
@@ -74,15 +73,15 @@ public class UIResolutionSelector : UISelector
 	protected override void Submit(BaseEventData e = null)
 	{
 		isSubmit = true;
-		SimpleResolution simpleResolution = resolutions[lastActiveIndex];
-		SimpleResolution simpleResolution2 = resolutions[activeIndex];
+		SimpleResolution lastResolution = resolutions[lastActiveIndex];
+		SimpleResolution newResolution = resolutions[activeIndex];
 		// Only a real size change is applied. resolutionFix stays on for 0.1 s of unscaled time,
 		// and stepping is blocked until it clears.
-		if (simpleResolution.width != simpleResolution2.width || simpleResolution.height != simpleResolution2.height)
+		if (lastResolution.width != newResolution.width || lastResolution.height != newResolution.height)
 		{
 			resolutionFix.enabled = true;
 			timer = Time.unscaledTime + 0.1f;
-			Screen.SetResolution(simpleResolution2.width, simpleResolution2.height, windowedSelector.fullScreen);
+			Screen.SetResolution(newResolution.width, newResolution.height, windowedSelector.fullScreen);
 			PlayerPrefs.Save();
 			lastActiveIndex = activeIndex;
 		}
