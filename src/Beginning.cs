@@ -26,7 +26,7 @@ public class Beginning : MonoBehaviour
 
 	StoryPlayerGFX storyPlayerGFX;
 	/// <summary>
-	/// Play order of the stages. currentGFXID indexes this array, and index 0 is shown first.
+	/// Play order of the stages. currentGFXIndex indexes this array, and index 0 is shown first.
 	/// </summary>
 	StoryPlayerGFX.GFXID[] gfxIDs =
 	{
@@ -56,7 +56,7 @@ public class Beginning : MonoBehaviour
     float waitForFadeIn = 0.05f;
 
     float fadeSpeed = 0.05f;
-    int currentGFXID;
+    int currentGFXIndex;
 
 	FadeMode fadeMode;
 
@@ -178,8 +178,8 @@ public class Beginning : MonoBehaviour
 			if (colorFader == 0)
 			{
 				fadeOutTimer = 0;
-				currentGFXID++;
-				if (currentGFXID >= gfxIDs.Length)
+				currentGFXIndex++;
+				if (currentGFXIndex >= gfxIDs.Length)
 				{
 					LightFade.FadeIn(0.0f, 0.2f, 0, () =>
 					{
@@ -196,7 +196,7 @@ public class Beginning : MonoBehaviour
 				}
 				else
 				{
-					ChangeGFX(gfxIDs[currentGFXID]);
+					ChangeGFX(gfxIDs[currentGFXIndex]);
 					fadeMode = FadeMode.FadeIn;
 					IncreaseBlackWallShatter();
 				}

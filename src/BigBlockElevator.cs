@@ -46,11 +46,11 @@ public class BigBlockElevator : MonoBehaviour
         if (Vector2.Dot(capturedGravity, playerGravity) >= -0.5f)
             return; // E.g. upward-traveling elevator and falling player
 
-        var cldr1 = physBody.GetComponent<Collider2D>();
-        var cldr2 = player.GetComponent<Collider2D>();
+        var blockCollider = physBody.GetComponent<Collider2D>();
+        var playerCollider = player.GetComponent<Collider2D>();
         var rb2D = player.GetComponent<Rigidbody2D>();
 
-        if (!Utilities.DoObjectsTouchInDirection(cldr2, cldr1, playerGravity))
+        if (!Utilities.DoObjectsTouchInDirection(playerCollider, blockCollider, playerGravity))
             return; // The Distance () function has some funny behaviour when slanted collision are involved
 
         // We're in a bad situation at this point. In the case that the elevator is moving

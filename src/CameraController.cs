@@ -44,14 +44,14 @@ public class CameraController : MonoBehaviour, IResettable
 		}
 		else Debug.LogError("No CameraBounds collider assigned to Camera!");
 		
-		foreach (var obj in autoTrackedObjects)
+		foreach (var trackedObject in autoTrackedObjects)
 		{
-			if (obj == null)
+			if (trackedObject == null)
 			{
 				Debug.LogWarning("CameraController has null objects in its tracked objects!");
 				continue;
 			}
-			var tracker = obj.GetInterfaceComponent<ICameraTrackable>();
+			var tracker = trackedObject.GetInterfaceComponent<ICameraTrackable>();
 			if (tracker != null)
 			{
 				targets.Add(tracker);
@@ -59,7 +59,7 @@ public class CameraController : MonoBehaviour, IResettable
 			else
 			{
 				// Objects without an ICameraTrackable get a default CameraTracker added.
-				targets.Add(obj.AddComponent<CameraTracker>());
+				targets.Add(trackedObject.AddComponent<CameraTracker>());
 			}
 		}
 		

@@ -51,10 +51,10 @@ public class Door : MonoBehaviour, ITriggerable, IResettable
 		myCollider = GetComponentInChildren<BoxCollider2D>();
 		oldColliderSize = myCollider.size.y;
 		
-		int rotAsSign = Mathf.RoundToInt(transform.eulerAngles.z);
+		int roundedAngle = Mathf.RoundToInt(transform.eulerAngles.z);
 		// A rotation that is a multiple of 180 degrees locks the gate on X, any other rotation on
 		// Y. The angle is rounded first, so small tilts still match.
-		Utilities.LockObjectOnAxis(gate.gameObject, ((rotAsSign % 180 == 0) ? GlobalEnums.Axis.X : GlobalEnums.Axis.Y));
+		Utilities.LockObjectOnAxis(gate.gameObject, ((roundedAngle % 180 == 0) ? GlobalEnums.Axis.X : GlobalEnums.Axis.Y));
 		
 		gate.SetLocalX(isOpen ? positionOpen : positionClosed);
 

@@ -67,20 +67,20 @@ public class FaceBox : PhysicsSimulatedObject
 		Vector2 gravity	= GetGravityVector();
 		
 		float dist = 0f;
-		float firstMove = 0f;
+		float crossSpeed = 0f;
 		bool wasCast = false;
 		
 		if (Mathf.Abs(gravity.x) > 0.5f) // If gravity is horizontal
 		{
 			size.x *= 0.5f;		size.y *= 0.9f;
 			dist = size.x / 2 + 0.05f;
-			firstMove = Mathf.Abs(velocity.y); // Point of view of the observer.
+			crossSpeed = Mathf.Abs(velocity.y); // Point of view of the observer.
 		}
 		else
 		{
 			size.x *= 0.9f;		size.y *= 0.5f;
 			dist = size.y / 2 + 0.05f;
-			firstMove = Mathf.Abs(velocity.x); // Point of view of the observer.
+			crossSpeed = Mathf.Abs(velocity.x); // Point of view of the observer.
 		}
 		
 		RaycastHit2D wallCast 		= Physics2D.BoxCast(center, size, 0, gravity, dist, wallLayer);
@@ -96,7 +96,7 @@ public class FaceBox : PhysicsSimulatedObject
 		
 		// The scrape sound plays only when the box is grounded, touched by the player and moving
 		// across gravity faster than 0.02.
-		if (wasCast && touchedByPlayer && firstMove > 0.02f)
+		if (wasCast && touchedByPlayer && crossSpeed > 0.02f)
 		{
 			AudioManager.Instance().Play(myAudio, 0.65f, 1f, true);
 		} 
@@ -211,19 +211,19 @@ public class FaceBox : PhysicsSimulatedObject
 					return;
 				}
 				// Don't destroy on falling vertically on spikes.
-				Vector3 horzDeltaV = (transform.position - previousPosition);
+				Vector3 lastStep = (transform.position - previousPosition);
 				// The last step is reduced to its dominant axis. The box sticks only when that
 				// step points against the spikes' up; any other spike contact does nothing.
-				if (Mathf.Abs(horzDeltaV.x) > Mathf.Abs(horzDeltaV.y))
+				if (Mathf.Abs(lastStep.x) > Mathf.Abs(lastStep.y))
 				{
-					horzDeltaV = new Vector3(Mathf.Sign(horzDeltaV.x), 0f, 0f);
+					lastStep = new Vector3(Mathf.Sign(lastStep.x), 0f, 0f);
 				}
 				else
 				{
-					horzDeltaV = new Vector3(0f, Mathf.Sign(horzDeltaV.y), 0f);
+					lastStep = new Vector3(0f, Mathf.Sign(lastStep.y), 0f);
 				}
 				
-				if (Utilities.GravityEqual(horzDeltaV, -collider.transform.up))
+				if (Utilities.GravityEqual(lastStep, -collider.transform.up))
 				{
 					MakeStuck();
 				}

@@ -45,19 +45,19 @@ public class InputIntervalManager
 
 	public void Update()
 	{
-		float axesRaw = InBetweenInputModule.GetAxesRaw(InBetweenInputModule.hAxes);
-		float axesRaw2 = InBetweenInputModule.GetAxesRaw(InBetweenInputModule.vAxes);
+		float horizontal = InBetweenInputModule.GetAxesRaw(InBetweenInputModule.hAxes);
+		float vertical = InBetweenInputModule.GetAxesRaw(InBetweenInputModule.vAxes);
 		float unscaledTime = Time.unscaledTime;
 		bool buttonsDown = InBetweenInputModule.GetButtonsDown(actionPressedButtons);
 		// Zero input skips the event, so releasing does not reset the cooldown; a press within the
 		// interval is still ignored.
-		if (axesRaw != 0f)
+		if (horizontal != 0f)
 		{
-			LeftRightEvent.Update(unscaledTime, axesRaw);
+			LeftRightEvent.Update(unscaledTime, horizontal);
 		}
-		if (axesRaw2 != 0f)
+		if (vertical != 0f)
 		{
-			UpDownEvent.Update(unscaledTime, axesRaw2);
+			UpDownEvent.Update(unscaledTime, vertical);
 		}
 		// GetButtonsDown is true only on the press frame, so holding the button does not repeat.
 		if (buttonsDown)

@@ -18,8 +18,8 @@ public static class KeyLayoutInspector
 			return;
 		}
 		// The stored value is an enum name such as "AZERTY".
-		var locale = GetString();
-		if(locale == null) {
+		var storedLayout = GetString();
+		if(storedLayout == null) {
 			// With nothing stored, French systems get AZERTY and all others get Standard.
 			if(Application.systemLanguage == SystemLanguage.French) {
 				ChangeCurrentLayout(KeyLayoutData.Types.AZERTY);
@@ -31,7 +31,7 @@ public static class KeyLayoutInspector
 		else {
 			bool found = false;
 			foreach (var item in KeyLayoutData.layouts) {
-				if(locale == item.Key.ToString()){
+				if(storedLayout == item.Key.ToString()){
 					ChangeCurrentLayout(item.Key);
 					found = true;
 					break;

@@ -29,11 +29,11 @@ public class LevelCollectionLevel {
 		get{
 			// While a scene is set, its name overrides and refreshes the stored name. Without one,
 			// the last stored name is returned.
-			var nn = scene;
-			if(nn == null){
+			var currentScene = scene;
+			if(currentScene == null){
 				return _name;
 			}else{
-				_name = nn.name;
+				_name = currentScene.name;
 				return _name;
 			}
 		} set {

@@ -98,7 +98,7 @@ public class MainPlayer : Player
             if (grounded)
             {
                 Utilities.DebugRect(myCollider.bounds, Color.green);
-                var newGravity = LevelManager.Instance().gravityVector;
+                var currentGravity = LevelManager.Instance().gravityVector;
                 Vector2 direction;
                 var leftRight = InputManager.GetAxisRaw("GravityLeftRight");
                 var upDown = InputManager.GetAxisRaw("GravityUpDown");
@@ -107,7 +107,7 @@ public class MainPlayer : Player
                 else if (leftRight <= -.5f) direction = -Vector2.right;
                 else if (upDown <= -.5f) direction = -Vector2.up;
                 else if (leftRight >= .5f) direction = Vector2.right;
-                else direction = newGravity;
+                else direction = currentGravity;
 
                 if (direction != LevelManager.Instance().gravityVector)
                 {

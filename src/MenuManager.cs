@@ -148,8 +148,8 @@ public class MenuManager : MonoBehaviour
             // Every item other than the current one is sent to its deselect clip on every frame.
             if (i != index)
             {
-                var otherItem = items[i].animator;
-                if (null == otherItem)
+                var otherAnimator = items[i].animator;
+                if (null == otherAnimator)
                     continue;
                 {
                     items[i].animator.Play(clipToPlayOnDeselect);

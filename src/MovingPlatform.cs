@@ -107,12 +107,12 @@ public class MovingPlatform : MonoBehaviour, IResettable
         // isn't saved.
         myCollider.sharedMaterial = materialNormal;
 
-        var animator = GetComponent<Animation>();
-        if (animator != null)
+        var animation = GetComponent<Animation>();
+        if (animation != null)
         {
-            animator.Stop();
-            animator.Rewind();
-            animator.Play();
+            animation.Stop();
+            animation.Rewind();
+            animation.Play();
         }
 
     }

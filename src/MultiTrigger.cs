@@ -132,10 +132,10 @@ public class MultiTrigger : MonoBehaviour, ITriggerable
 			}
 			case ActionType.DisableCameraTracking:
 			{
-				ICameraTrackable trig = action.target.GetInterfaceComponent<ICameraTrackable>();
-				if ( trig != null )
+				ICameraTrackable camTrack = action.target.GetInterfaceComponent<ICameraTrackable>();
+				if ( camTrack != null )
 				{
-					trig.SetCameraTracked( false );
+					camTrack.SetCameraTracked( false );
 				}
 				break;
 			}

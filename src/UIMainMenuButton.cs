@@ -71,11 +71,11 @@ public class UIMainMenuButton : MonoBehaviour
 		text = GetComponentInChildren<Text>();
 		if (shouldListenToEvents && Application.isPlaying)
 		{
-			UnityEngine.UI.Button component = GetComponent<UnityEngine.UI.Button>();
+			UnityEngine.UI.Button button = GetComponent<UnityEngine.UI.Button>();
 			// Clicks are forwarded to the menu manager only when both flags are set.
-			if (component != null && useMenuManager)
+			if (button != null && useMenuManager)
 			{
-				component.onClick.AddListener(delegate
+				button.onClick.AddListener(delegate
 				{
 					menuManager.Select(base.transform.gameObject);
 				});

@@ -134,14 +134,14 @@ public abstract class UISelector : MonoBehaviour
 			return;
 		}
 		float time = Time.unscaledTime;
-		float num = InBetweenInputModule.GetAxesRaw(InBetweenInputModule.hAxes);
+		float horizontal = InBetweenInputModule.GetAxesRaw(InBetweenInputModule.hAxes);
 		// The axis takes priority over an arrow click.
-		num = ((num == 0f) ? click : num);
-		bool flag = false;
-		if (num != 0f)
+		horizontal = ((horizontal == 0f) ? click : horizontal);
+		bool shouldAct = false;
+		if (horizontal != 0f)
 		{
-			flag = time > nextAction;
-			if (num > 0f)
+			shouldAct = time > nextAction;
+			if (horizontal > 0f)
 			{
 				SetAllColors(positive, highlightColor);
 				SetAllColors(negative, normalColor);
@@ -157,12 +157,12 @@ public abstract class UISelector : MonoBehaviour
 			SetAllColors(positive, normalColor);
 			SetAllColors(negative, normalColor);
 		}
-		if (!flag)
+		if (!shouldAct)
 		{
 			click = 0f;
 			return;
 		}
-		if (num > 0f)
+		if (horizontal > 0f)
 		{
 			activeIndex++;
 			Next();

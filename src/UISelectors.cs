@@ -23,19 +23,19 @@ public class UISelectors : MonoBehaviour
 		for (int i = 0; i < levels.Count; i++)
 		{
 			LevelCollectionLevel levelCollectionLevel = levels[i];
-			GameObject gameObject = null;
-			bool flag = IsStoryLevel(levelCollectionLevel);
+			GameObject button = null;
+			bool isStory = IsStoryLevel(levelCollectionLevel);
 			// Story levels use storySelector, except the last level in the list, which uses
 			// endChapterSelector.
-			gameObject = ((!flag) ? UILevelMenu.Instantiate(levelSelector, base.transform) : ((i == levels.Count - 1) ? UILevelMenu.Instantiate(endChapterSelector, base.transform) : UILevelMenu.Instantiate(storySelector, base.transform)));
-			SelectorButton component = gameObject.GetComponent<SelectorButton>();
-			component.level = levelCollectionLevel;
+			button = ((!isStory) ? UILevelMenu.Instantiate(levelSelector, base.transform) : ((i == levels.Count - 1) ? UILevelMenu.Instantiate(endChapterSelector, base.transform) : UILevelMenu.Instantiate(storySelector, base.transform)));
+			SelectorButton selectorButton = button.GetComponent<SelectorButton>();
+			selectorButton.level = levelCollectionLevel;
 			// Mind images apply only to non-story levels whose name ends "_m".
-			if (!flag && HasMindImage(levelCollectionLevel))
+			if (!isStory && HasMindImage(levelCollectionLevel))
 			{
-				component.hasMindimage = true;
+				selectorButton.hasMindimage = true;
 			}
-			buttons.Add(gameObject);
+			buttons.Add(button);
 		}
 		// Looked up after the buttons exist, so the preview controller receives the full set.
 		pController = base.transform.parent.GetComponentInChildren<PreviewController>();

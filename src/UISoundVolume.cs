@@ -108,7 +108,7 @@ public class UISoundVolume : MonoBehaviour
 			// Arrow highlight lasts 0.05 s after the latest change; Update then resets it.
 			timer = Time.unscaledTime + 0.05f;
 			menuManager.Select(base.transform.gameObject);
-			float num = Mathf.Abs(value - slider.normalizedValue);
+			float step = Mathf.Abs(value - slider.normalizedValue);
 			if (slider.normalizedValue < value)
 			{
 				SetAllColors(negative, highlightColor);
@@ -121,7 +121,7 @@ public class UISoundVolume : MonoBehaviour
 			}
 			// Only steps larger than 0.09 play a sound. For example, 0.5 to 0.6 plays one, while a
 			// fine drag is silent.
-			if (num > 0.09f)
+			if (step > 0.09f)
 			{
 				if (slider.normalizedValue < value)
 				{

@@ -150,15 +150,15 @@ namespace UnityEngine.EventSystems
         public override void ActivateModule()
         {
             base.ActivateModule();
-            var gameObject = this.eventSystem.currentSelectedGameObject;
-            if (gameObject == null)
-                gameObject = this.eventSystem.firstSelectedGameObject;
+            var toSelect = this.eventSystem.currentSelectedGameObject;
+            if (toSelect == null)
+                toSelect = this.eventSystem.firstSelectedGameObject;
 
             // Clearing the selection first makes the target receive deselect and select again, so
             // it re-highlights even when it is unchanged. With no current selection, the
             // EventSystem's first selected object is used.
             this.eventSystem.SetSelectedGameObject(null, this.GetBaseEventData());
-            this.eventSystem.SetSelectedGameObject(gameObject, this.GetBaseEventData());
+            this.eventSystem.SetSelectedGameObject(toSelect, this.GetBaseEventData());
         }
 
         public override void DeactivateModule()
