@@ -33,7 +33,7 @@ public class Player : PhysicsSimulatedObject
     int facing = 1;
     List<AutomatedPlatform> platforms = new List<AutomatedPlatform>();
 
-    public new void Awake()
+    public void Awake()
     {
         base.Awake();
         myAnimator = GetComponentInChildren<Animator>();

@@ -46,7 +46,7 @@ public class ProgressCollection
 		for(int i = 0; i < count; i++)
 		{
 			LevelCollectionChapter source = lCollection.chapters[i];
-			LevelCollectionChapter chapter = new LevelCollectionChapter(source.displayName) { guid = source.guid };
+			LevelCollectionChapter chapter = lCollection.GetChapterByGUID(source.guid);
 			foreach(LevelCollectionLevel level in source.levels)
 			{
 				if(completed.Contains(level.guid))
