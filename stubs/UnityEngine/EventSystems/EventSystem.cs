@@ -32,7 +32,7 @@ namespace UnityEngine.EventSystems
 			}
 		}
 
-		public bool sendNavigationEvents { get { return m_sendNavigationEvents; } set { m_sendNavigationEvents = value; } }
+		public bool sendNavigationEvents { get { return m_sendNavigationEvents; } }
 		public GameObject firstSelectedGameObject { get { return m_FirstSelected; } set { m_FirstSelected = value; } }
 		public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
 		public bool alreadySelecting { get { return m_SelectionGuard; } }

@@ -58,7 +58,6 @@ namespace UnityEngine
 		RuntimeAnimatorController controller;
 		// Runtime state, which a copy made by Instantiate starts afresh.
 		[System.NonSerialized] Run[] runs;
-		[System.NonSerialized] float[] weights;
 		[System.NonSerialized] Dictionary<int, float> values = new Dictionary<int, float>();
 		[System.NonSerialized] HashSet<int> triggers = new HashSet<int>();
 		public float speed = 1f;
@@ -87,8 +86,6 @@ namespace UnityEngine
 			if (runs == null)
 			{
 				runs = new Run[System.Math.Max(1, layerCount)];
-				weights = new float[runs.Length];
-				weights[0] = 1f;
 				for (int i = 0; i < runs.Length; i++)
 				{
 					runs[i] = new Run();
@@ -137,7 +134,8 @@ namespace UnityEngine
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return Info(layerIndex); }
 
-		public void SetLayerWeight(int layerIndex, float weight) { Runs(); weights[layerIndex] = weight; }
+		// A layer's weight only blends what is drawn, and nothing is drawn, so none is kept.
+		public void SetLayerWeight(int layerIndex, float weight) { }
 
 		float Value(int id) { float value; values.TryGetValue(id, out value); return value; }
 		public void SetTrigger(string name) { triggers.Add(StringToHash(name)); }

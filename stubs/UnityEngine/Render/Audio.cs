@@ -71,7 +71,7 @@ namespace UnityEngine
 		}
 
 		// A paused or stopped source starts from its kept position, a running or finished one from the start.
-		void Begin(float delay)
+		void Begin()
 		{
 			if (clip == null)
 				return;
@@ -79,11 +79,11 @@ namespace UnityEngine
 			playing = true;
 			paused = false;
 			position = from;
-			startedAt = now + delay - from / _pitch;
+			startedAt = now - from / _pitch;
 			EngineHost.Print("sound: " + clip.name);
 		}
 
-		public void Play() { Begin(0f); }
+		public void Play() { Begin(); }
 
 		public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
 		{

@@ -22,8 +22,7 @@ namespace UnityEngine
 			Vector3 p = transform.position, s = transform.localScale;
 			float x = (p.x - s.x * 0.5f) * Screen.width + pixelInset.x;
 			float y = (p.y - s.y * 0.5f) * Screen.height + pixelInset.y;
-			return screenPosition.x >= x && screenPosition.x < x + s.x * Screen.width + pixelInset.width
-				&& screenPosition.y >= y && screenPosition.y < y + s.y * Screen.height + pixelInset.height;
+			return new Rect(x, y, s.x * Screen.width + pixelInset.width, s.y * Screen.height + pixelInset.height).Contains(screenPosition);
 		}
 	}
 

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public float emissionRate = 10f;
 		public int maxParticles = 1000;
 		public float startLifetime = 5f;
-		public Color startColor = Color.white;
 		[System.NonSerialized] bool? playing;
 		[System.NonSerialized] List<Particle> particles = new List<Particle>();
 		[System.NonSerialized] float last = -1f, due;
@@ -46,7 +45,7 @@ namespace UnityEngine
 			if (!emitting)
 				return;
 			for (due += emissionRate * dt; due >= 1f && particles.Count < maxParticles; due -= 1f)
-				particles.Add(new Particle { position = transform.position, color = startColor, remainingLifetime = startLifetime });
+				particles.Add(new Particle { position = transform.position, remainingLifetime = startLifetime });
 			due = Mathf.Min(due, 1f);
 		}
 

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's Texture, Texture2D, RenderTexture and Sprite, written for this project: sizes and pixels kept in memory, nothing drawn.
 namespace UnityEngine
 {
-	public enum TextureFormat { RGBA32 = 4 }
 	public enum RenderTextureFormat { Default = 7 }
 	public enum RenderTextureReadWrite { Default, Linear }
 
@@ -15,9 +14,7 @@ namespace UnityEngine
 	{
 		Color[] pixels;
 
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+		public Texture2D(int width, int height)
 		{
 			this.width = width;
 			this.height = height;

@@ -19,11 +19,8 @@ namespace UnityEngine
 	{
 		[SerializeField]
 		private float m_Alpha = 1f;
-		[SerializeField]
-		private bool m_Interactable = true;
 
 		public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp01(value); } }
-		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 	}
 }
 
@@ -45,11 +42,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public abstract class MaskableGraphic : Graphic
-	{
-	}
-
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		[SerializeField]
 		private string m_Text = string.Empty;
@@ -57,7 +50,7 @@ namespace UnityEngine.UI
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? string.Empty; } }
 	}
 
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		[SerializeField]
 		private Sprite m_Sprite;

@@ -7,8 +7,6 @@ namespace UnityEngine.UI
 	{
 		[SerializeField]
 		private RectTransform m_Content;
-		[SerializeField]
-		private RectTransform m_Viewport;
 		private Vector2 m_Normalized = new Vector2(0f, 1f);
 
 		public RectTransform content { get { return m_Content; } set { m_Content = value; } }
@@ -22,10 +20,10 @@ namespace UnityEngine.UI
 				m_Normalized = new Vector2(Mathf.Clamp01(value.x), Mathf.Clamp01(value.y));
 				if (m_Content == null)
 					return;
-				RectTransform view = m_Viewport != null ? m_Viewport : transform as RectTransform;
+				RectTransform view = transform as RectTransform;
 				Rect c = m_Content.rect, v = view != null ? view.rect : new Rect(0f, 0f, 0f, 0f);
 				float hiddenX = Mathf.Max(0f, c.width - v.width), hiddenY = Mathf.Max(0f, c.height - v.height);
-				m_Content.anchoredPosition = new Vector2(-hiddenX * m_Normalized.x, hiddenY * (1f - m_Normalized.y));
+				m_Content.localPosition = new Vector3(v.xMin - hiddenX * m_Normalized.x - c.xMin, v.yMax + hiddenY * (1f - m_Normalized.y) - c.yMax, m_Content.localPosition.z);
 			}
 		}
 
@@ -53,8 +51,6 @@ namespace UnityEngine.UI
 	{
 		[SerializeField]
 		private Vector2 m_CellSize = new Vector2(100f, 100f);
-		[SerializeField]
-		private Vector2 m_Spacing = Vector2.zero;
 
 		public Vector2 cellSize { get { return m_CellSize; } set { m_CellSize = value; } }
 
@@ -62,7 +58,7 @@ namespace UnityEngine.UI
 		{
 			RectTransform self = transform as RectTransform;
 			float width = self != null ? self.rect.width : 0f;
-			int cols = Mathf.Max(1, Mathf.FloorToInt((width + m_Spacing.x + 0.001f) / (m_CellSize.x + m_Spacing.x)));
+			int cols = Mathf.Max(1, Mathf.FloorToInt((width + 0.001f) / m_CellSize.x));
 			int i = 0;
 			foreach (Transform child in transform)
 			{
@@ -71,8 +67,8 @@ namespace UnityEngine.UI
 					continue;
 				rt.anchorMin = rt.anchorMax = new Vector2(0f, 1f);
 				rt.sizeDelta = m_CellSize;
-				rt.anchoredPosition = new Vector2((i % cols) * (m_CellSize.x + m_Spacing.x) + rt.pivot.x * m_CellSize.x,
-					-((i / cols) * (m_CellSize.y + m_Spacing.y) + (1f - rt.pivot.y) * m_CellSize.y));
+				rt.anchoredPosition = new Vector2((i % cols) * m_CellSize.x + rt.pivot.x * m_CellSize.x,
+					-((i / cols) * m_CellSize.y + (1f - rt.pivot.y) * m_CellSize.y));
 				i++;
 			}
 		}

@@ -31,12 +31,9 @@ namespace UnityEngine.UI
 	[Serializable]
 	public struct Navigation
 	{
-		[Flags]
 		public enum Mode
 		{
 			None = 0,
-			Horizontal = 1,
-			Vertical = 2,
 			Automatic = 3,
 			Explicit = 4
 		}
@@ -56,28 +53,9 @@ namespace UnityEngine.UI
 		private Navigation m_Navigation = Navigation.defaultNavigation;
 		[SerializeField]
 		private ColorBlock m_Colors = ColorBlock.defaultColorBlock;
-		[SerializeField]
-		private bool m_Interactable = true;
 
 		public Navigation navigation { get { return m_Navigation; } set { m_Navigation = value; } }
 		public ColorBlock colors { get { return m_Colors; } set { m_Colors = value; } }
-		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-
-		// Own flag and every CanvasGroup above must allow interaction.
-		public virtual bool IsInteractable()
-		{
-			if (!m_Interactable)
-				return false;
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-				{
-					if (g.enabled && !g.interactable)
-						return false;
-				}
-			}
-			return true;
-		}
 
 		public virtual void Select()
 		{
@@ -95,7 +73,7 @@ namespace UnityEngine.UI
 			Selectable bestPick = null;
 			foreach (Selectable sel in FindObjectsOfType<Selectable>())
 			{
-				if (sel == this || !sel.IsActive() || !sel.IsInteractable() || sel.navigation.mode == Navigation.Mode.None)
+				if (sel == this || !sel.IsActive() || sel.navigation.mode == Navigation.Mode.None)
 					continue;
 				Vector3 v = sel.transform.position - pos;
 				float dot = Vector3.Dot(dir, v);
@@ -111,17 +89,17 @@ namespace UnityEngine.UI
 			return bestPick;
 		}
 
-		private Selectable Find(Selectable explicitPick, Navigation.Mode axis, Vector3 dir)
+		private Selectable Find(Selectable explicitPick, Vector3 dir)
 		{
 			if (m_Navigation.mode == Navigation.Mode.Explicit)
 				return explicitPick;
-			return (m_Navigation.mode & axis) != 0 ? FindSelectable(dir) : null;
+			return m_Navigation.mode == Navigation.Mode.Automatic ? FindSelectable(dir) : null;
 		}
 
-		public virtual Selectable FindSelectableOnLeft() { return Find(m_Navigation.selectOnLeft, Navigation.Mode.Horizontal, Vector3.left); }
-		public virtual Selectable FindSelectableOnRight() { return Find(m_Navigation.selectOnRight, Navigation.Mode.Horizontal, Vector3.right); }
-		public virtual Selectable FindSelectableOnUp() { return Find(m_Navigation.selectOnUp, Navigation.Mode.Vertical, Vector3.up); }
-		public virtual Selectable FindSelectableOnDown() { return Find(m_Navigation.selectOnDown, Navigation.Mode.Vertical, Vector3.down); }
+		public virtual Selectable FindSelectableOnLeft() { return Find(m_Navigation.selectOnLeft, Vector3.left); }
+		public virtual Selectable FindSelectableOnRight() { return Find(m_Navigation.selectOnRight, Vector3.right); }
+		public virtual Selectable FindSelectableOnUp() { return Find(m_Navigation.selectOnUp, Vector3.up); }
+		public virtual Selectable FindSelectableOnDown() { return Find(m_Navigation.selectOnDown, Vector3.down); }
 
 		private void Navigate(AxisEventData eventData, Selectable sel)
 		{
@@ -149,11 +127,11 @@ namespace UnityEngine.UI
 		[SerializeField]
 		private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+		public ButtonClickedEvent onClick { get { return m_OnClick; } }
 
 		private void Press()
 		{
-			if (IsActive() && IsInteractable())
+			if (IsActive())
 				m_OnClick.Invoke();
 		}
 
@@ -173,17 +151,15 @@ namespace UnityEngine.UI
 		[SerializeField]
 		private float m_MaxValue = 1f;
 		[SerializeField]
-		private bool m_WholeNumbers;
-		[SerializeField]
 		private float m_Value;
 		[SerializeField]
 		private SliderEvent m_OnValueChanged = new SliderEvent();
 
-		public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, false); } }
-		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, false); } }
-		public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+		public float minValue { get { return m_MinValue; } }
+		public float maxValue { get { return m_MaxValue; } }
+		public SliderEvent onValueChanged { get { return m_OnValueChanged; } }
 
-		public virtual float value { get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value, true); } }
+		public virtual float value { get { return m_Value; } set { Set(value, true); } }
 
 		public float normalizedValue
 		{
@@ -191,13 +167,11 @@ namespace UnityEngine.UI
 			set { this.value = Mathf.Lerp(minValue, maxValue, value); }
 		}
 
-		private float stepSize { get { return m_WholeNumbers ? 1f : (maxValue - minValue) * 0.1f; } }
+		private float stepSize { get { return (maxValue - minValue) * 0.1f; } }
 
 		protected virtual void Set(float input, bool sendCallback)
 		{
 			float v = Mathf.Clamp(input, minValue, maxValue);
-			if (m_WholeNumbers)
-				v = Mathf.Round(v);
 			if (m_Value == v)
 				return;
 			m_Value = v;
@@ -208,7 +182,7 @@ namespace UnityEngine.UI
 		// A horizontal slider takes left/right itself unless explicit navigation leads elsewhere.
 		public override void OnMove(AxisEventData eventData)
 		{
-			if (!IsActive() || !IsInteractable())
+			if (!IsActive())
 			{
 				base.OnMove(eventData);
 				return;
@@ -242,7 +216,7 @@ namespace UnityEngine.UI
 		[SerializeField]
 		private ToggleEvent m_OnValueChanged = new ToggleEvent();
 
-		public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+		public ToggleEvent onValueChanged { get { return m_OnValueChanged; } }
 
 		public bool isOn
 		{
@@ -258,7 +232,7 @@ namespace UnityEngine.UI
 
 		private void InternalToggle()
 		{
-			if (IsActive() && IsInteractable())
+			if (IsActive())
 				isOn = !isOn;
 		}
 
