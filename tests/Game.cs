@@ -13,10 +13,22 @@ public class Game : IDisposable
 {
 	public readonly string prefs;
 	readonly StringWriter output = new StringWriter();
+	// The prefs files the tests made, deleted when the run ends (a test may restart the game on one).
+	static readonly List<string> madePrefs = new List<string>();
+
+	static Game()
+	{
+		AppDomain.CurrentDomain.ProcessExit += (sender, e) => madePrefs.ForEach(File.Delete);
+	}
 
 	public Game(string prefs = null, bool touchDevice = false)
 	{
-		this.prefs = prefs ?? Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+		if(prefs == null)
+		{
+			prefs = Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+			madePrefs.Add(prefs);
+		}
+		this.prefs = prefs;
 		EngineHost.Output = output;
 		FreshStatics();
 		UnityEngine.Random.InitState(1);
