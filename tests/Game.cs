@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -103,6 +104,12 @@ public class Game : IDisposable
 	}
 
 	public string Output { get { return output.ToString(); } }
+
+	/// How many times the part stands in the text.
+	public static int Count(string text, string part)
+	{
+		return Regex.Matches(text, Regex.Escape(part)).Count;
+	}
 
 	public void Dispose()
 	{

@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -7,11 +6,6 @@ public class LevelTests
 	static MainPlayer Player { get { return Object.FindObjectOfType<MainPlayer>(); } }
 
 	static bool Frozen { get { return LevelManager.Instance().freezeObjects; } }
-
-	static int Count(string output, string line)
-	{
-		return Regex.Matches(output, Regex.Escape(line)).Count;
-	}
 
 	[Fact]
 	public void WalkingOverThePlateOpensTheDoorAndTheExitLeadsToTheNextLevel()
@@ -28,7 +22,7 @@ public class LevelTests
 			foreach(string sound in new[] { "gate-move", "button-released", "level-complete" })
 				Assert.Contains("sound: " + sound, output);
 			// The door asks every step for its timer sound; a source already playing it goes on.
-			Assert.Equal(1, Count(output, "sound: gate-timed"));
+			Assert.Equal(1, Game.Count(output, "sound: gate-timed"));
 			Assert.True(Frozen);
 			output = game.Type("release D", "frames 400");
 			Assert.Contains("scene: L_denial_02_m (2)", output);
@@ -44,7 +38,7 @@ public class LevelTests
 		{
 			Rigidbody2D block = Object.FindObjectOfType<BigBlockElevator>().GetComponent<Rigidbody2D>();
 			string output = game.Type("press UpArrow", "frames 5", "press RightArrow");
-			Assert.Equal(1, Count(output, "sound: gravity-changed"));
+			Assert.Equal(1, Game.Count(output, "sound: gravity-changed"));
 			Assert.Equal(Vector2.up, LevelManager.Instance().gravityVector);
 			game.Type("frames 60");
 			Assert.Equal(180f, Player.transform.eulerAngles.z, 1);
@@ -130,10 +124,10 @@ public class LevelTests
 		using(Game game = Game.In("L_bargaining_01", 121))
 		{
 			string output = game.Type("hold D", "frames 38", "release D", "frames 200");
-			Assert.Equal(1, Count(output, "sound: level-complete"));
+			Assert.Equal(1, Game.Count(output, "sound: level-complete"));
 			Assert.Equal(7f, Player.transform.position.x, 1);
 			output = game.Type("hold A", "frames 30", "release A", "frames 200");
-			Assert.Equal(1, Count(output, "sound: level-complete"));
+			Assert.Equal(1, Game.Count(output, "sound: level-complete"));
 			Assert.Equal(7f, Player.transform.position.x, 1);
 		}
 	}
@@ -153,7 +147,7 @@ public class LevelTests
 			Assert.Equal(0f, Player.transform.position.x, 2);
 			Assert.False(Frozen);
 			output = game.Type("hold A", "frames 60", "release A", "frames 250");
-			Assert.Equal(1, Count(output, "steam: stat A13_DeathCount = 2"));
+			Assert.Equal(1, Game.Count(output, "steam: stat A13_DeathCount = 2"));
 			Assert.DoesNotContain("sound: L_denial_01_death", output);
 			output = game.Type("hold D", "frames 200", "release D", "frames 200");
 			Assert.Contains("scene: L_denial_02_m (2)", output);
@@ -180,7 +174,7 @@ public class LevelTests
 			Assert.Contains("sound: blackwall-death", output);
 			Assert.True(Frozen);
 			output += game.Type("frames 300");
-			Assert.Equal(1, Count(output, "steam: stat A13_DeathCount = 1"));
+			Assert.Equal(1, Game.Count(output, "steam: stat A13_DeathCount = 1"));
 			Assert.DoesNotContain("shatter-level", output);
 			Assert.Equal(-12f, wall.position.x, 0);
 			Assert.False(Frozen);
@@ -209,8 +203,8 @@ public class LevelTests
 		using(Game game = Game.In("L_bargaining_02_m", 120))
 		{
 			string output = game.Type("hold A", "frames 60", "release A", "frames 400");
-			Assert.Equal(1, Count(output, "sound: depression-death"));
-			Assert.Equal(1, Count(output, "steam: stat A13_DeathCount = 1"));
+			Assert.Equal(1, Game.Count(output, "sound: depression-death"));
+			Assert.Equal(1, Game.Count(output, "steam: stat A13_DeathCount = 1"));
 			Assert.Equal(0f, Player.transform.position.x, 2);
 			Assert.Equal(10f, Object.FindObjectOfType<MirrorPlayer>().transform.position.x, 2);
 			Assert.False(Frozen);

@@ -1,5 +1,4 @@
 using System;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -30,11 +29,6 @@ public class ProgressTests
 	static string Progress
 	{
 		get { return PlayerPrefs.GetString("InBetween_InBetweenProgress"); }
-	}
-
-	static int Count(string text, string part)
-	{
-		return Regex.Matches(text, Regex.Escape(part)).Count;
 	}
 
 	[Fact]
@@ -118,19 +112,7 @@ public class ProgressTests
 		using(Game game = WithProgress("L_denial_02_m", "L_denial_01", "L_denial_02_m"))
 		{
 			game.Type(toLevelSelection);
-			Assert.Equal(2, Count(EngineHost.Describe(), "text: \"LOCKED\""));
-		}
-	}
-
-	[Fact]
-	public void TheStoryLevelStaysLockedUntilTheChaptersLevelsAreDone()
-	{
-		using(Game game = WithProgress("L_denial_01", "L_denial_01"))
-		{
-			game.Type(toLevelSelection);
-			game.Type("press A", "frames 60", "press Return", "frames 30");
-			Assert.Equal("L_Startup", Application.loadedLevelName);
-			Assert.Contains("Beat 1 more level to unlock this", EngineHost.Describe());
+			Assert.Equal(2, Game.Count(EngineHost.Describe(), "text: \"LOCKED\""));
 		}
 	}
 

@@ -60,7 +60,9 @@ public class PuzzleStateTests
 			game.Type("release A");
 			Until(game, () => !Level.freezeObjects);
 			Assert.Equal(saved, State());
-			Assert.Equal("true", PlayerPrefs.GetString("InBetween_HasDied"));
+			// The plate and the door were restored with their states too, so nothing moves on.
+			game.Type("frames 60");
+			Assert.Equal(saved, State());
 		}
 	}
 

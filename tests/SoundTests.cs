@@ -66,6 +66,7 @@ public class SoundTests
 			// The menu pauses the line and its subtitle; closing it resumes both.
 			Keys(game, "Escape");
 			Assert.DoesNotContain(startLine, EngineHost.Describe());
+			Assert.DoesNotContain(AudioManager.Instance().GetComponentsInChildren<AudioSource>(), s => s.isPlaying && s.clip.name == "L_denial_01_start");
 			Keys(game, "Return");
 			// The line plays on: Single finds its one playing source.
 			Source("L_denial_01_start");
