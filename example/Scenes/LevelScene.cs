@@ -304,13 +304,8 @@ public static class LevelScene
 	static GameObject Background()
 	{
 		GameObject go = new GameObject("SM_env_plane");
-		go.transform.position = new Vector3(0f, 0f, 1f);
-		Mesh mesh = new Mesh();
-		mesh.vertices = new[] { new Vector3(left, -1f, 0f), new Vector3(right, -1f, 0f), new Vector3(right, height + 1f, 0f), new Vector3(left, height + 1f, 0f) };
-		mesh.uv = new[] { Vector2.zero, Vector2.right, Vector2.one, Vector2.up };
-		mesh.normals = new[] { Vector3.back, Vector3.back, Vector3.back, Vector3.back };
-		mesh.triangles = new[] { 0, 2, 1, 0, 3, 2 };
-		go.AddComponent<MeshFilter>().sharedMesh = mesh;
+		go.transform.position = new Vector3((left + right) * 0.5f, height * 0.5f, 1f);
+		go.AddComponent<MeshFilter>().sharedMesh = MeshFactory.CreatePlane(right - left, height + 2f, 1, 1);
 		go.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("InBetween/LevelBackground"));
 		go.AddComponent<BackgroundPlane>();
 		return go;

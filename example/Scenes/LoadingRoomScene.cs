@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class LoadingRoomScene
 {
-	public static void BuildLoadingRoom()
+	public static void Build()
 	{
 		GameObject camera = new GameObject("Main Camera", typeof(Camera));
 		camera.tag = "MainCamera";
@@ -20,7 +20,7 @@ public static class LoadingRoomScene
 		UILoadingRoom room = canvas.AddComponent<UILoadingRoom>();
 		room.parent = camera.transform;
 		room.mainContainer = buttons.transform;
-		room.container = MenuDebugScene.Template(templates, "Row");
+		room.container = MainMenuPrefab.UI("Row", templates.transform);
 		room.level = Button(templates, "LevelButton");
 		room.story = Button(templates, "StoryButton");
 		room.lastStoryLevel = Button(templates, "LastStoryButton");
@@ -30,8 +30,8 @@ public static class LoadingRoomScene
 
 	static GameObject Button(GameObject templates, string name)
 	{
-		GameObject go = MenuDebugScene.Template(templates, name, typeof(Image), typeof(UnityEngine.UI.Button), typeof(LoadingRoomButton));
-		MenuDebugScene.AddText(go);
+		GameObject go = MainMenuPrefab.UI(name, templates.transform, typeof(Image), typeof(UnityEngine.UI.Button), typeof(LoadingRoomButton));
+		MainMenuPrefab.UI("Text", go.transform, typeof(Text));
 		return go;
 	}
 }

@@ -23,25 +23,10 @@ public static class MenuDebugScene
 		LevelSelection selection = canvas.AddComponent<LevelSelection>();
 		selection.scrollRect = scroll;
 		selection.parent = content.transform;
-		selection.chapterPanel = Template(templates, "ChapterPanel");
-		selection.levelGrid = Template(templates, "LevelGrid", typeof(GridLayoutGroup));
-		selection.levelButton = Template(templates, "LevelButton", typeof(Image), typeof(UnityEngine.UI.Button), typeof(EventTrigger));
-		AddText(selection.chapterPanel);
-		AddText(selection.levelButton);
-	}
-
-	internal static GameObject Template(GameObject templates, string name, params System.Type[] components)
-	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(templates.transform, false);
-		foreach (System.Type type in components)
-			go.AddComponent(type);
-		return go;
-	}
-
-	internal static void AddText(GameObject parent)
-	{
-		GameObject label = new GameObject("Text", typeof(RectTransform), typeof(Text));
-		label.transform.SetParent(parent.transform, false);
+		selection.chapterPanel = MainMenuPrefab.UI("ChapterPanel", templates.transform);
+		selection.levelGrid = MainMenuPrefab.UI("LevelGrid", templates.transform, typeof(GridLayoutGroup));
+		selection.levelButton = MainMenuPrefab.UI("LevelButton", templates.transform, typeof(Image), typeof(UnityEngine.UI.Button), typeof(EventTrigger));
+		MainMenuPrefab.UI("Text", selection.chapterPanel.transform, typeof(Text));
+		MainMenuPrefab.UI("Text", selection.levelButton.transform, typeof(Text));
 	}
 }

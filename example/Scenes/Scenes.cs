@@ -46,7 +46,7 @@ public static class Scenes
 		if(name == "L_Startup")
 			BuildStartup();
 		else if(name == "L_loadingRoom")
-			LoadingRoomScene.BuildLoadingRoom();
+			LoadingRoomScene.Build();
 		else if(name.Contains("_story_"))
 			StoryScenes.Build(name);
 		else if(name == "L_menuDebug")

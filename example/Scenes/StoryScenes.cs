@@ -122,7 +122,6 @@ public static class StoryScenes
 		approach.strength = 1f;
 		approach.alphaFalloffFactor = 1f;
 		approach.shatterObjects.Add(Quad("Room", null, bed + new Vector3(0f, 1f, 2f), 24f, 10f));
-		Quad("Tri", null, bed + new Vector3(-3f, 4f, 1f), 1f, 1f).AddComponent<EndingTri>();
 
 		GameObject endingObject = new GameObject("Ending");
 		endingObject.transform.position = new Vector3(60f, 1f, 0f);
@@ -332,19 +331,15 @@ public static class StoryScenes
 
 	static Text Label(string name, Transform parent, string text)
 	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(parent, false);
-		Text label = go.AddComponent<Text>();
+		Text label = MainMenuPrefab.UI(name, parent, typeof(Text)).GetComponent<Text>();
 		label.text = text;
 		return label;
 	}
 
 	static UnityEngine.UI.Button UIButton(string name, Transform parent, float y, string text)
 	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(parent, false);
+		GameObject go = MainMenuPrefab.UI(name, parent, typeof(Image));
 		go.transform.localPosition = new Vector3(0f, -y, 0f);
-		go.AddComponent<Image>();
 		UnityEngine.UI.Button button = go.AddComponent<UnityEngine.UI.Button>();
 		Label("Label", go.transform, text);
 		return button;

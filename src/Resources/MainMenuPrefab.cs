@@ -186,7 +186,7 @@ public static class MainMenuPrefab
 		UI("label", parent, typeof(Text)).AddComponent<ChangeText>().key = key;
 	}
 
-	internal static GameObject UI(string name, Transform parent, params Type[] components)
+	public static GameObject UI(string name, Transform parent, params Type[] components)
 	{
 		GameObject go = new GameObject(name, typeof(RectTransform));
 		if (parent != null)
