@@ -26,8 +26,8 @@ namespace UnityEngine
 	{
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return false; } }
-		public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.WindowsPlayer;
-		public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
+		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
+		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 		public static string version { get { return "1.0"; } }
 		public static string bundleIdentifier { get { return "com.game.player"; } }
 		public static int loadedLevel { get { return EngineHost.loadedLevel; } }
@@ -57,15 +57,13 @@ namespace UnityEngine
 	{
 		public int width { get; set; }
 		public int height { get; set; }
-		public int refreshRate { get; set; }
-		public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
 	}
 
 	// Kept in PlayerPrefs under the keys a Unity player uses, so a restart keeps the window settings.
 	public static class Screen
 	{
 		const string widthKey = "Screenmanager Resolution Width", heightKey = "Screenmanager Resolution Height", fullKey = "Screenmanager Is Fullscreen mode";
-		static readonly Resolution monitor = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
+		static readonly Resolution monitor = new Resolution { width = 1920, height = 1080 };
 		static bool full;
 		public static int width { get; private set; }
 		public static int height { get; private set; }
@@ -79,12 +77,11 @@ namespace UnityEngine
 				int[] sizes = { 800, 600, 1024, 768, 1280, 720, 1280, 1024, 1366, 768, 1600, 900, 1920, 1080 };
 				var list = new Resolution[sizes.Length / 2];
 				for (int i = 0; i < list.Length; i++)
-					list[i] = new Resolution { width = sizes[i * 2], height = sizes[i * 2 + 1], refreshRate = 60 };
+					list[i] = new Resolution { width = sizes[i * 2], height = sizes[i * 2 + 1] };
 				return list;
 			}
 		}
-		public static void SetResolution(int width, int height, bool fullscreen) { SetResolution(width, height, fullscreen, 0); }
-		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
+		public static void SetResolution(int width, int height, bool fullscreen)
 		{
 			Screen.width = width;
 			Screen.height = height;

@@ -68,8 +68,6 @@ namespace UnityEngine
 			assets.Clear();
 			PlayerPrefs.SetFile(null);
 			Input.Reset();
-			Application.platform = RuntimePlatform.WindowsPlayer;
-			Application.systemLanguage = SystemLanguage.English;
 			Cursor.visible = true;
 			Cursor.lockState = CursorLockMode.None;
 			UnityEngine.EventSystems.EventSystem.ResetStatics();
@@ -419,7 +417,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { owner = owner, methodName = name };
+			var co = new Coroutine { owner = owner };
 			co.stack.Push(routine);
 			coroutines.Add(co);
 			Step(co);

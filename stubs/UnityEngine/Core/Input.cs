@@ -28,7 +28,7 @@ namespace UnityEngine
 		static readonly List<Touch> touchList = new List<Touch>();
 		internal static string[] joysticks = new string[0];
 
-		public static bool mousePresent { get; internal set; } = true;
+		public static bool mousePresent { get { return true; } }
 		public static bool touchSupported { get; internal set; }
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch[] touches { get { return touchList.ToArray(); } }
@@ -41,7 +41,6 @@ namespace UnityEngine
 
 		public static bool GetButton(string name) { return buttonsOnce.Contains(name) || GetAxisRaw(name) != 0f; }
 		public static bool GetButtonDown(string name) { return buttonsDown.Contains(name); }
-		public static float GetAxis(string name) { return GetAxisRaw(name); }
 		public static float GetAxisRaw(string name)
 		{
 			float v;
@@ -131,7 +130,6 @@ namespace UnityEngine
 			touchList.Clear();
 			EndFrame();
 			joysticks = new string[0];
-			mousePresent = true;
 			touchSupported = false;
 		}
 	}

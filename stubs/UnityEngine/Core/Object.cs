@@ -66,24 +66,16 @@ namespace UnityEngine
 			return (Object[])arr;
 		}
 
-		public static Object Instantiate(Object original) { return Clone(original, null, null, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null, null); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, position, rotation); }
+		public static Object Instantiate(Object original) { return Clone(original, null, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, position, rotation); }
 
-		static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldSpace = false)
+		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (IsNull(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
-			if (srcGo == null)
-			{
-				var copy = (Object)original.MemberwiseClone();
-				copy.instanceId = ++nextId;
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
+			GameObject srcGo = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject root;
 			EngineHost.suspend++;
@@ -97,8 +89,6 @@ namespace UnityEngine
 						FillSerialized(c);
 					}
 				root.name = srcGo.name + "(Clone)";
-				if (parent != null)
-					root.transform.SetParent(parent, worldSpace);
 				if (position.HasValue)
 				{
 					root.transform.position = position.Value;
@@ -227,9 +217,9 @@ namespace UnityEngine
 				Delegate result = null;
 				foreach (Delegate part in d.GetInvocationList())
 				{
-					object target;
+					object target = null;
 					bool rebind = part.Target != null && map.TryGetValue(part.Target, out target);
-					result = Delegate.Combine(result, rebind ? Delegate.CreateDelegate(part.GetType(), map[part.Target], part.Method) : part);
+					result = Delegate.Combine(result, rebind ? Delegate.CreateDelegate(part.GetType(), target, part.Method) : part);
 				}
 				return result;
 			}

@@ -18,8 +18,6 @@ namespace UnityEngine
 	{
 		List<Keyframe> list = new List<Keyframe>();
 
-		public AnimationCurve() { }
-
 		public Keyframe[] keys
 		{
 			get { return list.ToArray(); }

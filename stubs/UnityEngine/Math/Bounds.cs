@@ -1,9 +1,8 @@
 // Stand-in for the Unity engine's Bounds, written for this project: an axis-aligned 3D box.
-using System;
 
 namespace UnityEngine
 {
-	public struct Bounds : IEquatable<Bounds>
+	public struct Bounds
 	{
 		Vector3 centerV, extentsV;
 
@@ -14,10 +13,5 @@ namespace UnityEngine
 		public Vector3 size { get { return extentsV * 2f; } }
 		public Vector3 min { get { return centerV - extentsV; } }
 		public Vector3 max { get { return centerV + extentsV; } }
-
-		public bool Equals(Bounds other) { return centerV.Equals(other.centerV) && extentsV.Equals(other.extentsV); }
-		public override bool Equals(object other) { return other is Bounds && Equals((Bounds)other); }
-		public override int GetHashCode() { return centerV.GetHashCode() ^ (extentsV.GetHashCode() << 2); }
-		public override string ToString() { return "Center: " + centerV + ", Extents: " + extentsV; }
 	}
 }

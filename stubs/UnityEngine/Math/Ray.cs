@@ -9,6 +9,5 @@ namespace UnityEngine
 
 		public Vector3 origin { get { return originV; } }
 		public Vector3 direction { get { return directionV; } }
-		public override string ToString() { return "Origin: " + originV + ", Dir: " + directionV; }
 	}
 }

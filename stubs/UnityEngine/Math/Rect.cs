@@ -1,10 +1,8 @@
 // Stand-in for the Unity engine's Rect, written for this project: an axis-aligned 2D rectangle.
-using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
-	public struct Rect : IEquatable<Rect>
+	public struct Rect
 	{
 		float xMinV, yMinV, widthV, heightV;
 
@@ -28,12 +26,5 @@ namespace UnityEngine
 
 		public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
 		public bool Contains(Vector3 point) { return Contains((Vector2)point); }
-
-		public static bool operator ==(Rect a, Rect b) { return a.xMinV == b.xMinV && a.yMinV == b.yMinV && a.widthV == b.widthV && a.heightV == b.heightV; }
-		public static bool operator !=(Rect a, Rect b) { return !(a == b); }
-		public bool Equals(Rect other) { return this == other; }
-		public override bool Equals(object other) { return other is Rect && this == (Rect)other; }
-		public override int GetHashCode() { return xMinV.GetHashCode() ^ (widthV.GetHashCode() << 2) ^ (yMinV.GetHashCode() >> 2) ^ (heightV.GetHashCode() >> 1); }
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
 	}
 }

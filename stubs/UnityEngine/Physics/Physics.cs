@@ -25,7 +25,7 @@ namespace UnityEngine
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = ~(1 << 2))
 		{
 			var hits = new List<RaycastHit>();
-			Vector3 o = ray.origin, d = ray.direction.normalized;
+			Vector3 o = ray.origin, d = ray.direction;
 			foreach (var mc in Object.FindObjectsOfType<MeshCollider>())
 			{
 				if (mc.sharedMesh == null || (layerMask & (1 << mc.gameObject.layer)) == 0) continue;

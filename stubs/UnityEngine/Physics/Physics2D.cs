@@ -22,17 +22,15 @@ namespace UnityEngine
 
 		public Vector2 Closest(Vector2 p)
 		{
-			if (!round) return new Vector2(Mathf.Clamp(p.x, c.x - h.x, c.x + h.x), Mathf.Clamp(p.y, c.y - h.y, c.y + h.y));
-			var d = p - c;
-			return d.magnitude <= r ? p : c + d.normalized * r;
+			return new Vector2(Mathf.Clamp(p.x, c.x - h.x, c.x + h.x), Mathf.Clamp(p.y, c.y - h.y, c.y + h.y));
 		}
 
 		// Depth of overlap (negative when apart); n points from b towards a, p is a contact point.
-		public static float Contact(Shape2D a, Shape2D b, out Vector2 n, out Vector2 p)
+		public static float Contact(Shape2D a, Shape2D b, out Vector2 n)
 		{
 			if (!a.round && b.round)
 			{
-				float depth = Contact(b, a, out n, out p);
+				float depth = Contact(b, a, out n);
 				n = -n;
 				return depth;
 			}
@@ -41,14 +39,12 @@ namespace UnityEngine
 			{
 				float dist = d.magnitude;
 				n = dist > 1e-6f ? d / dist : Vector2.up;
-				p = b.c + n * b.r;
 				return a.r + b.r - dist;
 			}
 			if (a.round)
 			{
 				var q = b.Closest(a.c);
 				var v = a.c - q;
-				p = q;
 				if (v.magnitude > 1e-6f)
 				{
 					n = v.normalized;
@@ -57,8 +53,6 @@ namespace UnityEngine
 				return a.r + Face(d, b.h - new Vector2(Mathf.Abs(d.x), Mathf.Abs(d.y)), out n);
 			}
 			var o = a.h + b.h - new Vector2(Mathf.Abs(d.x), Mathf.Abs(d.y));
-			p = new Vector2((Mathf.Max(a.c.x - a.h.x, b.c.x - b.h.x) + Mathf.Min(a.c.x + a.h.x, b.c.x + b.h.x)) * 0.5f,
-				(Mathf.Max(a.c.y - a.h.y, b.c.y - b.h.y) + Mathf.Min(a.c.y + a.h.y, b.c.y + b.h.y)) * 0.5f);
 			return Face(d, o, out n);
 		}
 
@@ -75,10 +69,9 @@ namespace UnityEngine
 		}
 
 		// Ray against this shape grown by e (box) or by e.x (circle, when round); t = 0 when it starts inside.
-		public bool Ray(Vector2 o, Vector2 dir, Vector2 e, bool circle, out float t, out Vector2 n)
+		public bool Ray(Vector2 o, Vector2 dir, Vector2 e, bool circle, out float t)
 		{
 			t = 0f;
-			n = -dir;
 			var m = o - c;
 			if (circle)
 			{
@@ -86,17 +79,16 @@ namespace UnityEngine
 				if (cc <= 0f) return true;
 				if (b > 0f || b * b - cc < 0f) return false;
 				t = -b - Mathf.Sqrt(b * b - cc);
-				n = (m + dir * t).normalized;
 				return true;
 			}
 			var ext = h + e;
 			if (Mathf.Abs(m.x) <= ext.x && Mathf.Abs(m.y) <= ext.y) return true;
 			float tmax = float.PositiveInfinity;
-			return Slab(m.x, dir.x, ext.x, new Vector2(-Mathf.Sign(dir.x), 0f), ref t, ref tmax, ref n)
-				&& Slab(m.y, dir.y, ext.y, new Vector2(0f, -Mathf.Sign(dir.y)), ref t, ref tmax, ref n) && t <= tmax;
+			return Slab(m.x, dir.x, ext.x, ref t, ref tmax)
+				&& Slab(m.y, dir.y, ext.y, ref t, ref tmax) && t <= tmax;
 		}
 
-		static bool Slab(float m, float d, float ext, Vector2 face, ref float t, ref float tmax, ref Vector2 n)
+		static bool Slab(float m, float d, float ext, ref float t, ref float tmax)
 		{
 			if (Mathf.Abs(d) < 1e-9f) return Mathf.Abs(m) <= ext;
 			float t1 = (-ext - m) / d, t2 = (ext - m) / d;
@@ -104,11 +96,7 @@ namespace UnityEngine
 			{
 				float s = t1; t1 = t2; t2 = s;
 			}
-			if (t1 > t)
-			{
-				t = t1;
-				n = face;
-			}
+			t = Mathf.Max(t, t1);
 			tmax = Mathf.Min(tmax, t2);
 			return true;
 		}
@@ -173,8 +161,8 @@ namespace UnityEngine
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (a.body != null && a.body == b.body) continue;
 					if (trigger ? a.body == null && b.body == null : !Dynamic(a.body) && !Dynamic(b.body)) continue;
-					Vector2 n, p;
-					float depth = Shape2D.Contact(a.Shape(), b.Shape(), out n, out p);
+					Vector2 n;
+					float depth = Shape2D.Contact(a.Shape(), b.Shape(), out n);
 					if (trigger ? depth <= 0f : depth <= -skin) continue;
 					int ia = a.GetInstanceID(), ib = b.GetInstanceID();
 					long key = ia < ib ? ((long)ia << 32) | (uint)ib : ((long)ib << 32) | (uint)ia;
@@ -194,8 +182,8 @@ namespace UnityEngine
 		static void Resolve(Collider2D a, Collider2D b)
 		{
 			if (a.isTrigger || b.isTrigger || a.body == b.body) return;
-			Vector2 n, p;
-			float depth = Shape2D.Contact(a.Shape(), b.Shape(), out n, out p);
+			Vector2 n;
+			float depth = Shape2D.Contact(a.Shape(), b.Shape(), out n);
 			if (depth <= 0f) return;
 			float ia = Dynamic(a.body) ? a.body.InverseMass(n) : 0f, ib = Dynamic(b.body) ? b.body.InverseMass(n) : 0f;
 			if (ia + ib <= 0f) return;
@@ -240,7 +228,7 @@ namespace UnityEngine
 		}
 
 		// Sweeps a box of half extents h (or a circle of radius r when circle) along dir; hits sorted by distance.
-		static List<RaycastHit2D> Cast(Vector2 origin, Vector2 h, float r, bool circle, Vector2 direction, float distance, int layerMask)
+		static List<RaycastHit2D> Cast(Vector2 origin, Vector2 h, bool circle, Vector2 direction, float distance, int layerMask)
 		{
 			var hits = new List<RaycastHit2D>();
 			var dir = direction.normalized;
@@ -249,9 +237,7 @@ namespace UnityEngine
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				var s = c.Shape();
 				float t;
-				Vector2 n;
-				bool round = circle && s.round;
-				if (!s.Ray(origin, dir, round ? new Vector2(r, r) : h + new Vector2(r, r), round, out t, out n) || t > distance) continue;
+				if (!s.Ray(origin, dir, h, circle && s.round, out t) || t > distance) continue;
 				hits.Add(new RaycastHit2D { collider = c, distance = t });
 			}
 			hits.Sort((x, y) => x.distance.CompareTo(y.distance));
@@ -265,27 +251,22 @@ namespace UnityEngine
 
 		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = defaultLayers)
 		{
-			return Cast(origin, Vector2.zero, 0f, true, direction, distance, layerMask).ToArray();
+			return Cast(origin, Vector2.zero, true, direction, distance, layerMask).ToArray();
 		}
 
 		// The angle is ignored: the cast box stays axis-aligned.
 		public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = defaultLayers)
 		{
-			return First(Cast(origin, size * 0.5f, 0f, false, direction, distance, layerMask));
+			return First(Cast(origin, size * 0.5f, false, direction, distance, layerMask));
 		}
 
 		static Collider2D[] Overlap(Shape2D probe, int layerMask)
 		{
 			var found = new List<Collider2D>();
-			Vector2 n, p;
+			Vector2 n;
 			foreach (var c in Participants())
-				if ((layerMask & (1 << c.gameObject.layer)) != 0 && Shape2D.Contact(c.Shape(), probe, out n, out p) >= 0f) found.Add(c);
+				if ((layerMask & (1 << c.gameObject.layer)) != 0 && Shape2D.Contact(c.Shape(), probe, out n) >= 0f) found.Add(c);
 			return found.ToArray();
-		}
-
-		static Collider2D One(Collider2D[] found)
-		{
-			return found.Length > 0 ? found[0] : null;
 		}
 
 		public static Collider2D[] OverlapAreaAll(Vector2 pointA, Vector2 pointB, int layerMask = defaultLayers)
